@@ -427,7 +427,7 @@ public class AchievementPanelV2  : UIBasePanel {
 				ShowTipPopup("您的金蛋不足，请购买。",0);
 			}
 		}else if (button.name.Equals (oneClickButton.name)) { 
-			if(AchievementsConfig.hasCompleteTasks()|| DailyTaskConfig.HasCompleteTasks()){
+			if(AchievementsConfig.hasCompleteTasks()| DailyTaskConfig.HasCompleteTasks()){
 				List<AchievementsAttribute> listAchieve = AchievementsConfig.GetCompleteAchievemtns();
 				List<DailyTaskAttribute> listDaily = DailyTaskConfig.GetCompleteTask();
 				GameObject go = NGUITools.AddChild (jf,  Resources.Load("UI/MainsceneV2/Reward Panel V2") as GameObject);
@@ -458,9 +458,8 @@ public class AchievementPanelV2  : UIBasePanel {
 						activeR.gacha_value = daily.activeness;
 						daily.iCollect = 1;
 						daily.SaveAttribute();
-						// Only the experience entry goes to the reward panel here; activeR is
-						// built but not added.
 						rewardPanel.AddData(expR);
+						rewardPanel.AddData(activeR);
 						if(!ga.ContainsKey("taskname"+daily.id))
 							ga.Add("taskname"+daily.id, daily.desp);
 					}

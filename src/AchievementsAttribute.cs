@@ -49,10 +49,10 @@ public class AchievementsAttribute {
         }
         else
         {
-            // Both branches reset first so price and totalCount are filled; level stays 0 and only
-            // currentCount is restored from storage.
+            // Both branches reset first so price and totalCount are filled; then the saved level and
+            // currentCount are restored from storage.
             ResetAttribute();
-            tmp = PlayerPrefs.GetInt(ACH_LEVEL_KEY_PREFIX + id.ToString(), -1);
+            level = PlayerPrefs.GetInt(ACH_LEVEL_KEY_PREFIX + id.ToString(), 0);
             currentCount = PlayerPrefs.GetInt(ACH_CURRENT_KEY_PREFIX + id.ToString(), 0);
         }
     }
@@ -143,11 +143,12 @@ public class AchievementsAttribute {
     }
 
     /// <summary>
-    /// True once progress reaches the current tier's target, e.g. 5 shields at tier 0. Unlike
-    /// SetDesp this indexes totalCount[level] without clamping, so level must stay 0 to 2.
+    /// True once progress reaches the current tier's target, e.g. 5 shields at tier 0; false once
+    /// every tier is claimed.
     /// </summary>
     public bool IsSatisfied()
     {
+        if (level >= totalCount.Length) return false;
         if (currentCount >= totalCount[level])
         {
             return true;

@@ -639,9 +639,7 @@ public class AnimController : MonoBehaviour {
 
 	protected void Idled() {
 		string[] idleName = {"idle A01", "idle C03", "idle D04"};
-		// The upper bound of the int Range is exclusive and the length is reduced by one, so only
-		// indices 0 and 1 are ever chosen.
-		int index = UnityEngine.Random.Range(0, idleName.Length - 1);
+		int index = UnityEngine.Random.Range(0, idleName.Length);
 		lastAnim = idleName[index];
 		animation.CrossFade(lastAnim);
 		idled = animation[lastAnim];

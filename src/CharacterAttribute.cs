@@ -5,6 +5,7 @@ using UnityEngine;
 /// the next level and the cap.
 /// </summary>
 public class CharacterAttribute {
+	public const int ID_ZZX = 0, ID_FEIFEI = 1, ID_BOBI = 2, ID_XDD = 3, ID_CRQ = 4;
 	
 	public bool isLocked;	//解锁
 	public string name;	//名称

@@ -82,10 +82,10 @@ public class DailyTaskConfig {
 	}
 	
 	/// <summary>
-	/// Appends to completeTasks without clearing it first, so calling this more than once adds the
-	/// same task again.
+	/// Rebuilds completeTasks from the tasks satisfied and not yet collected.
 	/// </summary>
 	public static bool HasCompleteTasks() {
+		completeTasks.Clear();
 		int count = 0;
 		foreach (DailyTaskAttribute dta in dailyTasks) {
 			if (dta.IsSatisfied() && (!dta.IsCollected())) {

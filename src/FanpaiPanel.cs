@@ -780,7 +780,7 @@ public class FanpaiPanel : MonoBehaviour
 
                 if (pa.isLocked)
                 {
-                    pa.isLocked = true;
+                    pa.isLocked = false;
                     pa.level = 1;
                     PlayerConfig.GetPetAttribute(card1Goods.petlst[0], 1);
                 }
@@ -818,7 +818,7 @@ public class FanpaiPanel : MonoBehaviour
 
                 if (pa.isLocked)
                 {
-                    pa.isLocked = true;
+                    pa.isLocked = false;
                     pa.level = 1;
                     PlayerConfig.GetPetAttribute(card2Goods.petlst[0], 1);
                 }
@@ -856,7 +856,7 @@ public class FanpaiPanel : MonoBehaviour
 
                 if (pa.isLocked)
                 {
-                    pa.isLocked = true;
+                    pa.isLocked = false;
                     pa.level = 1;
                     PlayerConfig.GetPetAttribute(card3Goods.petlst[0], 1);
                 }
@@ -926,7 +926,7 @@ public class FanpaiPanel : MonoBehaviour
 
                 if (pa.isLocked)
                 {
-                    pa.isLocked = true;
+                    pa.isLocked = false;
                     pa.level = 1;
                     PlayerConfig.GetPetAttribute(card1Goods.petlst[0], 1);
 
@@ -969,7 +969,7 @@ public class FanpaiPanel : MonoBehaviour
 
                 if (pa.isLocked)
                 {
-                    pa.isLocked = true;
+                    pa.isLocked = false;
                     pa.level = 1;
                     PlayerConfig.GetPetAttribute(card2Goods.petlst[0], 1);
 
@@ -1012,7 +1012,7 @@ public class FanpaiPanel : MonoBehaviour
 
                 if (pa.isLocked)
                 {
-                    pa.isLocked = true;
+                    pa.isLocked = false;
                     pa.level = 1;
                     PlayerConfig.GetPetAttribute(card3Goods.petlst[0], 1);
 
@@ -1053,7 +1053,7 @@ public class FanpaiPanel : MonoBehaviour
         SoundManager.PlaySfxClickButton();
 
         string callbackObjectPath = "UI Root/Fanpai Panel(Clone)|OnPaySuccess|";
-        string name = AnyPaySDK.ProductName.LinquAll;
+        AnyPaySDK.ProductName name = AnyPaySDK.ProductName.LinquAll;
         GameObject uiRoot = GameObject.Find("UI Root");
 
         AnyPaySDK.PayToolkit.GetInstance().Pay(name, callbackObjectPath + "121", string.Empty);

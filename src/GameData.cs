@@ -390,8 +390,8 @@ public class GameData
     /// Returns -1 if under one full day has passed since the stored login time, and the stamp is
     /// left as it was. Returns 0 on first run or after a gap of two or more days, and the stamp is
     /// reset. After exactly one elapsed day it returns the stored day plus one, wrapping from 6
-    /// back to 0. A stored "currentday" of 6 therefore yields 0. This method only reads
-    /// "currentday" and never writes it.
+    /// back to 0. A stored "currentday" of 6 therefore yields 0. The day returned is stored as
+    /// "currentday".
     /// </summary>
     public static int GetDay()
     {
@@ -400,6 +400,7 @@ public class GameData
         if (logintime.Length == 0)
         {
             PlayerPrefs.SetString("logintime", DateTime.Now.ToBinary().ToString());
+            PlayerPrefs.SetInt("currentday", 0);
             return 0;
         }
         else
@@ -414,6 +415,7 @@ public class GameData
             if (dts.Days > 1)
             {
                 PlayerPrefs.SetString("logintime", DateTime.Now.ToBinary().ToString());
+                PlayerPrefs.SetInt("currentday", 0);
                 return 0;
             }
             else if (dts.Days == 1)
@@ -424,6 +426,7 @@ public class GameData
                 {
                     currentday = 0;
                 }
+                PlayerPrefs.SetInt("currentday", currentday);
                 return currentday;
             }
             else {

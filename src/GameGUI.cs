@@ -457,10 +457,10 @@ public class GameGUI : MonoBehaviour {
                 bInXuepingCD = false;
                 PowerupItemAttribute item = PlayerConfig.GetPowerupItem(PowerupItemAttribute.POWERUP_XUEPING);
                 if (item.count > 0) {
-                    bEnableBianshen = true;
+                    bEnableXueping = true;
                 }
                 else {
-                    bEnableBianshen = true;
+                    bEnableXueping = true;
                 }
             }
         }

@@ -102,7 +102,7 @@ public class LibaoPanel:MonoBehaviour
 	/// ids must hold at least one entry, since ids[0] and libaolst[0] are read unconditionally.
 	/// Calling this twice appends to libaolst but count takes only the latest length.
 	/// </summary>
-	public void SetContent(int []ids)
+	public void SetContent(params int []ids)
 	{
 		for(int i=0;i<ids.Length;i++)
 		{

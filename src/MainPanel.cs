@@ -1457,7 +1457,7 @@ public class MainPanel : UIBasePanel
                 DailyTaskAttribute  unlocktask = DailyTaskConfig.GetDailyTask(DailyTaskAttribute.DT_CONSUME_1000_LOLIPOP);
                 if (unlocktask != null)
                 {
-                    unlocktask.currentCount++;
+                    unlocktask.currentCount += character.ownPrice;
                     unlocktask.SaveAttribute();
                 }
             }

@@ -1975,7 +1975,7 @@ public class MainSceneUI:MonoBehaviour {
 		gachaBackBtn = gachaPanel.transform.FindChild("BackBtn").gameObject;
 		UIEventListener.Get(gachaBackBtn).onClick = OnGachaBackBtnClick;
 		gachaGalleryBtn = gachaPanel.transform.FindChild("gallery btn").gameObject;
-		UIEventListener.Get(gachaGalleryBtn).onClick = OnPetPanelGalleryButtonClick;
+		UIEventListener.Get(gachaGalleryBtn).onClick = go => OnPetPanelGalleryButtonClick(go);
 		gachaPetLibaoBtn = gachaPanel.transform.FindChild("libao btn").gameObject;
 		UIEventListener.Get(gachaPetLibaoBtn).onClick = ShowPetLibaoPanel;
 		

@@ -212,6 +212,21 @@ public class MainSceneUIV2 : MonoBehaviour
 			}
 		}
 	}
+
+	// The native gift-code dialog answers here (UnitySendMessage "GameGUI", "OnGameCode"):
+	// "ok|<code>" when its server accepts the code, anything else when it refuses it.
+	private void OnGameCode(string result)
+	{
+		if (result.StartsWith("ok|") && !GameData.IsGameCodeUsed(result.Substring(3)))
+		{
+			GameData.SaveGameCode(result.Substring(3));
+			GameEventManager.TriggerShowGamecodeGift();
+		}
+		else
+		{
+			GameEventManager.TriggerShowGamecodeError();
+		}
+	}
 	
 	public int GetCurrentPanelID()
 	{

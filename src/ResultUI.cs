@@ -296,8 +296,6 @@ public class ResultUI : MonoBehaviour {
 		achievementLolipopColle.SaveAttribute();
 		
 		AchievementsAttribute achievementPlayEndless = AchievementsConfig.GetAchievement(AchievementsAttribute.ACH_PLAY_ENDLESS);
-		achievementLolipopColle.currentCount ++;
-		achievementLolipopColle.SaveAttribute();
 		
 		AchievementsAttribute achievementKillMonster = AchievementsConfig.GetAchievement(AchievementsAttribute.ACH_KILL_MONSTER);
 		achievementKillMonster.currentCount += GameData.MonsterNum;
@@ -335,15 +333,9 @@ public class ResultUI : MonoBehaviour {
 		if (petAttr.level >= 2) {
 			DailyTaskAttribute dtUsePetPlay = DailyTaskConfig.GetDailyTask(DailyTaskAttribute.DT_USEPET2_PLAY);
 			if (dtUsePetPlay != null) {
-				dtUsePetPlay.currentCount += GameData.MonsterNum;
+				dtUsePetPlay.currentCount += 1;
 				dtUsePetPlay.SaveAttribute();
 			}
-		}
-		
-		DailyTaskAttribute dtCollect2Power = DailyTaskConfig.GetDailyTask(DailyTaskAttribute.DT_COLLECT_2_POWERS_ENDLESS);
-		if (dtCollect2Power != null) {
-			dtCollect2Power.currentCount += GameData.MonsterNum;
-			dtCollect2Power.SaveAttribute();
 		}
 		
 		DailyTaskAttribute dtPowerEndless = DailyTaskConfig.GetDailyTask(DailyTaskAttribute.DT_COLLECT_2_POWERS_ENDLESS);
@@ -413,7 +405,7 @@ public class ResultUI : MonoBehaviour {
 		
 		DailyTaskAttribute dt45Min = DailyTaskConfig.GetDailyTask(DailyTaskAttribute.DT_PLAY_45_MINs);
 		if (dt45Min != null) {
-			dt45Min.currentCount += (int)(GameData.timePerEndlessGame / 3600);
+			dt45Min.currentCount += (int)(GameData.timePerEndlessGame / 60);
 			dt45Min.SaveAttribute();
 		}
 		

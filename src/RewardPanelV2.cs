@@ -174,15 +174,14 @@ public class RewardPanelV2 : UIBasePanel {
 				GameData.HudiejieNum+=daily.rewardCount;
 			}else if(daily.rewardType==RewardItemAttribute.DT_REWARD_EXP) {
 				GameData.ExpNum += daily.rewardCount;
-				// Checks at most the first 59 thresholds; the first one below the new total sets
-				// the level to its index plus one and resets experience to zero.
-				for (int iCount = 0; iCount < 59; iCount++) {
-						if(GameData.userlevelExpNeed[iCount] < GameData.ExpNum)
+				// Passing the current level's threshold raises the level by one (60 at most) and
+				// resets experience to zero.
+				if (PlayerConfig.iUserLevel < 60) {
+						if(GameData.userlevelExpNeed[PlayerConfig.iUserLevel - 1] < GameData.ExpNum)
 						{
-								PlayerConfig.iUserLevel = iCount + 1;
+								PlayerConfig.iUserLevel++;
 								PlayerConfig.SavePlayerConfig();
 								GameData.ExpNum=0;
-								break;
 						}
 				}
 			}else if(daily.rewardType==RewardItemAttribute.DT_REWARD_ACTIVENESS){

@@ -21,6 +21,7 @@ public enum RunnerState
     JumpMagic = 13,
 	Sprint = 14,
 	Hurtless=15,
+	Tiger = 16, Bear = 17, Crane = 18, Monkey = 19, Deer = 20,
 }
 
 

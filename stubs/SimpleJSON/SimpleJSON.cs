@@ -1,0 +1,65 @@
+// Stand-in for SimpleJSON (Bunny83), kept under the namespace LitJson as the game has it: parsing is System.Text.Json's.
+using System.Globalization;
+using System.Linq;
+using System.Text.Json;
+
+namespace LitJson
+{
+    public static class JSON
+    {
+        public static JSONNode Parse(string aJSON)
+        {
+            using (JsonDocument d = JsonDocument.Parse(aJSON, new JsonDocumentOptions { AllowTrailingCommas = true, CommentHandling = JsonCommentHandling.Skip }))
+                return new JSONNode(d.RootElement.Clone());
+        }
+    }
+
+    // A node of the parsed tree. A missing key or index gives an empty node (Value "", Count 0), as SimpleJSON's lazy nodes do.
+    public class JSONNode
+    {
+        readonly JsonElement e;
+        internal JSONNode(JsonElement e) { this.e = e; }
+
+        public virtual JSONNode this[string aKey]
+        {
+            get { JsonElement c; return new JSONNode(e.ValueKind == JsonValueKind.Object && e.TryGetProperty(aKey, out c) ? c : default(JsonElement)); }
+        }
+
+        public virtual JSONNode this[int aIndex]
+        {
+            get { return new JSONNode(e.ValueKind == JsonValueKind.Array && aIndex >= 0 && aIndex < e.GetArrayLength() ? e[aIndex] : default(JsonElement)); }
+        }
+
+        public virtual int Count
+        {
+            get { return e.ValueKind == JsonValueKind.Array ? e.GetArrayLength() : e.ValueKind == JsonValueKind.Object ? e.EnumerateObject().Count() : 0; }
+        }
+
+        // Strings unquoted, numbers and booleans as written, null as "null"; objects, arrays and missing nodes "".
+        public virtual string Value
+        {
+            get
+            {
+                switch (e.ValueKind)
+                {
+                    case JsonValueKind.String: return e.GetString();
+                    case JsonValueKind.Number:
+                    case JsonValueKind.True:
+                    case JsonValueKind.False:
+                    case JsonValueKind.Null: return e.GetRawText();
+                    default: return "";
+                }
+            }
+        }
+
+        public virtual int AsInt { get { return (int)AsDouble; } }
+        public virtual float AsFloat { get { return (float)AsDouble; } }
+        public virtual double AsDouble { get { double v; return double.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out v) ? v : 0; } }
+        public virtual bool AsBool { get { bool v; return bool.TryParse(Value, out v) ? v : !string.IsNullOrEmpty(Value); } }
+
+        public static implicit operator string(JSONNode d) { return ReferenceEquals(d, null) ? null : d.Value; }
+
+        // The node as JSON text (the raw text it was parsed from).
+        public override string ToString() { return e.ValueKind == JsonValueKind.Undefined ? "" : e.GetRawText(); }
+    }
+}

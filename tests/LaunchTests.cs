@@ -1,0 +1,50 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>A data folder of its own for each test, and the output of the run kept for the test to read.</summary>
+public abstract class GameTest : IDisposable
+{
+	protected readonly string data = Directory.CreateTempSubdirectory("game").FullName;
+	protected readonly StringWriter output = new StringWriter();
+	protected Player player;
+
+	protected Player Launch()
+	{
+		Engine.Out = output;
+		player = new Player(data);
+		return player;
+	}
+
+	protected void Type(params string[] commands)
+	{
+		foreach (string c in commands)
+			player.Run(c);
+	}
+
+	public void Dispose()
+	{
+		Directory.Delete(data, true);
+	}
+}
+
+public class LaunchTests : GameTest
+{
+	[Fact]
+	public void FirstLaunchGoesToTheTutorialRunAndTheNextToTheMainMenu()
+	{
+		Launch();
+		Type("wait 2");
+		Assert.Equal(1, PlayerPrefs.GetInt("firstlogin", -1));
+		Assert.True(GameState.isTutorialMode);
+		Assert.Equal("EndlessScene", GameState.preloadLevelName);
+
+		Launch();
+		Type("wait 2");
+		Assert.False(GameState.isTutorialMode);
+		Assert.Equal("MainScene", GameState.preloadLevelName);
+	}
+}
