@@ -19,6 +19,15 @@ public abstract class GameTest : IDisposable
 		return player;
 	}
 
+	/// <summary>A first launch (it only marks the first login), then a second that reaches the main menu.</summary>
+	protected void LaunchToMainMenu()
+	{
+		Launch();
+		Launch();
+		Type("wait 3");
+		Assert.Equal("MainScene", Engine.CurrentScene);
+	}
+
 	protected void Type(params string[] commands)
 	{
 		foreach (string c in commands)
