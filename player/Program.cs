@@ -16,6 +16,8 @@ public class Player
 	{
 		ResetGameStatics();
 		Engine.Start(FindAssets(), Path.GetFullPath(dataDir));
+		Engine.OnSceneLoaded -= PrintScene;
+		Engine.OnSceneLoaded += PrintScene;
 		Engine.LoadScene(BootScene);
 		Engine.Frame();
 	}
@@ -83,6 +85,11 @@ public class Player
 		throw new DirectoryNotFoundException("Assets/Scenes not found above " + AppContext.BaseDirectory);
 	}
 
+	static void PrintScene(string name)
+	{
+		Print("scene " + name);
+	}
+
 	static void Print(string line)
 	{
 		Engine.Out.WriteLine(line);
@@ -94,11 +101,7 @@ public class Player
 		line = line.Trim();
 		if (line.Length == 0 || line.StartsWith("#"))
 			return true;
-		string scene = Engine.CurrentScene;
-		bool going = Command(line);
-		if (Engine.CurrentScene != scene)
-			Print("scene " + Engine.CurrentScene);
-		return going && !Engine.QuitRequested;
+		return Command(line) && !Engine.QuitRequested;
 	}
 
 	bool Command(string line)
@@ -210,7 +213,7 @@ public class Player
 			if (args[i] == "--data")
 				data = args[i + 1];
 		Player player = new Player(data);
-		Print("scene " + Engine.CurrentScene + "; type a command (quit to end)");
+		Print("type a command (quit to end)");
 		string line;
 		while ((line = Console.ReadLine()) != null && player.Run(line))
 		{

@@ -13,6 +13,8 @@ namespace UnityEngine
 		public static event Action OnReset;
 		// Raised once per frame, after input and time advance, before Start/Update.
 		public static event Action OnFrame;
+		/// <summary>Raised with the scene's name each time a scene has been loaded.</summary>
+		public static event Action<string> OnSceneLoaded;
 		public static bool QuitRequested { get; internal set; }
 		public static string CurrentScene { get; private set; }
 
@@ -329,6 +331,7 @@ namespace UnityEngine
 			CurrentScene = name;
 			roots.AddRange(made);
 			foreach (GameObject g in made) Activate(g);
+			if (OnSceneLoaded != null) OnSceneLoaded(name);
 		}
 
 		internal static object Call(Component c, string message)
