@@ -13,14 +13,15 @@ public class ActionCtrl : MonoBehaviour {
     public float glideCost = 50f;       // strength (Runner refills it to 100) spent per second of glide; no file gives it
     public float hurtDamage = 30f;      // HP a hit takes: what one blood bottle (GameData.XuepingHP) gives back; no file gives it
     public float flashTime = 2f;        // seconds of blinking, free from hits, after a hit or a revive; no file gives it
+    public float beastTime = 10f;       // seconds a beast form lasts; no file gives it
     public bool CanTap;
 
     // A sprint runs at this many times the base speed; no file gives it.
     private const float sprintFactor = 2f;
-    // Tutorial cards 0..4 teach, in GUIDE_ID order, the jump, the double jump, the attack, the glide and the
-    // clear skill; card 5 ends the tutorial (PlatformGenerator.HandleEndTutorialLoop).
-    private static int[] lessonGuide = new int[] { GameGUI.GUIDE_ID_JUMP, GameGUI.GUIDE_ID_2JUMP_ONE, GameGUI.GUIDE_ID_ATTACK,
-        GameGUI.GUIDE_ID_JUMPATTACK_JUMP, GameGUI.GUIDE_ID_CLEARENEMY };
+    // The guide step each tutorial card shows with its lines (TutorialConfig): the jump (cards 0 and 1), the double
+    // jump, the attack, the glide and, on card 5, whose dismissal ends the tutorial, the clear skill and the bottle.
+    private static int[] lessonGuide = new int[] { GameGUI.GUIDE_ID_JUMP, GameGUI.GUIDE_ID_JUMP, GameGUI.GUIDE_ID_2JUMP_ONE,
+        GameGUI.GUIDE_ID_ATTACK, GameGUI.GUIDE_ID_JUMPATTACK_JUMP, GameGUI.GUIDE_ID_CLEARENEMY };
 
     private Runner runner;
     private GameGUI gui;
@@ -40,13 +41,20 @@ public class ActionCtrl : MonoBehaviour {
     private float flash;
     private float blink;
     private int guideId = -1;
+    private RunnerState beast;
+    private string beastName;
 
     void Awake() {
         runner = GetComponent<Runner>();
         GameEventManager.GameStart += HandleGameStart;
         GameEventManager.SpeedUp += HandleSpeedChange;
         GameEventManager.SlowDown += HandleSpeedChange;
-        GameEventManager.EndTutorialLoop += HandleEndTutorialLoop;
+        GameEventManager.ShowTutorial += HandleShowTutorial;
+        GameEventManager.TransformIntoTiger += HandleTiger;
+        GameEventManager.TransformIntoBear += HandleBear;
+        GameEventManager.TransformIntoDeer += HandleDeer;
+        GameEventManager.TransformIntoCrane += HandleCrane;
+        GameEventManager.TransformIntoMonkey += HandleMonkey;
     }
 
     void Start() {
@@ -60,7 +68,12 @@ public class ActionCtrl : MonoBehaviour {
         GameEventManager.GameStart -= HandleGameStart;
         GameEventManager.SpeedUp -= HandleSpeedChange;
         GameEventManager.SlowDown -= HandleSpeedChange;
-        GameEventManager.EndTutorialLoop -= HandleEndTutorialLoop;
+        GameEventManager.ShowTutorial -= HandleShowTutorial;
+        GameEventManager.TransformIntoTiger -= HandleTiger;
+        GameEventManager.TransformIntoBear -= HandleBear;
+        GameEventManager.TransformIntoDeer -= HandleDeer;
+        GameEventManager.TransformIntoCrane -= HandleCrane;
+        GameEventManager.TransformIntoMonkey -= HandleMonkey;
     }
 
     private void HandleGameStart() {
@@ -81,6 +94,13 @@ public class ActionCtrl : MonoBehaviour {
         c = PlayerConfig.GetCharacterAttribute(c.id, c.curLevel);
         // The multi-jump skill jumps on and on (CharacterSkillType "一直跳").
         maxJumps = c.specialSkillType == CharacterSkillType.CA_SKILL_MULTIJUMP ? int.MaxValue : 2;
+        // Extra HP bought in the pre-run shop: Runner.Start, which adds it, ran before the shop's Go.
+        PowerupItemAttribute extra = PlayerConfig.GetPowerupItem(PowerupItemAttribute.POWERUP_EXTRABLOOD);
+        if (extra.bUse) {
+            extra.bUse = false;
+            runner.lifeHP += extra.bufValue;
+            GameData.MaxLifeHP = runner.lifeHP;
+        }
         bRunning = true;
         CanTap = true;
         speed = baseVelocity;
@@ -183,6 +203,12 @@ public class ActionCtrl : MonoBehaviour {
                     if (!c.isTrigger) {
                         c.enabled = false;
                     }
+                }
+                // A monster breaks as the obstacles do: a disabled one would stay in AttackBox's list (no trigger
+                // exit for it) and count as killed by the next attack.
+                SimpleMonster monster = other.GetComponent<SimpleMonster>();
+                if (monster != null) {
+                    monster.HandleDestroyBlock();
                 }
             }
         }
@@ -329,6 +355,36 @@ public class ActionCtrl : MonoBehaviour {
     }
 
     /// <summary>
+    /// A touch (FingerDownDetector, past GameGUI's touch filter): on the pause, clear-skill or blood-bottle button it
+    /// does what that button's key does; elsewhere it attacks on the attack side of the screen (the left unless the
+    /// settings swapped the sides, GameData.bLeftAttackOp) and jumps on the other.
+    /// </summary>
+    void OnFingerDown(FingerDownEvent e) {
+        if (gui == null || gui.IsKaijuPanelShow() || Time.timeScale == 0f) {
+            return;
+        }
+        if (gui.pauseBtn.activeInHierarchy && gui.IsInButtonRect(0, e)) {
+            GameObject.Find("GameLogic").GetComponent<GameLogic>().OnPauseButtonClick();
+        }
+        else if (gui.bianshenJishiBtn.activeInHierarchy && gui.IsInButtonRect(1, e)) {
+            gui.OnBianshenBtnClick();
+            OnBianshengDown();
+        }
+        else if (gui.xuepingJishiBtn.activeInHierarchy && gui.IsInButtonRect(2, e)) {
+            gui.OnXuepingBtnClick();
+            OnXuepingDown();
+        }
+        else if (e.Position.x < Screen.width * 0.5f == GameData.bLeftAttackOp) {
+            OnAttackDown();
+            OnAttackUp();
+        }
+        else {
+            OnJumpDown();
+            OnJumpUp();
+        }
+    }
+
+    /// <summary>
     /// The clear skill's key (GameGUI has used the skill): ends the tutorial's clear-skill step.
     /// </summary>
     public void OnBianshengDown() {
@@ -378,7 +434,7 @@ public class ActionCtrl : MonoBehaviour {
         return guideId;
     }
 
-    private void HandleEndTutorialLoop(int id) {
+    private void HandleShowTutorial(int id) {
         if (id >= 0 && id < lessonGuide.Length) {
             SetGuide(lessonGuide[id]);
         }
@@ -454,5 +510,43 @@ public class ActionCtrl : MonoBehaviour {
         GameState.iCurrentScreenId = GameState.GAMESCREEN_MAIN;
         Application.LoadLevel("Loading");
         GameState.preloadLevelName = "MainScene";
+    }
+
+    private void HandleTiger() { Shift(RunnerState.Tiger, "tiger"); }
+    private void HandleBear() { Shift(RunnerState.Bear, "bear"); }
+    private void HandleDeer() { Shift(RunnerState.Deer, "deer"); }
+    private void HandleCrane() { Shift(RunnerState.Crane, "crane"); }
+    private void HandleMonkey() { Shift(RunnerState.Monkey, "monkey"); }
+
+    // A beast pill (Runner.OnTriggerEnter) or the Wuling lock (Runner.HandleForceShapeShift): the runner is the
+    // beast for beastTime seconds; a child of the beast's name, if the character has one, is its body.
+    private void Shift(RunnerState form, string name) {
+        EndShift();
+        beast = form;
+        beastName = name;
+        runner.AppendState(form);
+        ShowBeast(true);
+        SoundManager.PlayShapeShifting();
+        Invoke("EndShift", beastTime);
+    }
+
+    private void EndShift() {
+        if (beastName == null) {
+            return;
+        }
+        CancelInvoke("EndShift");
+        runner.SubState(beast);
+        ShowBeast(false);
+        SoundManager.PlaySfxShapeShift();
+        string name = beastName;
+        beastName = null;
+        GameEventManager.TriggerStopShapeShifting(name);
+    }
+
+    private void ShowBeast(bool show) {
+        Transform body = transform.FindChild(beastName);
+        if (body != null) {
+            body.gameObject.SetActive(show);
+        }
     }
 }

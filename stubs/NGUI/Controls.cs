@@ -1,4 +1,4 @@
-// Stand-in for NGUI (Tasharen, 3.x): input and controls — UIEventListener, UIButton, UIProgressBar, UISlider, UIRoot, NGUITools.
+// Stand-in for NGUI (Tasharen, 3.x): input and controls — UIEventListener, UIButton, UIButtonMessage, UIProgressBar, UISlider, UIRoot, NGUITools.
 using UnityEngine;
 
 public class UIEventListener : MonoBehaviour
@@ -12,16 +12,32 @@ public class UIEventListener : MonoBehaviour
 		return l != null ? l : go.AddComponent<UIEventListener>();
 	}
 
-	// Host entry: a tap on go as UICamera delivers it. Calls onClick(go) when go is active in the hierarchy
-	// and its collider (if any) is enabled; true when a handler ran, false otherwise.
+	// Host entry: a tap on go as UICamera delivers it. Calls onClick(go) and a UIButtonMessage's handler when go
+	// is active in the hierarchy and its collider (if any) is enabled; true when a handler ran, false otherwise.
 	public static bool Click(GameObject go)
 	{
 		if (go == null || !go.activeInHierarchy) return false;
 		Collider c = go.GetComponent<Collider>();
 		if (c != null && !c.enabled) return false;
+		UIButtonMessage m = go.GetComponent<UIButtonMessage>();
+		bool sent = m != null && m.enabled && m.Send();
 		UIEventListener l = go.GetComponent<UIEventListener>();
-		if (l == null || l.onClick == null) return false;
+		if (l == null || l.onClick == null) return sent;
 		l.onClick(go);
+		return true;
+	}
+}
+
+// A button's inspector wiring to a public handler: on a click, functionName is sent to target (as SendMessage).
+public class UIButtonMessage : MonoBehaviour
+{
+	public GameObject target;
+	public string functionName;
+
+	internal bool Send()
+	{
+		if (target == null || string.IsNullOrEmpty(functionName)) return false;
+		Engine.Send(target, functionName, gameObject);
 		return true;
 	}
 }

@@ -1,0 +1,327 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>The run (EndlessScene): its jobs from the main menu's start button, and the rules of ActionCtrl and GameLogic.</summary>
+public class RunTests : GameTest
+{
+	static GameObject RunnerObject => GameObject.FindWithTag(TagManager.Runner);
+	static Runner Runner => RunnerObject.GetComponent<Runner>();
+	static float X => RunnerObject.transform.position.x;
+
+	static bool Active(string path)
+	{
+		GameObject go = Engine.FindAny(path);
+		return go != null && go.activeInHierarchy;
+	}
+
+	/// <summary>From the main menu (the daily award claimed) the start button leads through the loader to the run's pre-run shop.</summary>
+	void ToPreRunShop()
+	{
+		LaunchToMainMenu();
+		Type("click UI Root/DailyAward Panel/Board/Button", "wait 1", "click UI Root/Main Panel/Startgame Button", "wait 4");
+		Assert.Equal("EndlessScene", Engine.CurrentScene);
+		Assert.True(Active("UI Root/Kaiju Shop Panel"));
+	}
+
+	void StartRun()
+	{
+		ToPreRunShop();
+		Type("click UI Root/Kaiju Shop Panel/Go Button", "wait 1");
+	}
+
+	/// <summary>A blank monster on the road, ahead of the runner by dx.</summary>
+	static GameObject Monster(float dx)
+	{
+		GameObject m = new GameObject("Monster") { tag = TagManager.Monster };
+		m.AddComponent<BoxCollider>().size = new Vector3(0.2f, 0.3f, 0.2f);
+		m.transform.position = new Vector3(X + dx, 0.15f, 1f);
+		return m;
+	}
+
+	/// <summary>The runner, low on HP, runs into a monster.</summary>
+	void Die()
+	{
+		Runner.lifeHP = 10f;
+		Monster(0.3f);
+		Type("wait 0.5");
+	}
+
+	[Fact]
+	public void PreRunShopSellsExtraHpAndTheStartDashAndGoStartsTheRun()
+	{
+		ToPreRunShop();
+		float x = X, hp = Runner.lifeHP;
+		int lolipops = GameData.LolipopNum;
+		Type("wait 1", "click UI Root/Kaiju Shop Panel/ExtraBloodIcon/Button", "click UI Root/Kaiju Shop Panel/KChongciIcon/Button");
+		Assert.Equal(x, X);
+		Assert.Equal(lolipops - 600, GameData.LolipopNum);
+		Assert.Equal("kaiju_used", Engine.FindAny("UI Root/Kaiju Shop Panel/KChongciIcon/Button").GetComponent<UISprite>().spriteName);
+
+		Type("click UI Root/Kaiju Shop Panel/Go Button", "wait 0.5");
+		Assert.Null(Engine.FindAny("UI Root/Kaiju Shop Panel"));
+		Assert.Equal(hp + 50f, Runner.lifeHP);
+		Assert.Equal(hp + 50f, GameData.MaxLifeHP);
+		Assert.True(Runner.IsStated(RunnerState.Sprint));
+		Type("wait 1");
+		Assert.True(X > x + 2f);
+	}
+
+	[Fact]
+	public void RunnerRunsJumpsOnTheJumpKeyAndAttacksOnTheAttackKey()
+	{
+		StartRun();
+		float x = X, y = RunnerObject.transform.position.y;
+		Type("key RightArrow", "wait 0.1");
+		Assert.True(RunnerObject.transform.position.y > y + 0.2f);
+		Assert.Equal(1, GameData.jumpCountPerGame);
+		Type("wait 1", "key LeftArrow");
+		Assert.Equal("short attack01", RunnerObject.GetComponent<AnimController>().GetAnimationName());
+		Assert.True(X > x + 1.5f);
+		int shown = int.Parse(Engine.FindAny("UI Root/Distance/Score").GetComponent<UILabel>().text.Split(' ')[0]);
+		Assert.InRange(shown, Mathf.RoundToInt(GameData.distancePerGame) * 10 - 10, Mathf.RoundToInt(GameData.distancePerGame) * 10);
+	}
+
+	[Fact]
+	public void TouchesJumpOnTheRightAttackOnTheLeftAndPressTheButtonsUnderThem()
+	{
+		StartRun();
+		Type("tap 1000 300", "wait 0.1");
+		Assert.Equal(1, GameData.jumpCountPerGame);
+		Type("wait 1", "tap 300 300");
+		Assert.Equal("short attack01", RunnerObject.GetComponent<AnimController>().GetAnimationName());
+		Type("tap 1220 420", "tap 1220 270");
+		Assert.Equal(1, GameData.clearUsePerGame);
+		Assert.Equal(1, GameData.xuepingUsePerGame);
+		Assert.Equal(1, GameData.jumpCountPerGame);
+		Type("tap 50 670");
+		Assert.True(Active("UI Root/PausePanel"));
+	}
+
+	[Fact]
+	public void ClearSkillKillsTheMonstersOnScreenThenCoolsDown()
+	{
+		StartRun();
+		GameObject monster = Monster(1.5f);
+		Type("key UpArrow", "wait 0.2");
+		Assert.Equal(1, GameData.clearUsePerGame);
+		Assert.Equal(1, GameData.MonsterNum);
+		Assert.True(Active("UI Root/Jishi Powerup Panel/bianshenNode/gray"));
+		Type("wait 2");
+		Assert.True(monster == null);
+		Monster(1.5f);
+		Type("key UpArrow", "wait 0.2");
+		Assert.Equal(1, GameData.clearUsePerGame);
+		Assert.Equal(1, GameData.MonsterNum);
+	}
+
+	[Fact]
+	public void BloodBottleGivesBackHpForFiveGoldEggsAndIsReadyAgainAfterItsCoolDown()
+	{
+		StartRun();
+		float full = Runner.lifeHP;
+		Monster(0.3f);
+		Type("wait 0.3");
+		Assert.Equal(full - 30f, Runner.lifeHP);
+		int eggs = GameData.GoldEggNum;
+		Type("key DownArrow");
+		Assert.Equal(full, Runner.lifeHP);
+		Assert.Equal(eggs - 5, GameData.GoldEggNum);
+		Assert.Equal(1, GameData.xuepingUsePerGame);
+		Assert.True(Active("UI Root/Jishi Powerup Panel/xuepingNode/gray"));
+		// Slip A11: the end of the bottle's cool-down gave the clear skill its ready look instead. The runner is held
+		// in place while the 10 s cool-down (counted in fixed steps per frame) passes.
+		RunnerObject.rigidbody.isKinematic = true;
+		Type("wait 17");
+		Assert.False(Active("UI Root/Jishi Powerup Panel/xuepingNode/gray"));
+		Assert.True(Active("UI Root/Jishi Powerup Panel/xuepingNode/effect"));
+	}
+
+	[Fact]
+	public void PauseStopsTheRunAndContinueResumesItAfterTheCountDown()
+	{
+		StartRun();
+		Type("key Escape");
+		Assert.True(Active("UI Root/PausePanel"));
+		Assert.Equal(0f, Time.timeScale);
+		float x = X;
+		Type("wait 1");
+		Assert.Equal(x, X);
+		Type("key Return", "wait 1");
+		Assert.False(Active("UI Root/PausePanel"));
+		Assert.True(Active("UI Root/CountDownPanel(Clone)"));
+		Assert.Equal(x, X);
+		Type("wait 3.5");
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Null(Engine.FindAny("UI Root/CountDownPanel(Clone)"));
+		Type("wait 0.5");
+		Assert.True(X > x + 0.5f);
+	}
+
+	[Fact]
+	public void DeathOffersTheReviveWhichStaysUnpaidAndReplayEndsAtTheResult()
+	{
+		StartRun();
+		Die();
+		Assert.True(Runner.IsStated(RunnerState.Dead));
+		Assert.True(Active("UI Root/Reborn Panel"));
+		Assert.Equal(0f, Time.timeScale);
+
+		Type("key Return", "wait 1");
+		Assert.Contains("OnPayFail|107", output.ToString());
+		Assert.True(Active("UI Root/Reborn Panel"));
+		Assert.True(Runner.IsStated(RunnerState.Dead));
+
+		Type("key LeftArrow", "key Return");
+		Assert.Equal(GameLogic.RESULT_SCENE, Engine.CurrentScene);
+	}
+
+	[Fact]
+	public void FirstLaunchPlaysTheTutorialAndReturnsToTheMainMenu()
+	{
+		Launch();
+		Type("wait 2");
+		Assert.Equal("EndlessScene", Engine.CurrentScene);
+		string handOnJumpAgain = null;
+		for (int i = 0; i < 200 && Engine.CurrentScene == "EndlessScene"; i++)
+		{
+			if (Engine.FindAny("UI Root/Tutorial Tip Widget(Clone)") == null)
+			{
+				Type("wait 0.5");
+				continue;
+			}
+			Type("key UpArrow", "key Return");
+			GameObject line = Engine.FindAny("UI Root/Tutorial Tip Widget(Clone)/Bg/Label");
+			if (line != null && line.GetComponent<TypewriterEffect>().fullText == TipConfig.guide_tip[2])
+				handOnJumpAgain = Engine.FindAny("UI Root/ShouzhiWidget/tip").GetComponent<UILabel>().text;
+		}
+		// The card on the double jump shows the hand on the jump key; the last card's clear skill works.
+		Assert.Equal(TipConfig.guide_tip[1], handOnJumpAgain);
+		Assert.Equal(1, GameData.clearUsePerGame);
+		Type("wait 3");
+		Assert.Equal("MainScene", Engine.CurrentScene);
+		Assert.False(GameState.isTutorialMode);
+	}
+
+	// ---- the run's rules ----
+
+	[Fact]
+	public void HitsCostHurtDamageExceptThroughTheBlinkAfterAHitTheShieldOrHurtless()
+	{
+		StartRun();
+		ActionCtrl ctrl = RunnerObject.GetComponent<ActionCtrl>();
+		float full = Runner.lifeHP;
+		Monster(0.3f);
+		Type("wait 0.3");
+		Assert.Equal(full - ctrl.hurtDamage, Runner.lifeHP);
+		Monster(0.3f);
+		Type("wait 0.3");
+		Assert.Equal(full - ctrl.hurtDamage, Runner.lifeHP);
+
+		Type("wait 2");
+		Runner.OnTriggerProtection();
+		Monster(0.3f);
+		Type("wait 0.3");
+		Assert.Equal(full - ctrl.hurtDamage, Runner.lifeHP);
+		Assert.False(Runner.IsStated(RunnerState.Protection));
+
+		Runner.SetupHurtless(5f);
+		Monster(0.3f);
+		Type("wait 0.3");
+		Assert.Equal(full - ctrl.hurtDamage, Runner.lifeHP);
+		Assert.False(Runner.IsStated(RunnerState.Dead));
+	}
+
+	[Fact]
+	public void BloodBottleTakesStockFirstThenGoldEggsAndNeverPassesFullHp()
+	{
+		StartRun();
+		ActionCtrl ctrl = RunnerObject.GetComponent<ActionCtrl>();
+		float full = GameData.MaxLifeHP;
+		int eggs = GameData.GoldEggNum;
+		PlayerConfig.UpdatePowerupItem(PowerupItemAttribute.POWERUP_XUEPING, 1);
+		Runner.lifeHP = full - 10f;
+		ctrl.AddXuePing();
+		Assert.Equal(full, Runner.lifeHP);
+		Assert.Equal(0, PlayerConfig.GetPowerupItem(PowerupItemAttribute.POWERUP_XUEPING).count);
+		Assert.Equal(eggs, GameData.GoldEggNum);
+
+		Runner.lifeHP = 50f;
+		ctrl.AddXuePing();
+		Assert.Equal(50f + GameData.XuepingHP, Runner.lifeHP);
+		Assert.Equal(eggs - 5, GameData.GoldEggNum);
+
+		GameData.GoldEggNum = 4;
+		ctrl.AddXuePing();
+		Assert.Equal(50f + GameData.XuepingHP, Runner.lifeHP);
+		Assert.Equal(4, GameData.GoldEggNum);
+	}
+
+	[Fact]
+	public void ScoreIsGemsAtGoldValuePlusKillsAtMonsterValue()
+	{
+		StartRun();
+		GameData.GemPerGame = 3;
+		GameData.MonsterNum = 2;
+		Type("wait 0.1");
+		Assert.Equal(3 * GameData.GoldValue + 2 * GameData.MonsterValue, GameData.GoldSum);
+		Assert.Equal(((int)GameData.GoldSum).ToString().PadLeft(6, '0'), Engine.FindAny("UI Root/Score Group/Score").GetComponent<UILabel>().text);
+	}
+
+	[Fact]
+	public void PaidReviveBringsTheRunnerBackAt70PercentAndTheRunGoesOn()
+	{
+		StartRun();
+		Die();
+		Assert.True(Active("UI Root/Reborn Panel"));
+		Android.UnityPlayerActivity.PayAnswersPaid = true;
+		Type("key Return", "wait 2");
+		Assert.False(Active("UI Root/Reborn Panel"));
+		Assert.False(Runner.IsStated(RunnerState.Dead));
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(GameData.MaxLifeHP * 0.7f, Runner.lifeHP, 3);
+		Assert.Equal(1, AchievementsConfig.GetAchievement(AchievementsAttribute.ACH_REBORN_TIMES).currentCount);
+		float x = X;
+		Type("wait 1");
+		Assert.True(X > x + 1f);
+	}
+
+	[Fact]
+	public void FreeRebornSkillRevivesOnceThenTheDeathDashSprintsBeforeTheReviveOffer()
+	{
+		ToPreRunShop();
+		Type("click UI Root/Kaiju Shop Panel/SChognciIcon/Button", "click UI Root/Kaiju Shop Panel/Go Button", "wait 1");
+		PlayerConfig.GetCharacter(GameState.iCurrentCharacter).specialSkillType = CharacterSkillType.CA_SKILL_FREEREBORN;
+		Runner runner = Runner;
+		Die();
+		Assert.False(runner.IsStated(RunnerState.Sprint));
+		Type("wait 1.5");
+		Assert.False(Runner.IsStated(RunnerState.Dead));
+		Assert.Equal(GameData.MaxLifeHP * PlayerConfig.GetCharacter(GameState.iCurrentCharacter).curSkillValue, Runner.lifeHP, 3);
+
+		Type("wait 2");
+		Die();
+		Assert.True(Runner.IsStated(RunnerState.Sprint));
+		Assert.False(Active("UI Root/Reborn Panel"));
+		Type("wait 6");
+		Assert.True(Active("UI Root/Reborn Panel"));
+	}
+
+	[Fact]
+	public void ReplayInAnEndlessAdventureLevelWinsItOnceTheFirstStarsMetresAreRun()
+	{
+		// Level 27 started as the level map's button does (InitBtn).
+		LaunchToMainMenu();
+		AdventureLevelData.SetLevel(27, 1);
+		GameState.preloadLevelName = "EndlessScene";
+		Application.LoadLevel("Loading");
+		Type("wait 4", "wait 1");
+		Assert.Equal("EndlessScene", Engine.CurrentScene);
+		Assert.True(X > 1f);
+		Die();
+		Assert.True(Active("UI Root/Reborn Panel"));
+		GameData.distancePerGame = AdventureLevelData.getLevelReqNum(27)[0] / 10;
+		Type("key LeftArrow", "key Return");
+		Assert.Equal("AdvenResultScene", Engine.CurrentScene);
+		Assert.True(GameState.isAdventrueLevelDone);
+	}
+}
