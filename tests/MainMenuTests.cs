@@ -197,13 +197,18 @@ public class MainMenuTests : GameTest
 	}
 
 	[Fact]
-	public void J15_GoldEggsForMoneyGoToBillingAndAnUnpaidAnswerAddsNone()
+	public void J15_GoldEggsForMoneyGoToBillingAnUnpaidAnswerAddsNoneAPaidOneTheirEggs()
 	{
 		MainMenu();
 		Type("click " + Main + "/BottomBar/Shop Button", "click " + Shop + "/Goldegg Tab/Item 1/Buy Button Gold1", "wait 1");
 		Assert.Contains("Shop Panel V2(Clone)|OnPaySuccess|102", output.ToString());
 		Assert.Equal(58, Pref("goldNum"));
 		Assert.Equal("58", Text(Shop + "/TopBar/Goldegg/Num"));
+		// Only a test may make billing answer paid: then the pack's eggs are credited.
+		Android.UnityPlayerActivity.PayAnswersPaid = true;
+		Type("click " + Shop + "/Goldegg Tab/Item 1/Buy Button Gold1", "wait 1");
+		Assert.Equal(58 + 158, Pref("goldNum"));
+		Assert.Equal("216", Text(Shop + "/TopBar/Goldegg/Num"));
 	}
 
 	[Fact]

@@ -56,7 +56,7 @@ public class WorldTests : AdventureTest
 	// ---- the jobs, from the start
 
 	[Fact]
-	public void J41_TheFirstPieceGivesCandyAndTheMagnetAndMonstersThatAreKilledOrHurt()
+	public void J41_TheFirstPieceGivesCandyAndTheMagnetAndMonstersThatHurtOrAreKilled()
 	{
 		StartRun();
 		float full = Runner.lifeHP;
@@ -68,12 +68,14 @@ public class WorldTests : AdventureTest
 		RunTo(6.5f);
 		Assert.Equal(4, GameData.LolipopPerGame);
 		Assert.Equal(4, GameData.GemPerGame);
-		// The first monster is attacked as it comes in reach: killed, no harm.
-		RunTo(8.3f);
+		// The first monster is run into: it hurts, and breaks.
+		RunTo(9.5f);
+		Assert.Equal(full - 30f, Runner.lifeHP);
+		Assert.Equal(0, GameData.MonsterNum);
+		// The second is attacked as it comes in reach: one kill (not two: the first is not counted again), no harm.
+		RunTo(12.3f);
 		Type("key LeftArrow", "wait 0.5");
 		Assert.Equal(1, GameData.MonsterNum);
-		Assert.Equal(full, Runner.lifeHP);
-		// The second is run into: it hurts, and the runner goes on through it.
 		RunTo(13.5f);
 		Assert.Equal(full - 30f, Runner.lifeHP);
 		Assert.Equal(1, GameData.MonsterNum);

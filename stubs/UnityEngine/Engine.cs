@@ -102,6 +102,8 @@ namespace UnityEngine
 				pendingLevel = null;
 				LoadNow(level);
 			}
+			// What the new scene's Awake destroyed is gone before the next frame, as in Unity: it gets no Start.
+			DestroyPending();
 		}
 
 		// Runs frames until that much unscaled time has passed (at least one frame).
