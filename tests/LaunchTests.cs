@@ -28,6 +28,13 @@ public abstract class GameTest : IDisposable
 		Assert.Equal("MainScene", Engine.CurrentScene);
 	}
 
+	protected static string Text(string path) => Engine.FindAny(path).GetComponent<UILabel>().text;
+	protected static string Sprite(string path) => Engine.FindAny(path).GetComponent<UISprite>().spriteName;
+	protected static bool Active(string path) => Engine.FindAny(path)?.activeInHierarchy == true;
+	protected static GameObject RunnerObject => GameObject.FindWithTag(TagManager.Runner);
+	protected static Runner Runner => RunnerObject.GetComponent<Runner>();
+	protected static float X => RunnerObject.transform.position.x;
+
 	protected void Type(params string[] commands)
 	{
 		foreach (string c in commands)

@@ -55,22 +55,6 @@ public abstract class AdventureTest : GameTest
 		Type("wait 3");
 		Assert.Equal("AdvenResultScene", Engine.CurrentScene);
 	}
-
-	protected static bool Active(string path)
-	{
-		GameObject go = Engine.FindAny(path);
-		return go != null && go.activeInHierarchy;
-	}
-
-	protected static string Text(string path)
-	{
-		return Engine.FindAny(path).GetComponent<UILabel>().text;
-	}
-
-	protected static string Sprite(string path)
-	{
-		return Engine.FindAny(path).GetComponent<UISprite>().spriteName;
-	}
 }
 
 public class LevelMapTests : AdventureTest

@@ -26,9 +26,6 @@ public class MainMenuTests : GameTest
 			Type("click " + Award + "/Board/Button", "wait 1");
 	}
 
-	static string Text(string path) => Engine.FindAny(path).GetComponent<UILabel>().text;
-	static string Sprite(string path) => Engine.FindAny(path).GetComponent<UISprite>().spriteName;
-	static bool Shown(string path) => Engine.FindAny(path)?.activeInHierarchy == true;
 	static int Pref(string key) => PlayerPrefs.GetInt(key, -1);
 	static string TipText => Text(Tip + "/Tip Widget/Label");
 
@@ -36,14 +33,14 @@ public class MainMenuTests : GameTest
 	public void J2_TheLoginAwardOfDayOneGivesEightGoldEggs()
 	{
 		MainMenu(false);
-		Assert.True(Shown(Award));
-		Assert.False(Shown(Main));
+		Assert.True(Active(Award));
+		Assert.False(Active(Main));
 		Type("key Return", "wait 1");
 		Assert.Equal(58, Pref("goldNum"));
 		Assert.Equal(1, Pref("0dayaward"));
 		Assert.Equal(1, Pref("achv2_current7"));
-		Assert.False(Shown(Award));
-		Assert.True(Shown(Main));
+		Assert.False(Active(Award));
+		Assert.True(Active(Main));
 	}
 
 	[Fact]
@@ -53,8 +50,8 @@ public class MainMenuTests : GameTest
 		Type("key UpArrow", "key LeftArrow", "key UpArrow", "key Return");
 		Assert.Equal(CharacterAttribute.ID_BOBI, GameState.iCurrentCharacter);
 		Assert.Equal("[b]Lv 1 波比[/b]", Text(Main + "/Character Name"));
-		Assert.True(Shown(Main + "/Lock"));
-		Assert.True(Shown(Main + "/bobi_fx"));
+		Assert.True(Active(Main + "/Lock"));
+		Assert.True(Active(Main + "/bobi_fx"));
 		Assert.Equal("[b]12000[/b]", Text(Main + "/Unlock Button/Price"));
 	}
 
@@ -64,7 +61,7 @@ public class MainMenuTests : GameTest
 		MainMenu();
 		Type("click " + Main + "/CharacterInfo Widget/Bg/Tab");
 		Assert.Equal("main_btn_level_back", Sprite(Main + "/CharacterInfo Widget/Bg/Tab"));
-		Assert.False(Shown(Main + "/CharacterInfo Widget/Bg/Arrow"));
+		Assert.False(Active(Main + "/CharacterInfo Widget/Bg/Arrow"));
 		Assert.Equal("200/200", Text(Main + "/CharacterInfo Widget/Bg/HP Info/Buf"));
 		Assert.Equal("技能：无", Text(Main + "/CharacterInfo Widget/Bg/Special Info/Title"));
 	}
@@ -105,8 +102,8 @@ public class MainMenuTests : GameTest
 		Type("click " + Main + "/Unlock Button");
 		Assert.Equal(8000, Pref("lolipopNum"));
 		Assert.Equal(1, Pref("pc_character2"));
-		Assert.True(Shown(Main + "/Upgrade Button"));
-		Assert.False(Shown(Main + "/Lock"));
+		Assert.True(Active(Main + "/Upgrade Button"));
+		Assert.False(Active(Main + "/Lock"));
 	}
 
 	[Fact]
@@ -147,10 +144,10 @@ public class MainMenuTests : GameTest
 	{
 		MainMenu();
 		Type("click " + Main + "/RightMenu Widget/Libao");
-		Assert.False(Shown(Main));
+		Assert.False(Active(Main));
 		Assert.Equal("装逼角色礼包", Text("UI Root/Libao Panel V2(Clone)/Board/Top/Title"));
 		Type("click UI Root/Libao Panel V2(Clone)/Buy Button", "wait 1");
-		Assert.True(Shown(Main));
+		Assert.True(Active(Main));
 		Assert.Contains("UI Root/Main Panel|OnPayFail|122", output.ToString());
 		Assert.Equal(-1, Pref("libao_" + LibaoAttribute.LIBAO_ZHUANGB));
 		Assert.Equal(-1, Pref("pc_character2"));
@@ -168,7 +165,7 @@ public class MainMenuTests : GameTest
 		Assert.Equal("focus_on", Sprite(Events + "/Dot 2 Group/2"));
 		Type("key UpArrow", "key Return", "wait 0.5");
 		Assert.Null(Engine.FindAny(Events));
-		Assert.True(Shown(Main));
+		Assert.True(Active(Main));
 	}
 
 	[Fact]
@@ -244,8 +241,8 @@ public class MainMenuTests : GameTest
 		Assert.Equal("3000", Text(Gacha + "/TopBar/Lolipop/Num"));
 		Type("wait 2");
 		Assert.Equal(1000, Pref("lolipopNum"));
-		Assert.False(Shown(Gacha));
-		Assert.True(Shown(Reward));
+		Assert.False(Active(Gacha));
+		Assert.True(Active(Reward));
 		Type("key Return", "wait 0.2", "click " + Gacha + "/Lolipop Button");
 		Assert.Equal("您的棒棒糖不足，请到商店购买。", TipText);
 		Type("key Escape", "wait 2");
@@ -265,7 +262,7 @@ public class MainMenuTests : GameTest
 		Type("click " + Reward + "/Button", "wait 0.1");
 		Assert.Equal(2, Pref("pc_powerup" + PowerupItemAttribute.POWERUP_XUEPING));
 		Assert.Null(Engine.FindAny(Reward));
-		Assert.True(Shown(Gacha));
+		Assert.True(Active(Gacha));
 	}
 
 	[Fact]
@@ -274,8 +271,8 @@ public class MainMenuTests : GameTest
 		MainMenu(true, ("pc_pet0", 1), ("pc_pet2", 2));
 		Type("click " + Main + "/BottomBar/Pet Button", "click " + Pets + "/Scroll View/Grid/PetItem_xiaoji_2", "wait 0.1");
 		Assert.Equal(2, Pref("pc_curpet"));
-		Assert.True(Shown(Pets + "/Scroll View/Grid/PetItem_xiaoji_2/Ticker"));
-		Assert.False(Shown(Pets + "/Scroll View/Grid/PetItem_mogu_0/Ticker"));
+		Assert.True(Active(Pets + "/Scroll View/Grid/PetItem_xiaoji_2/Ticker"));
+		Assert.False(Active(Pets + "/Scroll View/Grid/PetItem_mogu_0/Ticker"));
 		Assert.Null(Engine.FindAny(Pets + "/Scroll View/Grid/PetItem_tuzi_1"));
 	}
 
@@ -285,11 +282,11 @@ public class MainMenuTests : GameTest
 		MainMenu();
 		Type("click " + Main + "/BottomBar/Pet Button", "click " + Pets + "/Gallery Button", "click " + Gallery + "/Scroll View/Grid/Pet Gallery Item_5");
 		Assert.Equal("[b]蜗蜗[/b]", Text(Gallery + "/Content/Name"));
-		Assert.True(Shown(Gallery + "/Content/woniu"));
-		Assert.False(Shown(Gallery + "/Content/mogu"));
-		Assert.True(Shown(Gallery + "/Content/Choujiang Button"));
+		Assert.True(Active(Gallery + "/Content/woniu"));
+		Assert.False(Active(Gallery + "/Content/mogu"));
+		Assert.True(Active(Gallery + "/Content/Choujiang Button"));
 		Type("click " + Gallery + "/Content/Choujiang Button");
-		Assert.True(Shown(Gacha));
+		Assert.True(Active(Gacha));
 	}
 
 	[Fact]
@@ -328,7 +325,7 @@ public class MainMenuTests : GameTest
 		MainMenu();
 		Type("click " + Main + "/BottomBar/Task Button", "click " + Tasks + "/Board/TopRightFocus");
 		string row = Tasks + "/Achievement Widget/Scroll View/Grid/achievement item" + AchievementsAttribute.ACH_COLLECT_LOLIPOP;
-		Assert.False(Shown(row + "/Button"));
+		Assert.False(Active(row + "/Button"));
 		Type("click " + Tasks + "/Back Button");
 		BuyLollipops();
 		Type("click " + Main + "/BottomBar/Task Button", "click " + Tasks + "/Board/TopRightFocus", "click " + row + "/Button", "wait 0.1");
@@ -477,13 +474,13 @@ public class MainMenuTests : GameTest
 	{
 		MainMenu();
 		Type("click " + Main + "/BottomBar/Menu Button", "click " + Menu + "/Feedback Button");
-		Assert.True(Shown(Main));
+		Assert.True(Active(Main));
 		Type("click " + Menu + "/About Button");
-		Assert.True(Shown("UI Root/About Panel V2(Clone)"));
-		Assert.False(Shown(Main));
+		Assert.True(Active("UI Root/About Panel V2(Clone)"));
+		Assert.False(Active(Main));
 		Type("click UI Root/About Panel V2(Clone)/Back Button", "wait 0.1", "click " + Menu + "/Help Button");
-		Assert.True(Shown("UI Root/Help Panel V2(Clone)"));
-		Assert.False(Shown(Main));
+		Assert.True(Active("UI Root/Help Panel V2(Clone)"));
+		Assert.False(Active(Main));
 	}
 
 	[Fact]

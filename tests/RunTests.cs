@@ -4,16 +4,6 @@ using Xunit;
 /// <summary>The run (EndlessScene): its jobs from the main menu's start button, and the rules of ActionCtrl and GameLogic.</summary>
 public class RunTests : GameTest
 {
-	static GameObject RunnerObject => GameObject.FindWithTag(TagManager.Runner);
-	static Runner Runner => RunnerObject.GetComponent<Runner>();
-	static float X => RunnerObject.transform.position.x;
-
-	static bool Active(string path)
-	{
-		GameObject go = Engine.FindAny(path);
-		return go != null && go.activeInHierarchy;
-	}
-
 	/// <summary>From the main menu (the daily award claimed) the start button leads through the loader to the run's pre-run shop.</summary>
 	void ToPreRunShop()
 	{

@@ -8,9 +8,6 @@ using Xunit;
 /// monsters, the boss icon), the bosses and the boxes that hurt; the jobs that meet them from the start.</summary>
 public class WorldTests : AdventureTest
 {
-	static GameObject RunnerObject => GameObject.FindWithTag(TagManager.Runner);
-	static Runner Runner => RunnerObject.GetComponent<Runner>();
-	static float X => RunnerObject.transform.position.x;
 
 	void ToPreRunShop()
 	{
