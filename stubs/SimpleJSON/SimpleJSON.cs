@@ -52,10 +52,7 @@ namespace LitJson
             }
         }
 
-        public virtual int AsInt { get { return (int)AsDouble; } }
-        public virtual float AsFloat { get { return (float)AsDouble; } }
         public virtual double AsDouble { get { double v; return double.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out v) ? v : 0; } }
-        public virtual bool AsBool { get { bool v; return bool.TryParse(Value, out v) ? v : !string.IsNullOrEmpty(Value); } }
 
         public static implicit operator string(JSONNode d) { return ReferenceEquals(d, null) ? null : d.Value; }
 

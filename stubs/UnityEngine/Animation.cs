@@ -44,7 +44,6 @@ namespace UnityEngine
 
 		public float speed { get => spd; set { anim?.Tick(); Rebase(); spd = value; } }
 		public float time { get { anim?.Tick(); return Now; } set { anim?.Tick(); t0 = value; stamp = Time.time; } }
-		public float normalizedTime { get => time / length; set => time = value * length; }
 		public bool enabled
 		{
 			get { anim?.Tick(); return on; }

@@ -54,7 +54,6 @@ namespace UnityEngine
 		{
 			Input.BeginFrame();
 			Time.frames++;
-			Time.udt = FrameTime;
 			Time.real += 1.0 / 30;
 			Time.dt = FrameTime * Time.scale;
 			Time.t += Time.scale / 30.0;

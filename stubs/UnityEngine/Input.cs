@@ -11,9 +11,7 @@ namespace UnityEngine
 		internal Vector2 pos;
 		internal TouchPhase ph;
 		public int fingerId => 0;
-		public int tapCount => 1;
 		public Vector2 position => pos;
-		public Vector2 deltaPosition => Vector2.zero;
 		public TouchPhase phase => ph;
 	}
 
@@ -53,8 +51,6 @@ namespace UnityEngine
 			if (index != 0 || touch == 0) throw new ArgumentException("Index out of bounds.");
 			return new Touch { pos = touchPos, ph = touch == 1 ? TouchPhase.Began : TouchPhase.Ended };
 		}
-		public static bool GetMouseButtonDown(int button) => button == 0 && touch == 1;
-		public static bool GetMouseButton(int button) => button == 0 && touch == 1;
 		public static bool GetMouseButtonUp(int button) => button == 0 && touch == 2;
 		public static Vector3 mousePosition => touchPos;
 	}

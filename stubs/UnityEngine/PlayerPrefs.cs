@@ -41,9 +41,7 @@ namespace UnityEngine
 		// Host API (not Unity's): every saved key and its value (int, float or string), for the start's `prefs`.
 		public static IReadOnlyDictionary<string, object> All { get { return new SortedDictionary<string, object>(prefs, System.StringComparer.Ordinal); } }
 
-		public static bool HasKey(string key) { return prefs.ContainsKey(key); }
 		public static void DeleteKey(string key) { if (prefs.Remove(key)) Save(); }
-		public static void DeleteAll() { prefs.Clear(); Save(); }
 
 		public static void Save()
 		{

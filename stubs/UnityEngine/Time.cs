@@ -4,7 +4,7 @@ namespace UnityEngine
 	public static class Time
 	{
 		internal static double t, real;   // summed in double so that n frames give n * FrameTime
-		internal static float dt, udt, fixedDt = 0.02f, scale = 1f;
+		internal static float dt, fixedDt = 0.02f, scale = 1f;
 		internal static int frames;
 		internal static bool inFixed;
 		// Waits (WaitForSeconds, Invoke, Destroy after t) end within this much of their time, against float rounding.
@@ -13,7 +13,7 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			t = real = 0;
-			dt = udt = 0f;
+			dt = 0f;
 			fixedDt = 0.02f;
 			scale = 1f;
 			frames = 0;
@@ -24,7 +24,6 @@ namespace UnityEngine
 		public static float time { get { return (float)t; } }
 		// Scaled frame time (fixedDeltaTime inside FixedUpdate); 0 while timeScale is 0.
 		public static float deltaTime { get { return inFixed ? fixedDt : dt; } }
-		public static float unscaledDeltaTime { get { return udt; } }
 		public static float realtimeSinceStartup { get { return (float)real; } }
 		public static int frameCount { get { return frames; } }
 
