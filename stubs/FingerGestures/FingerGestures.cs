@@ -1,5 +1,4 @@
 // Stand-in for FingerGestures 3.x (William Ravaine): the global touch filter, finger events and the finger-down detector.
-using System.Reflection;
 using UnityEngine;
 
 public class FingerGestures : MonoBehaviour
@@ -31,12 +30,7 @@ public class FingerDownDetector : MonoBehaviour
             if (t.phase != TouchPhase.Began) continue;
             FingerGestures.GlobalTouchFilterDelegate f = FingerGestures.GlobalTouchFilter;
             if (f != null && !f(t.fingerId, t.position)) continue;
-            FingerDownEvent e = new FingerDownEvent { Position = t.position };
-            foreach (MonoBehaviour mb in GetComponents<MonoBehaviour>())
-            {
-                MethodInfo m = mb.GetType().GetMethod(MessageName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { typeof(FingerDownEvent) }, null);
-                if (m != null) m.Invoke(mb, new object[] { e });
-            }
+            Engine.Send(gameObject, MessageName, new FingerDownEvent { Position = t.position });
         }
     }
 }

@@ -83,8 +83,7 @@ public class UICenterOnChild : MonoBehaviour
 	// Moves the scroll view above so that target sits at the view's centre (at once, no spring), then onCenter.
 	public void CenterOn(Transform target)
 	{
-		UIScrollView sv = null;
-		for (Transform p = transform; p != null && sv == null; p = p.parent) sv = p.GetComponent<UIScrollView>();
+		UIScrollView sv = GetComponentInParent<UIScrollView>();
 		if (sv != null && target != null)
 		{
 			Transform t = sv.transform;

@@ -1,6 +1,4 @@
 // Stand-in for SimpleJSON (Bunny83), kept under the namespace LitJson as the game has it: parsing is System.Text.Json's.
-using System.Globalization;
-using System.Linq;
 using System.Text.Json;
 
 namespace LitJson
@@ -14,7 +12,7 @@ namespace LitJson
         }
     }
 
-    // A node of the parsed tree. A missing key or index gives an empty node (Value "", Count 0), as SimpleJSON's lazy nodes do.
+    // A node of the parsed tree. A missing key gives an empty node (Value ""), as SimpleJSON's lazy nodes do.
     public class JSONNode
     {
         readonly JsonElement e;
@@ -23,16 +21,6 @@ namespace LitJson
         public virtual JSONNode this[string aKey]
         {
             get { JsonElement c; return new JSONNode(e.ValueKind == JsonValueKind.Object && e.TryGetProperty(aKey, out c) ? c : default(JsonElement)); }
-        }
-
-        public virtual JSONNode this[int aIndex]
-        {
-            get { return new JSONNode(e.ValueKind == JsonValueKind.Array && aIndex >= 0 && aIndex < e.GetArrayLength() ? e[aIndex] : default(JsonElement)); }
-        }
-
-        public virtual int Count
-        {
-            get { return e.ValueKind == JsonValueKind.Array ? e.GetArrayLength() : e.ValueKind == JsonValueKind.Object ? e.EnumerateObject().Count() : 0; }
         }
 
         // Strings unquoted, numbers and booleans as written, null as "null"; objects, arrays and missing nodes "".
@@ -51,10 +39,6 @@ namespace LitJson
                 }
             }
         }
-
-        public virtual double AsDouble { get { double v; return double.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out v) ? v : 0; } }
-
-        public static implicit operator string(JSONNode d) { return ReferenceEquals(d, null) ? null : d.Value; }
 
         // The node as JSON text (the raw text it was parsed from).
         public override string ToString() { return e.ValueKind == JsonValueKind.Undefined ? "" : e.GetRawText(); }

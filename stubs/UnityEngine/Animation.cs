@@ -44,11 +44,6 @@ namespace UnityEngine
 
 		public float speed { get => spd; set { anim?.Tick(); Rebase(); spd = value; } }
 		public float time { get { anim?.Tick(); return Now; } set { anim?.Tick(); t0 = value; stamp = Time.time; } }
-		public bool enabled
-		{
-			get { anim?.Tick(); return on; }
-			set { anim?.Tick(); if (value && !on) { on = true; stamp = Time.time; stopAt = float.PositiveInfinity; } else if (!value && on) { Rebase(); on = false; } }
-		}
 	}
 
 	public sealed class Animation : Behaviour, IEnumerable
@@ -88,8 +83,7 @@ namespace UnityEngine
 				foreach (AnimationState s in States)
 					if (s.on && s.End <= at) { at = s.End; first = s; }
 				if (first == null) return;
-				first.on = false; first.t0 = 0;
-				if (first.clone) states.Remove(first);
+				Halt(first);
 				if (!states.Any(s => s.on && s.layer == first.layer)) states.FirstOrDefault(s => s.waiting && s.layer == first.layer)?.Start(at);
 			}
 		}
@@ -103,7 +97,6 @@ namespace UnityEngine
 		// The state for a clip on this component; null for an unknown clip.
 		public AnimationState this[string name] { get { Tick(); return Find(name); } }
 
-		public bool isPlaying { get { Tick(); return states.Any(s => s.on); } }
 		public bool IsPlaying(string name) { Tick(); return states.Any(s => s.on && (s.name == name || s.clip.name == name)); }
 
 		// Others on the layer stop at once (Play) or after fadeLength (CrossFade); a clip already playing goes on.
@@ -114,7 +107,7 @@ namespace UnityEngine
 				if (s != st && s.layer == st.layer)
 				{
 					if (s.waiting) states.Remove(s);
-					else if (s.on && fade <= 0) { s.on = false; s.t0 = 0; if (s.clone) states.Remove(s); }
+					else if (s.on && fade <= 0) Halt(s);
 					else if (s.on) s.stopAt = System.Math.Min(s.stopAt, now + fade);
 				}
 			if (st.on) st.stopAt = float.PositiveInfinity; else st.Start(now);
@@ -128,7 +121,6 @@ namespace UnityEngine
 			Switch(st, 0);
 			return true;
 		}
-		public bool Play() => clip != null && Play(clip.name);
 		public void CrossFade(string animation) => CrossFade(animation, 0.3f);
 		public void CrossFade(string animation, float fadeLength)
 		{
@@ -151,10 +143,13 @@ namespace UnityEngine
 			return q;
 		}
 
-		public void Stop()
+		public void Stop() { foreach (AnimationState s in States.ToList()) Halt(s); }
+
+		// A stopped state's clock is back at 0; a queued copy is dropped.
+		void Halt(AnimationState s)
 		{
-			states = States.Where(s => !s.clone).ToList();
-			foreach (AnimationState s in states) { s.on = false; s.t0 = 0; }
+			s.on = false; s.t0 = 0;
+			if (s.clone) states.Remove(s);
 		}
 
 		public IEnumerator GetEnumerator() => States.Where(s => !s.clone).GetEnumerator();

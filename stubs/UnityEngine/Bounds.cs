@@ -7,11 +7,17 @@ namespace UnityEngine
 	{
 		public Vector3 center, extents;
 		public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
-		public Vector3 size { get => extents * 2f; set => extents = value * 0.5f; }
+		public Vector3 size => extents * 2f;
 		public Vector3 min => center - extents;
 		public Vector3 max => center + extents;
 
-		public bool Contains(Vector3 p) { Vector3 a = min, b = max; return p.x >= a.x && p.x <= b.x && p.y >= a.y && p.y <= b.y && p.z >= a.z && p.z <= b.z; }
+		// A box given in t's local space (center, size), scaled by t's lossy scale and moved to its world position;
+		// rotation is ignored.
+		internal static Bounds Local(Transform t, Vector3 center, Vector3 size)
+		{
+			Vector3 s = t.lossyScale, z = Vector3.Scale(size, s);
+			return new Bounds(t.position + Vector3.Scale(center, s), new Vector3(Math.Abs(z.x), Math.Abs(z.y), Math.Abs(z.z)));
+		}
 
 		// Slab test: distance along the ray to where it enters the box (0 when it starts inside).
 		public bool IntersectRay(Ray ray, out float distance)

@@ -13,8 +13,8 @@ namespace UnityEngine
 		public float aspect => (float)Screen.width / Screen.height;
 
 		// The first enabled camera tagged MainCamera on an active object, looked up on each call.
-		public static Camera main => Engine.ActiveComponents<Camera>().FirstOrDefault(c => c.enabled && c.gameObject.tag == "MainCamera");
-		public static Camera[] allCameras => Engine.ActiveComponents<Camera>().Where(c => c.enabled).ToArray();
+		public static Camera main => Engine.ActiveComponents<Camera>().FirstOrDefault(c => c.gameObject.tag == "MainCamera");
+		public static Camera[] allCameras => Engine.ActiveComponents<Camera>().ToArray();
 
 		// Half the view's width and height at distance 1 (perspective) or in world units (orthographic).
 		Vector2 Half()

@@ -7,23 +7,10 @@ namespace UnityEngine
 		public bool isTrigger;
 
 		// The rigidbody on this object or the nearest one above it, as Unity attaches colliders to bodies.
-		public Rigidbody attachedRigidbody
-		{
-			get { for (Transform t = transform; t != null; t = t.parent) { var r = t.GetComponent<Rigidbody>(); if (r != null) return r; } return null; }
-		}
+		public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
 
-		// Local box (center, size) scaled by the lossy scale and moved to the world position; rotation is ignored.
-		public Bounds bounds
-		{
-			get
-			{
-				Vector3 s = transform.lossyScale;
-				Vector3 c = Vector3.zero, z = Vector3.one;
-				if (this is BoxCollider b) { c = b.center; z = b.size; }
-				z = Vector3.Scale(z, s);
-				return new Bounds(transform.position + Vector3.Scale(c, s), new Vector3(Mathf.Abs(z.x), Mathf.Abs(z.y), Mathf.Abs(z.z)));
-			}
-		}
+		// A BoxCollider's box, any other collider a unit box, in world space.
+		public Bounds bounds => this is BoxCollider b ? Bounds.Local(transform, b.center, b.size) : Bounds.Local(transform, Vector3.zero, Vector3.one);
 	}
 
 	public sealed class BoxCollider : Collider

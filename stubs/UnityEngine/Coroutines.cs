@@ -35,11 +35,9 @@ namespace UnityEngine
 	{
 		internal string level;
 		internal float prog;
-		internal bool done;
-		bool allow = true;
-		public bool isDone { get { return done; } }
+		public bool isDone { get { return prog >= 1f; } }
 		public float progress { get { return prog; } }
-		public bool allowSceneActivation { get { return allow; } set { allow = value; } }
+		public bool allowSceneActivation { get; set; } = true;
 	}
 
 	public static partial class Engine

@@ -93,7 +93,6 @@ namespace UnityEngine
 				loads.Remove(op);
 				LoadNow(op.level);
 				op.prog = 1f;
-				op.done = true;
 			}
 			if (pendingLevel != null)
 			{
@@ -126,21 +125,12 @@ namespace UnityEngine
 		public static void SendMessage(string path, string method, string arg)
 		{
 			GameObject g = GameObject.Find(path);
-			if (g == null) { Out.WriteLine("SendMessage: object " + path + " not found!"); return; }
-			bool any = false;
-			foreach (Component c in g.comps.ToArray())
-			{
-				if (!(c is MonoBehaviour) || c.destroyed) continue;
-				MethodInfo m = FindMethod(c.GetType(), method, 1);
-				if (m != null) { any = true; CallMethod(c, m, new object[] { arg }); continue; }
-				m = FindMethod(c.GetType(), method, 0);
-				if (m != null) { any = true; CallMethod(c, m, null); }
-			}
-			if (!any) Out.WriteLine("SendMessage " + method + " has no receiver!");
+			if (g == null) Out.WriteLine("SendMessage: object " + path + " not found!");
+			else if (!Send(g, method, arg)) Out.WriteLine("SendMessage " + method + " has no receiver!");
 		}
 
 		// Components of type T on objects active in the scene (enabled ones, where they have enabled).
-		internal static IEnumerable<T> ActiveComponents<T>()
+		internal static List<T> ActiveComponents<T>()
 		{
 			var r = new List<T>();
 			foreach (GameObject g in SceneObjects(false))
@@ -149,16 +139,20 @@ namespace UnityEngine
 			return r;
 		}
 
-		// A message (trigger/collision) to every MonoBehaviour of go, enabled or not.
-		internal static void Send(GameObject go, string message, object arg)
+		// Unity's SendMessage: the method (taking arg, else no parameter) on every MonoBehaviour of go, enabled or not;
+		// false when none has it.
+		internal static bool Send(GameObject go, string message, object arg)
 		{
+			bool any = false;
 			foreach (Component c in go.comps.ToArray())
 			{
 				if (!(c is MonoBehaviour) || c.destroyed || go.destroyed) continue;
 				MethodInfo m = FindMethod(c.GetType(), message, 1);
 				if (m != null) CallMethod(c, m, new object[] { arg });
 				else if ((m = FindMethod(c.GetType(), message, 0)) != null) CallMethod(c, m, null);
+				any |= m != null;
 			}
+			return any;
 		}
 
 		// The scene's objects (and DontDestroyOnLoad ones), depth first; active ones only unless all.
@@ -185,19 +179,12 @@ namespace UnityEngine
 				return null;
 			}
 			bool rooted = name[0] == '/';
-			string[] parts = name.Substring(rooted ? 1 : 0).Split('/');
+			string[] parts = name.Substring(rooted ? 1 : 0).Split(new[] { '/' }, 2);
 			foreach (GameObject s in rooted ? roots.FindAll(r => all || r.active) : SceneObjects(all))
 			{
 				if (s.objName != parts[0]) continue;
-				GameObject g = s;
-				for (int i = 1; i < parts.Length && g != null; i++)
-				{
-					GameObject next = null;
-					foreach (Transform k in g.transform.kids)
-						if (k.go.objName == parts[i] && (all || k.go.active)) { next = k.go; break; }
-					g = next;
-				}
-				if (g != null) return g;
+				Transform t = parts.Length == 1 ? s.transform : s.transform.Find(parts[1], all);
+				if (t != null) return t.go;
 			}
 			return null;
 		}
@@ -219,23 +206,12 @@ namespace UnityEngine
 				if (c.started && !c.destroyed && c.go.Live && Enabled(c)) Call(c, message);
 		}
 
-		static readonly Dictionary<Type, MemberInfo> enabledMembers = new Dictionary<Type, MemberInfo>();
-
-		// Behaviour.enabled, or the component's own bool enabled (Collider, Renderer); true if it has none.
+		// Behaviour.enabled, or the own enabled of a Collider or Renderer; true for components without one.
 		static bool Enabled(Component c)
 		{
-			Behaviour b = c as Behaviour;
-			if (b != null) return b.en;
-			MemberInfo m;
-			Type t = c.GetType();
-			if (!enabledMembers.TryGetValue(t, out m))
-			{
-				PropertyInfo p = t.GetProperty("enabled", BindingFlags.Public | BindingFlags.Instance);
-				FieldInfo f = t.GetField("enabled", BindingFlags.Public | BindingFlags.Instance);
-				m = p != null && p.PropertyType == typeof(bool) && p.CanRead ? p : f != null && f.FieldType == typeof(bool) ? (MemberInfo)f : null;
-				enabledMembers[t] = m;
-			}
-			return m == null || (bool)(m is PropertyInfo ? ((PropertyInfo)m).GetValue(c) : ((FieldInfo)m).GetValue(c));
+			if (c is Behaviour b) return b.en;
+			if (c is Collider col) return col.enabled;
+			return !(c is Renderer r) || r.enabled;
 		}
 
 		// Activation changed for go (was: live before): OnEnable/Awake or OnDisable down the tree.

@@ -13,7 +13,6 @@ namespace UnityEngine
 		internal bool dying;   // being destroyed now
 		string tg = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
 
 		// A new empty object at the root of the current scene.
 		public GameObject(string name) : this(name, true) { }

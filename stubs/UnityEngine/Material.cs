@@ -21,6 +21,5 @@ namespace UnityEngine
 		public bool HasProperty(string propertyName) => propertyName == "_Color" || propertyName == "_MainTex" || colors.ContainsKey(propertyName);
 		public Color GetColor(string propertyName) => colors.TryGetValue(propertyName, out Color c) ? c : propertyName == "_Color" ? Color.white : Color.clear;
 		public void SetColor(string propertyName, Color color) => colors[propertyName] = color;
-		public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
 	}
 }

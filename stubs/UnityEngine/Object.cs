@@ -35,12 +35,8 @@ namespace UnityEngine
 		public static bool operator !=(Object x, Object y) { return !Same(x, y); }
 		public static implicit operator bool(Object exists) { return !Same(exists, null); }
 
-		public override bool Equals(object other)
-		{
-			Object o = other as Object;
-			if (o == null && other != null && !(other is Object)) return false;
-			return Same(this, o);
-		}
+		// As ==; anything that is not an Object is unequal.
+		public override bool Equals(object other) { return (other == null || other is Object) && Same(this, other as Object); }
 
 		public override int GetHashCode() { return id; }
 

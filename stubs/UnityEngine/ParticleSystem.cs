@@ -15,25 +15,18 @@ namespace UnityEngine
 		void OnDisable() => stopped = true;
 
 		bool Alive() => !stopped && (loop || Time.time < since + duration);
-		public bool isPlaying => Alive();
 
-		public bool IsAlive() => IsAlive(true);
-		public bool IsAlive(bool withChildren)
+		// This system or one below it.
+		public bool IsAlive()
 		{
-			if (!withChildren) return Alive();
-			foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>()) if (p.Alive()) return true;
+			foreach (ParticleSystem p in Systems(true)) if (p.Alive()) return true;
 			return false;
 		}
 
-		// Starts (or restarts a finished) emission; one that is playing goes on.
-		public void Play() => Play(true);
-		public void Play(bool withChildren) { foreach (ParticleSystem p in Systems(withChildren)) if (!p.Alive()) { p.since = Time.time; p.stopped = false; } }
-		public void Stop() => Stop(true);
-		public void Stop(bool withChildren) { foreach (ParticleSystem p in Systems(withChildren)) p.stopped = true; }
+		// Starts (or restarts a finished) emission, children too; one that is playing goes on.
+		public void Play() { foreach (ParticleSystem p in Systems(true)) if (!p.Alive()) { p.since = Time.time; p.stopped = false; } }
 
 		// Moves the clock t seconds on (from the start when restart is true or it was stopped).
-		public void Simulate(float t) => Simulate(t, true, true);
-		public void Simulate(float t, bool withChildren) => Simulate(t, withChildren, true);
 		public void Simulate(float t, bool withChildren, bool restart)
 		{
 			foreach (ParticleSystem p in Systems(withChildren))

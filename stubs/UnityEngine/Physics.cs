@@ -18,7 +18,7 @@ namespace UnityEngine
 		static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
 		static Physics() { Engine.OnReset += () => contacts = new HashSet<(Collider, Collider)>(); }
 
-		static List<Collider> Live() => Engine.ActiveComponents<Collider>().Where(c => c.enabled).ToList();
+		static List<Collider> Live() => Engine.ActiveComponents<Collider>();
 
 		// Nearest box the ray enters (triggers too, as in Unity 4), skipping the Ignore Raycast layer.
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance = Mathf.Infinity)
@@ -38,7 +38,7 @@ namespace UnityEngine
 		internal static void Step(float dt)
 		{
 			List<Collider> all = Live();
-			foreach (Rigidbody rb in Engine.ActiveComponents<Rigidbody>().ToList())
+			foreach (Rigidbody rb in Engine.ActiveComponents<Rigidbody>())
 			{
 				if (rb.isKinematic) continue;
 				Vector3 v = rb.velocity;

@@ -34,9 +34,11 @@ namespace UnityEngine
 		public static void SetFloat(string key, float value) { prefs[key] = value; Save(); }
 		public static void SetString(string key, string value) { prefs[key] = value ?? ""; Save(); }
 
-		public static int GetInt(string key, int defaultValue = 0) { object v; return prefs.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
-		public static float GetFloat(string key, float defaultValue = 0f) { object v; return prefs.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
-		public static string GetString(string key, string defaultValue = "") { object v; return prefs.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
+		public static int GetInt(string key, int defaultValue = 0) { return Get(key, defaultValue); }
+		public static float GetFloat(string key, float defaultValue = 0f) { return Get(key, defaultValue); }
+		public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
+		// The saved value when it has that type, else the default.
+		static T Get<T>(string key, T defaultValue) { object v; return prefs.TryGetValue(key, out v) && v is T ? (T)v : defaultValue; }
 
 		// Host API (not Unity's): every saved key and its value (int, float or string), for the start's `prefs`.
 		public static IReadOnlyDictionary<string, object> All { get { return new SortedDictionary<string, object>(prefs, System.StringComparer.Ordinal); } }

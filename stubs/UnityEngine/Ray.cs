@@ -14,7 +14,5 @@ namespace UnityEngine
 		public Vector3 point;
 		public float distance;
 		public Collider collider { get; internal set; }
-		public Transform transform => collider != null ? collider.transform : null;
-		public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
 	}
 }

@@ -15,14 +15,7 @@ namespace UnityEngine
 			set => shared = value;
 		}
 
-		// No mesh: a unit box scaled by the lossy scale, at the world position.
-		public Bounds bounds
-		{
-			get
-			{
-				Vector3 s = transform.lossyScale;
-				return new Bounds(transform.position, new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z)));
-			}
-		}
+		// No mesh: a unit box in world space.
+		public Bounds bounds => Bounds.Local(transform, Vector3.zero, Vector3.one);
 	}
 }

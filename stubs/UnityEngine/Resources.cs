@@ -57,7 +57,7 @@ namespace UnityEngine
 
 		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 
-		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { prog = 1f, done = true }; }
+		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { prog = 1f }; }
 
 		static string Locate(string path)
 		{

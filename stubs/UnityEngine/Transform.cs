@@ -28,7 +28,7 @@ namespace UnityEngine
 		public Quaternion rotation
 		{
 			get { return par == null ? lr : par.rotation * lr; }
-			set { lr = par == null ? value : Inverse(par.rotation) * value; }
+			set { lr = par == null ? value : Quaternion.Inverse(par.rotation) * value; }
 		}
 
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
@@ -38,36 +38,30 @@ namespace UnityEngine
 			get
 			{
 				Vector3 s = ls;
-				for (Transform p = par; p != null; p = p.par) s = Mul(s, p.ls);
+				for (Transform p = par; p != null; p = p.par) s = Vector3.Scale(s, p.ls);
 				return s;
 			}
 		}
 
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
-			Vector3 v = lr * Mul(ls, p) + lp;
+			Vector3 v = lr * Vector3.Scale(ls, p) + lp;
 			return par == null ? v : par.TransformPoint(v);
 		}
 
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
-			Vector3 v = Inverse(lr) * ((par == null ? p : par.InverseTransformPoint(p)) - lp);
-			return new Vector3(Div(v.x, ls.x), Div(v.y, ls.y), Div(v.z, ls.z));
+			return Div(Quaternion.Inverse(lr) * ((par == null ? p : par.InverseTransformPoint(p)) - lp), ls);
 		}
 
-
-		static Vector3 Mul(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
+		// Component-wise a / b, 0 where b is 0.
+		static Vector3 Div(Vector3 a, Vector3 b) { return new Vector3(Div(a.x, b.x), Div(a.y, b.y), Div(a.z, b.z)); }
 		static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
-		static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
 
 		// Unity 4: setting the parent keeps the world position, rotation and scale.
 		public Transform parent { get { return par; } set { SetParent(value, true); } }
 
-		public void SetParent(Transform p) { SetParent(p, true); }
 
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
@@ -84,7 +78,7 @@ namespace UnityEngine
 				position = wp;
 				rotation = wr;
 				Vector3 ps = p == null ? Vector3.one : p.lossyScale;
-				ls = new Vector3(Div(ws.x, ps.x), Div(ws.y, ps.y), Div(ws.z, ps.z));
+				ls = Div(ws, ps);
 			}
 			Engine.Changed(go, was);
 		}
@@ -94,13 +88,16 @@ namespace UnityEngine
 		public Transform GetChild(int index) { return kids[index]; }
 
 		// A child by name or a relative path "a/b/c"; inactive children too; null if missing.
-		public Transform Find(string name)
+		public Transform Find(string name) { return Find(name, true); }
+
+		// The same, through active children only unless all.
+		internal Transform Find(string name, bool all)
 		{
 			Transform t = this;
 			foreach (string part in name.Split('/'))
 			{
 				Transform next = null;
-				foreach (Transform k in t.kids) if (k.go.objName == part) { next = k; break; }
+				foreach (Transform k in t.kids) if (k.go.objName == part && (all || k.go.active)) { next = k; break; }
 				if (next == null) return null;
 				t = next;
 			}
@@ -127,6 +124,5 @@ namespace UnityEngine
 			if (d.x != 0f || d.y != 0f || d.z != 0f) rotation = Quaternion.LookRotation(d);
 		}
 
-		public void LookAt(Transform target) { LookAt(target.position); }
 	}
 }

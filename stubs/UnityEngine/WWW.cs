@@ -7,7 +7,6 @@ namespace UnityEngine
 	{
 		public string url { get; private set; }
 		public bool isDone => true;
-		public float progress => 1f;
 		public string error { get; private set; }
 		public AssetBundle assetBundle => null;
 

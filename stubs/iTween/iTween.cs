@@ -1,7 +1,6 @@
 // Stand-in for iTween (Pixelplacement): MoveTo/ValueTo/Stop as a component on the moved object, ticking in Update.
 using System;
 using System.Collections;
-using System.Reflection;
 using UnityEngine;
 
 public class iTween : MonoBehaviour
@@ -14,7 +13,7 @@ public class iTween : MonoBehaviour
     float time = 1f, delay, elapsed;
     EaseType ease = EaseType.easeOutExpo;
     LoopType loop = LoopType.none;
-    bool started, stopped, local;
+    bool begun, stopped, local;
     Vector3 from, to;
 
     public static Hashtable Hash(params object[] args)
@@ -42,17 +41,20 @@ public class iTween : MonoBehaviour
         t.args = a; t.kind = kind;
         if (a.Contains("time")) t.time = (float)a["time"];
         if (a.Contains("delay")) t.delay = (float)a["delay"];
-        if (a.Contains("easetype")) t.ease = a["easetype"] is EaseType ? (EaseType)a["easetype"] : (EaseType)Enum.Parse(typeof(EaseType), a["easetype"].ToString(), true);
-        if (a.Contains("looptype")) t.loop = a["looptype"] is LoopType ? (LoopType)a["looptype"] : (LoopType)Enum.Parse(typeof(LoopType), a["looptype"].ToString(), true);
+        if (a.Contains("easetype")) t.ease = Named<EaseType>(a["easetype"]);
+        if (a.Contains("looptype")) t.loop = Named<LoopType>(a["looptype"]);
         t.local = a.Contains("islocal") && (bool)a["islocal"];
     }
+
+    // An enum argument, given as the value or by its name (any case).
+    static T Named<T>(object v) where T : struct, Enum { return v is T e ? e : (T)Enum.Parse(typeof(T), v.ToString(), true); }
 
     void Update()
     {
         if (stopped) return;
         elapsed += Time.deltaTime;
         if (elapsed < delay) return;
-        if (!started) Begin();
+        if (!begun) Begin();
         float p = time > 0 ? (elapsed - delay) / time : 1;
         bool end = loop == LoopType.none && p >= 1;
         if (end) p = 1;
@@ -69,7 +71,7 @@ public class iTween : MonoBehaviour
     // Targets are taken when the tween starts, after its delay.
     void Begin()
     {
-        started = true;
+        begun = true;
         if (kind == "value") { from = new Vector3((float)args["from"], 0, 0); to = new Vector3((float)args["to"], 0, 0); }
         else
         {
@@ -95,21 +97,10 @@ public class iTween : MonoBehaviour
 
     void Dispose() { stopped = true; Destroy(this); }
 
-    // Unity's SendMessage: the named method on every MonoBehaviour of the target object, with the params if it takes one.
+    // Unity's SendMessage of the callback named in args, with its params, to its target object (this one by default).
     void Call(string cb)
     {
         string name = args[cb] as string;
-        if (name == null) return;
-        GameObject go = args[cb + "target"] as GameObject ?? gameObject;
-        object arg = args[cb + "params"];
-        foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
-            for (Type t = mb.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-            {
-                MethodInfo m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (m == null) continue;
-                ParameterInfo[] ps = m.GetParameters();
-                if (ps.Length < 2) m.Invoke(mb, ps.Length == 0 ? null : new[] { arg });
-                break;
-            }
+        if (name != null) Engine.Send(args[cb + "target"] as GameObject ?? gameObject, name, args[cb + "params"]);
     }
 }
