@@ -158,10 +158,14 @@ public class Player
 				if (arg.Length == 0)
 					foreach (GameObject root in Engine.Roots)
 						Tree(root.transform, "");
-				else if (Engine.FindAny(arg) == null)
-					Print("no object " + arg);
 				else
-					Tree(Engine.FindAny(arg).transform, "");
+				{
+					GameObject top = Engine.FindAny(arg);
+					if (top == null)
+						Print("no object " + arg);
+					else
+						Tree(top.transform, "");
+				}
 				break;
 			case "prefs":
 				foreach (var kv in PlayerPrefs.All.OrderBy(k => k.Key, StringComparer.Ordinal))

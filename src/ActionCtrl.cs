@@ -31,7 +31,6 @@ public class ActionCtrl : MonoBehaviour {
     private bool bFailed;
     private bool bSprintOver;
     private bool bGrounded;
-    private bool bSprinting;
     private bool bFree;
     private int jumpCount;
     private int maxJumps = 2;
@@ -123,7 +122,6 @@ public class ActionCtrl : MonoBehaviour {
             return;
         }
         bool sprint = runner.IsStated(RunnerState.Sprint);
-        bSprinting = sprint;
         // A sprint flies level and a glide sinks at glideSpeed: no gravity while they last.
         bool free = sprint || actionState == ActionState.Fly;
         if (free != bFree) {
@@ -287,7 +285,7 @@ public class ActionCtrl : MonoBehaviour {
         if (gui != null) {
             gui.ChangeJumpBtnState(true);
         }
-        if (!CanInput() || bSprinting || jumpCount >= maxJumps) {
+        if (!CanInput() || runner.IsStated(RunnerState.Sprint) || jumpCount >= maxJumps) {
             return;
         }
         if (actionState == ActionState.Fly) {
@@ -338,7 +336,7 @@ public class ActionCtrl : MonoBehaviour {
             return;
         }
         GameEventManager.TriggerAttack(attackState);
-        bool glide = !bGrounded && !bSprinting && actionState != ActionState.Fly && attackState != AttackState.BossRange && runner.strength > 0f;
+        bool glide = !bGrounded && !runner.IsStated(RunnerState.Sprint) && actionState != ActionState.Fly && attackState != AttackState.BossRange && runner.strength > 0f;
         if (glide) {
             actionState = ActionState.Fly;
             GameEventManager.TriggerFlyMode();

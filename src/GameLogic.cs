@@ -173,9 +173,9 @@ public class GameLogic : MonoBehaviour {
         Leave();
         GameEventManager.TriggerGameOver();
         if (GameState.isAdventureMode) {
-            // A level scored like an endless run is won once the metres shown (GameGUI) reach its first star's mark.
+            // A level scored like an endless run is won once its first star is reached.
             GameState.isAdventrueLevelDone = GameState.isEndlessInAdventrue
-                && Mathf.RoundToInt(GameData.distancePerGame) * 10 >= AdventureLevelData.getLevelReqNum(AdventureLevelData.iCurrentLevel)[0];
+                && AdventureLevelData.GetEndlessAdventureStar(AdventureLevelData.iCurrentLevel) > 0;
             Application.LoadLevel("AdvenResultScene");
         }
         else {

@@ -28,6 +28,27 @@ public abstract class GameTest : IDisposable
 		Assert.Equal("MainScene", Engine.CurrentScene);
 	}
 
+	/// <summary>The main menu reached, then a save changed as earlier play that day would have left it, then a
+	/// launch to the main menu again (no daily-award panel in the way then).</summary>
+	protected void LaunchToMainMenu(Action save)
+	{
+		LaunchToMainMenu();
+		save();
+		Launch();
+		Type("wait 3");
+		Assert.Equal("MainScene", Engine.CurrentScene);
+	}
+
+	/// <summary>From the main menu (the daily award claimed) the start button leads through the loader to the run's
+	/// pre-run shop.</summary>
+	protected void ToPreRunShop()
+	{
+		LaunchToMainMenu();
+		Type("click UI Root/DailyAward Panel/Board/Button", "wait 1", "click UI Root/Main Panel/Startgame Button", "wait 4");
+		Assert.Equal("EndlessScene", Engine.CurrentScene);
+		Assert.True(Active("UI Root/Kaiju Shop Panel"));
+	}
+
 	protected static string Text(string path) => Engine.FindAny(path).GetComponent<UILabel>().text;
 	protected static string Sprite(string path) => Engine.FindAny(path).GetComponent<UISprite>().spriteName;
 	protected static bool Active(string path) => Engine.FindAny(path)?.activeInHierarchy == true;

@@ -1,21 +1,9 @@
-using System;
 using UnityEngine;
 using Xunit;
 
 /// <summary>The way to the level map and into a level, for the map's tests and the adventure result's.</summary>
 public abstract class AdventureTest : GameTest
 {
-	/// <summary>The main menu reached, then a save changed as earlier play that day would have left it, then a
-	/// launch to the main menu again.</summary>
-	protected void LaunchToMainMenu(Action save)
-	{
-		LaunchToMainMenu();
-		save();
-		Launch();
-		Type("wait 3");
-		Assert.Equal("MainScene", Engine.CurrentScene);
-	}
-
 	/// <summary>The main menu's adventure button (a day's first visit shows the daily award over the menu: the D-pad
 	/// centre claims it first).</summary>
 	protected void ClickAdventure()

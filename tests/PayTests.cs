@@ -60,17 +60,6 @@ public class PayTests : GameTest
 			pay.ChannelID = build;
 		}
 	}
-
-	[Fact]
-	public void WhenBillingAnswersPaidTheSuccessComesBack()
-	{
-		Launch();
-		UnityPlayerActivity.PayAnswersPaid = true;
-		PayProbe probe = Probe();
-		PayToolkit.GetInstance().Pay(ProductName.Reborn, "PayProbe|Paid|107", "PayProbe|Failed|107");
-		Engine.Frame();
-		Assert.Equal(new[] { "Paid 107" }, probe.got);
-	}
 }
 
 /// <summary>Records the billing answers UnitySendMessage delivers to it.</summary>

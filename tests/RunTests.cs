@@ -4,15 +4,6 @@ using Xunit;
 /// <summary>The run (EndlessScene): its jobs from the main menu's start button, and the rules of ActionCtrl and GameLogic.</summary>
 public class RunTests : GameTest
 {
-	/// <summary>From the main menu (the daily award claimed) the start button leads through the loader to the run's pre-run shop.</summary>
-	void ToPreRunShop()
-	{
-		LaunchToMainMenu();
-		Type("click UI Root/DailyAward Panel/Board/Button", "wait 1", "click UI Root/Main Panel/Startgame Button", "wait 4");
-		Assert.Equal("EndlessScene", Engine.CurrentScene);
-		Assert.True(Active("UI Root/Kaiju Shop Panel"));
-	}
-
 	void StartRun()
 	{
 		ToPreRunShop();
@@ -45,7 +36,7 @@ public class RunTests : GameTest
 		Type("wait 1", "click UI Root/Kaiju Shop Panel/ExtraBloodIcon/Button", "click UI Root/Kaiju Shop Panel/KChongciIcon/Button");
 		Assert.Equal(x, X);
 		Assert.Equal(lolipops - 600, GameData.LolipopNum);
-		Assert.Equal("kaiju_used", Engine.FindAny("UI Root/Kaiju Shop Panel/KChongciIcon/Button").GetComponent<UISprite>().spriteName);
+		Assert.Equal("kaiju_used", Sprite("UI Root/Kaiju Shop Panel/KChongciIcon/Button"));
 
 		Type("click UI Root/Kaiju Shop Panel/Go Button", "wait 0.5");
 		Assert.Null(Engine.FindAny("UI Root/Kaiju Shop Panel"));
@@ -67,7 +58,7 @@ public class RunTests : GameTest
 		Type("wait 1", "key LeftArrow");
 		Assert.Equal("short attack01", RunnerObject.GetComponent<AnimController>().GetAnimationName());
 		Assert.True(X > x + 1.5f);
-		int shown = int.Parse(Engine.FindAny("UI Root/Distance/Score").GetComponent<UILabel>().text.Split(' ')[0]);
+		int shown = int.Parse(Text("UI Root/Distance/Score").Split(' ')[0]);
 		Assert.InRange(shown, Mathf.RoundToInt(GameData.distancePerGame) * 10 - 10, Mathf.RoundToInt(GameData.distancePerGame) * 10);
 	}
 
@@ -182,7 +173,7 @@ public class RunTests : GameTest
 			Type("key UpArrow", "key Return");
 			GameObject line = Engine.FindAny("UI Root/Tutorial Tip Widget(Clone)/Bg/Label");
 			if (line != null && line.GetComponent<TypewriterEffect>().fullText == TipConfig.guide_tip[2])
-				handOnJumpAgain = Engine.FindAny("UI Root/ShouzhiWidget/tip").GetComponent<UILabel>().text;
+				handOnJumpAgain = Text("UI Root/ShouzhiWidget/tip");
 		}
 		// The card on the double jump shows the hand on the jump key; the last card's clear skill works.
 		Assert.Equal(TipConfig.guide_tip[1], handOnJumpAgain);
@@ -254,7 +245,7 @@ public class RunTests : GameTest
 		GameData.MonsterNum = 2;
 		Type("wait 0.1");
 		Assert.Equal(3 * GameData.GoldValue + 2 * GameData.MonsterValue, GameData.GoldSum);
-		Assert.Equal(((int)GameData.GoldSum).ToString().PadLeft(6, '0'), Engine.FindAny("UI Root/Score Group/Score").GetComponent<UILabel>().text);
+		Assert.Equal(((int)GameData.GoldSum).ToString().PadLeft(6, '0'), Text("UI Root/Score Group/Score"));
 	}
 
 	[Fact]

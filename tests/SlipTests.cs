@@ -7,18 +7,6 @@ public class SlipTests : GameTest
 {
 	const string Menu = "UI Root/Main Panel";
 
-	/// <summary>The main menu of a later launch the same day: no daily-award panel in the way, and the daily
-	/// tasks loaded from their stored ids.</summary>
-	void LaterMainMenu(string dailyTaskIds = null)
-	{
-		LaunchToMainMenu();
-		if (dailyTaskIds != null)
-			PlayerPrefs.SetString("dtcv2_ids", dailyTaskIds);
-		Launch();
-		Type("wait 3");
-		Assert.Equal("MainScene", Engine.CurrentScene);
-	}
-
 	// Achievements (A2, A3)
 	[Fact]
 	public void AClaimedTierSurvivesARelaunchAndAFullyClaimedAchievementIsNeverDue()
@@ -72,7 +60,7 @@ public class SlipTests : GameTest
 	[Fact]
 	public void OneClickClaimsTheDailyTasksBesideAnAchievementAndPaysTheirActiveness()
 	{
-		LaterMainMenu();
+		LaunchToMainMenu(() => { });
 		DailyTaskAttribute t = DailyTaskConfig.GetDailyTask(DailyTaskConfig.GetDailyTaskIDs()[0]);
 		t.currentCount = t.totalCount;
 		AchievementsAttribute a = AchievementsConfig.GetAchievement(AchievementsAttribute.ACH_KILL_MONSTER);
@@ -92,7 +80,7 @@ public class SlipTests : GameTest
 	[Fact]
 	public void ALollipopUnlockCountsTheLollipopsSpentForTheDailyTask()
 	{
-		LaterMainMenu("0,1,6,10,15,16");	// DT_CONSUME_1000_LOLIPOP among them
+		LaunchToMainMenu(() => PlayerPrefs.SetString("dtcv2_ids", "0,1,6,10,15,16"));	// DT_CONSUME_1000_LOLIPOP among them
 		GameData.LolipopNum = 20000;
 		// Focus the right arrow, move to Bobi, unlock him.
 		Type("key UpArrow", "key LeftArrow", "key UpArrow", "key Return", "click " + Menu + "/Unlock Button");
@@ -107,7 +95,7 @@ public class SlipTests : GameTest
 	[Fact]
 	public void ExpPastTheLevelsThresholdRaisesTheUserLevelByOneEachTime()
 	{
-		LaterMainMenu();
+		LaunchToMainMenu(() => { });
 		Assert.Equal(1, PlayerConfig.iUserLevel);
 		ClaimExp(GameData.userlevelExpNeed[0] + 1);
 		Assert.Equal(2, PlayerConfig.iUserLevel);

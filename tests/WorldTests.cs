@@ -8,14 +8,6 @@ using Xunit;
 /// monsters, the boss icon), the bosses and the boxes that hurt; the jobs that meet them from the start.</summary>
 public class WorldTests : AdventureTest
 {
-
-	void ToPreRunShop()
-	{
-		LaunchToMainMenu();
-		Type("click UI Root/DailyAward Panel/Board/Button", "wait 1", "click UI Root/Main Panel/Startgame Button", "wait 4");
-		Assert.Equal("EndlessScene", Engine.CurrentScene);
-	}
-
 	void StartRun()
 	{
 		ToPreRunShop();
@@ -150,7 +142,6 @@ public class WorldTests : AdventureTest
 		LaunchToMainMenu();
 		OpenMap();
 		StartChosenLevel();
-		Assert.Equal("EndlessScene", Engine.CurrentScene);
 		Assert.True(GameState.isAdventureMode);
 		Type("wait 3");
 		Assert.Equal("Ditch", GameState.strDieCause);
