@@ -78,11 +78,17 @@ public class ResultTests : AdventureTest
 	{
 		LaunchToMainMenu();
 		EndRun();
-		Type("key Return");
+		ShopOpensOverAndBackReturnsTo("UI Root/Content", Type);
+	}
+
+	/// <summary>The centre key opens the shop in place of the result panel; Escape in the shop brings the panel back.</summary>
+	internal static void ShopOpensOverAndBackReturnsTo(string panel, System.Action<string[]> type)
+	{
+		type(new[] { "key Return" });
 		Assert.True(Active("UI Root/Shop Panel V2(Clone)"));
-		Assert.False(Active("UI Root/Content"));
-		Type("key Escape");
-		Assert.True(Active("UI Root/Content"));
+		Assert.False(Active(panel));
+		type(new[] { "key Escape" });
+		Assert.True(Active(panel));
 		Assert.False(Active("UI Root/Shop Panel V2(Clone)"));
 	}
 }
@@ -174,12 +180,7 @@ public class AdventureResultTests : AdventureTest
 	public void J56_AFailedLevelsUpgradeOpensTheShopAndItsBackReturns()
 	{
 		FailLevelOne();
-		Type("key Return");
-		Assert.True(Active("UI Root/Shop Panel V2(Clone)"));
-		Assert.False(Active("UI Root/Fail Panel"));
-		Type("key Escape");
-		Assert.True(Active("UI Root/Fail Panel"));
-		Assert.False(Active("UI Root/Shop Panel V2(Clone)"));
+		ResultTests.ShopOpensOverAndBackReturnsTo("UI Root/Fail Panel", Type);
 	}
 
 	[Fact]
