@@ -115,8 +115,18 @@ public class Player
 				GameObject go = Engine.FindAny(arg);
 				if (go == null)
 					Print("no object " + arg);
-				else if (!UIEventListener.Click(go))
-					Print(arg + " does not take a click now");
+				else
+				{
+					try
+					{
+						if (!UIEventListener.Click(go))
+							Print(arg + " does not take a click now");
+					}
+					catch (Exception e)
+					{
+						Engine.PrintException(e);
+					}
+				}
 				Engine.Frame();
 				break;
 			case "key":

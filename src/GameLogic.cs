@@ -150,11 +150,6 @@ public class GameLogic : MonoBehaviour {
 
     public void OnRebornBtnClick() {
         SoundManager.PlaySfxClickButton();
-        // Test builds revive free, as they unlock the Wuling form free (GameGUI.OnShapeShiftBtnClick).
-        if (AnyPaySDK.PayToolkit.GetInstance().test_pay) {
-            OnRebornPaySucess();
-            return;
-        }
         // GameGUI.OnPaySuccess answers "107" with OnRebornPaySucess; a failure leaves the offer open.
         AnyPaySDK.PayToolkit.GetInstance().Pay(AnyPaySDK.ProductName.Reborn, "GameGUI|OnPaySuccess|107", "GameGUI|OnPayFail|107");
     }

@@ -140,7 +140,7 @@ public class Runner : MonoBehaviour {
     public bool IsStated(RunnerState value)
     {
         int newRunnerState = (int)value;
-        // RunnerState values run 0..15, so each fits a distinct bit of the int mask.
+        // RunnerState values run 0..20, so each fits a distinct bit of the int mask.
         return (_state & (1 << newRunnerState)) >0 ;
     }
 

@@ -4,7 +4,7 @@ using Android;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Purchases through PayToolkit (issue 7): the channel's billing call, and the answer sent back the next
+/// <summary>Purchases through PayToolkit: the channel's billing call, and the answer sent back the next
 /// frame to the object the callback string names (here a PayProbe that records it).</summary>
 public class PayTests : GameTest
 {

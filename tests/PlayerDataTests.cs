@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules the state classes hold (issue 6). A second Launch() on the same data folder reloads
+/// <summary>The rules the state classes hold. A second Launch() on the same data folder reloads
 /// everything through SplashScene, as a restart of the game does. The timers run in the main menu, which leaves
 /// Time.timeScale alone after its start (the tutorial run the first launch goes to sets it).</summary>
 public class PlayerDataTests : GameTest

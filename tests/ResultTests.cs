@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The endless run's result screen (ResultUI in GameLogic.RESULT_SCENE), J50-J52 and slips A7-A10.</summary>
+/// <summary>The endless run's result screen (ResultUI in GameLogic.RESULT_SCENE), J50-J52.</summary>
 public class ResultTests : AdventureTest
 {
 	/// <summary>The run's end as GameLogic leaves it, for the run (EndlessScene) cannot be played to its end yet:
@@ -42,7 +42,7 @@ public class ResultTests : AdventureTest
 	}
 
 	[Fact]
-	public void J50_SlipsA7ToA10_TheRunCreditsTasksAndAchievementsWithWhatItDid()
+	public void J50_TheRunCreditsTasksAndAchievementsWithWhatItDid()
 	{
 		// A day with the pet task (0), the power-up task (3) and the 45 minutes task (18); pet 0 at level 2 in use.
 		LaunchToMainMenu(() =>
@@ -54,13 +54,13 @@ public class ResultTests : AdventureTest
 		int collected = AchievementsConfig.GetAchievement(AchievementsAttribute.ACH_COLLECT_LOLIPOP).currentCount;
 		EndRun();
 		int lolipops = int.Parse(Text("UI Root/Content/Lolipop Title/Score"));
-		// A7: the lollipop achievement gets the lollipops, nothing more.
+		// the lollipop achievement gets the lollipops, nothing more.
 		Assert.Equal(collected + lolipops, AchievementsConfig.GetAchievement(AchievementsAttribute.ACH_COLLECT_LOLIPOP).currentCount);
-		// A8: the power-up task gets the power-up, not the 2 kills.
+		// the power-up task gets the power-up, not the 2 kills.
 		Assert.Equal(1, DailyTaskConfig.GetDailyTask(DailyTaskAttribute.DT_COLLECT_2_POWERS_ENDLESS).currentCount);
-		// A9: the pet task gets the run, not the 2 kills.
+		// the pet task gets the run, not the 2 kills.
 		Assert.Equal(1, DailyTaskConfig.GetDailyTask(DailyTaskAttribute.DT_USEPET2_PLAY).currentCount);
-		// A10: the 45 minutes task gets 10 minutes.
+		// the 45 minutes task gets 10 minutes.
 		Assert.Equal(10, DailyTaskConfig.GetDailyTask(DailyTaskAttribute.DT_PLAY_45_MINs).currentCount);
 	}
 
@@ -93,7 +93,7 @@ public class ResultTests : AdventureTest
 	}
 }
 
-/// <summary>An adventure level's result (ResultAdventureSceneUI, FanpaiPanel in AdvenResultScene), J53-J57 and slip A15.
+/// <summary>An adventure level's result (ResultAdventureSceneUI, FanpaiPanel in AdvenResultScene), J53-J57.
 /// Each starts the level from the map; the run's end is then set as the run leaves it (see EndLevel).</summary>
 public class AdventureResultTests : AdventureTest
 {

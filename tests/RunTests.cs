@@ -109,7 +109,7 @@ public class RunTests : GameTest
 		Assert.Equal(eggs - 5, GameData.GoldEggNum);
 		Assert.Equal(1, GameData.xuepingUsePerGame);
 		Assert.True(Active("UI Root/Jishi Powerup Panel/xuepingNode/gray"));
-		// Slip A11: the end of the bottle's cool-down gave the clear skill its ready look instead. The runner is held
+		// The end of the bottle's cool-down gave the clear skill its ready look instead. The runner is held
 		// in place while the 10 s cool-down (counted in fixed steps per frame) passes.
 		RunnerObject.rigidbody.isKinematic = true;
 		Type("wait 17");

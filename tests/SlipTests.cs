@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The slips of issue 11, grouped by job; each test fails without its mend.</summary>
+/// <summary>Plain slips mended in place, grouped by job; each test fails without its mend.</summary>
 public class SlipTests : GameTest
 {
 	const string Menu = "UI Root/Main Panel";
@@ -27,7 +27,7 @@ public class SlipTests : GameTest
 		Assert.DoesNotContain(a, AchievementsConfig.GetCompleteAchievemtns());
 	}
 
-	// Daily award (A4)
+	// Daily award
 	[Fact]
 	public void EachNextDayTheDailyAwardDayAdvancesAndIsStored()
 	{
@@ -40,7 +40,7 @@ public class SlipTests : GameTest
 		}
 	}
 
-	// Daily tasks (A5, A6)
+	// Daily tasks
 	[Fact]
 	public void CompleteTasksAreListedOnceAndNotOnceClaimed()
 	{
@@ -76,7 +76,7 @@ public class SlipTests : GameTest
 		Assert.Equal(activeness + t.activeness, GameData.ActivenessNum);
 	}
 
-	// Main menu: unlocking a character with lollipops (A14)
+	// Main menu: unlocking a character with lollipops
 	[Fact]
 	public void ALollipopUnlockCountsTheLollipopsSpentForTheDailyTask()
 	{
@@ -91,7 +91,7 @@ public class SlipTests : GameTest
 		Assert.Equal(price, DailyTaskConfig.GetDailyTask(DailyTaskAttribute.DT_CONSUME_1000_LOLIPOP).currentCount);
 	}
 
-	// Rewards (A16)
+	// Rewards
 	[Fact]
 	public void ExpPastTheLevelsThresholdRaisesTheUserLevelByOneEachTime()
 	{

@@ -50,17 +50,5 @@ namespace AnyPaySDK
 		public void Pay(ProductName key,string success,string failed){
 			GetChannel ().Pay (key, success, failed);
 		}
-
-		public string GetProductDesc(string pointId){
-			return GetChannel ().GetProductDesc (pointId);
-		}
-
-		public float GetProductPrice(ProductName name){
-			return GetChannel ().GetProductPrice (name);
-		}
-
-		public float GetVirtualCurrency(string pointId){
-			return GetChannel ().GetVirtualCurrency (pointId);
-		}
 	}
 }

@@ -344,7 +344,7 @@ namespace UnityEngine
 			try { a(); } catch (Exception e) { PrintException(e); }
 		}
 
-		internal static void PrintException(Exception e)
+		public static void PrintException(Exception e)
 		{
 			Out.WriteLine(e.GetType().Name + ": " + e.Message);
 			string st = e.StackTrace;
