@@ -305,9 +305,9 @@ public class AchievementPanelV2  : UIBasePanel {
 				item.transform.FindChild("Doing").gameObject.SetActive(false);
 				item.transform.FindChild("Button").gameObject.SetActive(true);
 				GameObject button = item.transform.FindChild("Button").gameObject;
-				// Only satisfied tasks get a click handler; both "Adaily item" and "daily item"
-				// names contain "daily item".
-				UIEventListener.Get(button).onClick = OnDailyTaskButtonClick; //关键
+				// Only satisfied rows not yet claimed ("Adaily item") get a click handler.
+				if(!cfg.IsCollected())
+					UIEventListener.Get(button).onClick = OnDailyTaskButtonClick; //关键
 
 			}	
 		}

@@ -220,7 +220,8 @@ public class ActionCtrl : MonoBehaviour {
     }
 
     // A hit: the shield breaks on it, a sprint or Hurtless goes through, the blinking after a hit or a revive
-    // ignores it; otherwise it costs hurtDamage HP and the runner dies at 0. True when the runner goes on.
+    // ignores it; otherwise it costs hurtDamage HP and the hurt reaction, and the runner dies at 0 (no hurt
+    // reaction then). True when the runner goes on.
     private bool Hit() {
         if (!bRunning || bFailed || runner.IsStated(RunnerState.Dead)) {
             return false;
@@ -236,11 +237,11 @@ public class ActionCtrl : MonoBehaviour {
         runner.lifeHP -= hurtDamage;
         SoundManager.PlayBeingHit();
         SoundManager.PlaySfxHurt();
-        GameEventManager.TriggerHurt();
         if (runner.lifeHP <= 0f) {
             Die();
             return false;
         }
+        GameEventManager.TriggerHurt();
         OnTriggerFlash();
         if (gui != null) {
             gui.EnableRedBlood(true);

@@ -871,6 +871,7 @@ public class FanpaiPanel : MonoBehaviour
             }
         }
 
+        PlayerConfig.SavePetConfig();
         int maxBarrier = GameData.MaxGuanka;
         int levelTemp = ++AdventureLevelData.iCurrentLevel;
         if (levelTemp > maxBarrier)
@@ -1031,6 +1032,7 @@ public class FanpaiPanel : MonoBehaviour
                 }
             }
 
+            PlayerConfig.SavePetConfig();
             int maxBarrier = GameData.MaxGuanka;
             int levelTemp = ++AdventureLevelData.iCurrentLevel;
             if (levelTemp > maxBarrier)

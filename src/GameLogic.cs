@@ -36,6 +36,10 @@ public class GameLogic : MonoBehaviour {
 
     IEnumerator Start() {
         gui = GameObject.Find("GameGUI").GetComponent<GameGUI>();
+        // With the touch sides switched in the settings (ActionCtrl), the Attack and Jump buttons swap places too.
+        if (!GameData.bLeftAttackOp) {
+            gui.SwapAttackAndJumpBtns();
+        }
         platforms.OnGameStartState();
         // A frame later Runner.Start has hidden and frozen the character; GameStart shows it on the
         // first piece, idle until the pre-run shop's Go (endless) or running at once (adventure, tutorial).

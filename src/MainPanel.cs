@@ -1572,6 +1572,7 @@ public class MainPanel : UIBasePanel
             ShowTipPopup("体力不足，请到商店购买体力，或者休息一下等体力恢复！！");
             return;
         }
+        GameData.EnergyNum--;
         StartCoroutine(AdventureBtnClickEx(0.1f));
     }
     private IEnumerator AdventureBtnClickEx(float delay = 0.1f)

@@ -486,6 +486,7 @@ public class PetGalleryPanelV2 : UIBasePanel
             PetAttribute petAttribute = PlayerConfig.GetPet(iPetId);
             petAttribute.level = petAttribute.maxLevel;
             PlayerConfig.GetPetAttribute(petAttribute.id, petAttribute.level);
+            PlayerConfig.SavePetConfig();
             UpdateContent();
         }
     }

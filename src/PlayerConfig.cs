@@ -199,7 +199,7 @@ public static class PlayerConfig
 	}
 
 	/// <summary>
-	/// Sets pet id to level (kept within 1..maxLevel): its bonus grows evenly to maxbuf at the top
+	/// Sets pet id to level (kept within 1..maxLevel; 0 while locked): its bonus grows evenly to maxbuf at the top
 	/// level, and the next upgrade costs GameData.daojuPrice[0, level-1] lollipops (0 at the top).
 	/// </summary>
 	public static PetAttribute GetPetAttribute(int id, int level)
@@ -219,6 +219,8 @@ public static class PlayerConfig
 		else if (t == PetBufType.XUEPING_BUF) { p.curXuepingBuf = cur; p.nextXuepingBuf = next; }
 		p.upgradePriceType = ConsumeType.LOLIPOP;
 		p.upgradPrice = p.level < p.maxLevel ? GameData.daojuPrice[0, p.level - 1] : 0;
+		// A locked pet holds the stored 0, so that an unlock (RewardPanelV2's level++) gives level 1.
+		if (p.isLocked) p.level = 0;
 		return p;
 	}
 

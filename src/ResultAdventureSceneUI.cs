@@ -747,7 +747,7 @@ public class ResultAdventureSceneUI : MonoBehaviour
 			OnVsReplayBtnClick();
 		} else {
 			int trunkId = nextLevel - 1;
-			int idx = trunkId / 4;
+			int idx = Mathf.Min(trunkId / 4, sceneIdxArr.Length - 1);
 			AdventureLevelData.SetLevel(nextLevel, sceneIdxArr[idx]);
 			SoundManager.PlaySfxClickButton();
 			if(GameData.iCurrentMaxGuanka < nextLevel) {

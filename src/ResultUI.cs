@@ -230,15 +230,15 @@ public class ResultUI : MonoBehaviour {
 		if (itemAttr != null && itemAttr.bUse) {
 			itemAttr.bUse = false;
 			bUseKaijuBuf = true;
-		}
-		
-		if (itemAttr.bufType == PowerupItemAttribute.POWERUP_ZHUFU_LOLIPOP) {
-			bUseKaijuLoliBuf = true;
-			lolipopBufPercent += itemAttr.bufValue;
-		} else if (itemAttr.bufType == PowerupItemAttribute.POWERUP_ZHUFU_SCORE) {
-			bUseKaijuScoreBuf = true;
-			scoreBufPercent += itemAttr.bufValue;
-			scoreKaijuBuf = itemAttr.bufValue;
+			
+			if (itemAttr.bufType == PowerupItemAttribute.POWERUP_ZHUFU_LOLIPOP) {
+				bUseKaijuLoliBuf = true;
+				lolipopBufPercent += itemAttr.bufValue;
+			} else if (itemAttr.bufType == PowerupItemAttribute.POWERUP_ZHUFU_SCORE) {
+				bUseKaijuScoreBuf = true;
+				scoreBufPercent += itemAttr.bufValue;
+				scoreKaijuBuf = itemAttr.bufValue;
+			}
 		}
 		
 		

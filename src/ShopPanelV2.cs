@@ -1030,7 +1030,7 @@ public class ShopPanelV2 : UIBasePanel
 			}
 			else
 			{
-				ShowTipPopup("您的金蛋不足，请购买。", 0);
+				ShowTipPopup("您的棒棒糖不足，请购买。", 0);
 			}
 		}
 		else if (button.name.Equals(choujiangBtn.name))

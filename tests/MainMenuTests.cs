@@ -126,7 +126,7 @@ public class MainMenuTests : GameTest
 		Type("key UpArrow", "key Return", "wait 2");
 		Assert.Equal("NewGuanka", Engine.CurrentScene);
 		Assert.True(GameState.isAdventureMode);
-		Assert.Equal(-1, Pref("energyNum"));
+		Assert.Equal(29, Pref("energyNum"));
 	}
 
 	[Fact]
@@ -217,7 +217,7 @@ public class MainMenuTests : GameTest
 		Assert.Equal(200, Pref("lolipopNum"));
 		Assert.Equal(1, Pref("pc_powerup" + PowerupItemAttribute.POWERUP_KAIJUCHONGCI));
 		Type("click " + Shop + "/Powerup Tab/Item 2/Buy Button Powerup2");
-		Assert.Equal("您的金蛋不足，请购买。", TipText);
+		Assert.Equal("您的棒棒糖不足，请购买。", TipText);
 		Assert.Equal(0, Pref("pc_powerup" + PowerupItemAttribute.POWERUP_EXTRABLOOD));
 	}
 

@@ -69,17 +69,18 @@ public class PlayerDataTests : GameTest
 		PlayerConfig.SavePetConfig();
 
 		Launch();
-		Assert.Equal(2, PlayerConfig.GetPet(3).level);
+		Assert.Equal(1, PlayerConfig.GetPet(3).level);
 		Assert.Equal(new[] { 3 }, PlayerConfig.GetOwnedPetId());
 		Assert.Equal(3, PlayerConfig.iCurUsedPet);
 		Assert.True(PlayerConfig.GetPet(4).isLocked);
-		Assert.Equal(1, PlayerConfig.GetPet(4).level);
+		Assert.Equal(0, PlayerConfig.GetPet(4).level);
 	}
 
 	[Fact]
 	public void APetsBonusGrowsWithItsLevelUpToTheTopAndNoPetGivesNone()
 	{
 		Launch();
+		PlayerConfig.GetPet(0).isLocked = false;
 		PetAttribute p = PlayerConfig.GetPetAttribute(0, 2);	// the mushroom: a score bonus
 		Assert.Equal(p.maxbuf * 2 / p.maxLevel, p.curScorebuf, 5);
 		Assert.Equal(p.maxbuf * 3 / p.maxLevel, p.nextScorebuf, 5);
