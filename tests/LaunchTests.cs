@@ -49,6 +49,30 @@ public abstract class GameTest : IDisposable
 		Assert.True(Active("UI Root/Kaiju Shop Panel"));
 	}
 
+	/// <summary>The pre-run shop's Go, then the run for the given seconds.</summary>
+	protected void StartRun(float seconds = 1f)
+	{
+		ToPreRunShop();
+		Type("click UI Root/Kaiju Shop Panel/Go Button", "wait " + seconds);
+	}
+
+	/// <summary>A blank monster on the road, ahead of the runner by dx.</summary>
+	protected static GameObject Monster(float dx)
+	{
+		GameObject m = new GameObject("Monster") { tag = TagManager.Monster };
+		m.AddComponent<BoxCollider>().size = new Vector3(0.2f, 0.3f, 0.2f);
+		m.transform.position = new Vector3(X + dx, 0.15f, 1f);
+		return m;
+	}
+
+	/// <summary>The runner, low on HP, runs into a monster.</summary>
+	protected void Die()
+	{
+		Runner.lifeHP = 10f;
+		Monster(0.3f);
+		Type("wait 0.5");
+	}
+
 	protected static string Text(string path) => Engine.FindAny(path).GetComponent<UILabel>().text;
 	protected static string Sprite(string path) => Engine.FindAny(path).GetComponent<UISprite>().spriteName;
 	protected static bool Active(string path) => Engine.FindAny(path)?.activeInHierarchy == true;

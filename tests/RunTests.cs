@@ -4,29 +4,6 @@ using Xunit;
 /// <summary>The run (EndlessScene): its jobs from the main menu's start button, and the rules of ActionCtrl and GameLogic.</summary>
 public class RunTests : GameTest
 {
-	void StartRun()
-	{
-		ToPreRunShop();
-		Type("click UI Root/Kaiju Shop Panel/Go Button", "wait 1");
-	}
-
-	/// <summary>A blank monster on the road, ahead of the runner by dx.</summary>
-	static GameObject Monster(float dx)
-	{
-		GameObject m = new GameObject("Monster") { tag = TagManager.Monster };
-		m.AddComponent<BoxCollider>().size = new Vector3(0.2f, 0.3f, 0.2f);
-		m.transform.position = new Vector3(X + dx, 0.15f, 1f);
-		return m;
-	}
-
-	/// <summary>The runner, low on HP, runs into a monster.</summary>
-	void Die()
-	{
-		Runner.lifeHP = 10f;
-		Monster(0.3f);
-		Type("wait 0.5");
-	}
-
 	[Fact]
 	public void PreRunShopSellsExtraHpAndTheStartDashAndGoStartsTheRun()
 	{

@@ -8,12 +8,6 @@ using Xunit;
 /// monsters, the boss icon), the bosses and the boxes that hurt; the jobs that meet them from the start.</summary>
 public class WorldTests : AdventureTest
 {
-	void StartRun()
-	{
-		ToPreRunShop();
-		Type("click UI Root/Kaiju Shop Panel/Go Button", "wait 0.1");
-	}
-
 	/// <summary>Runs on (no keys) until the runner is past x, or the time is up.</summary>
 	void RunTo(float x, float seconds = 30f)
 	{
@@ -47,7 +41,7 @@ public class WorldTests : AdventureTest
 	[Fact]
 	public void J41_TheFirstPieceGivesCandyAndTheMagnetAndMonstersThatHurtOrAreKilled()
 	{
-		StartRun();
+		StartRun(0.1f);
 		float full = Runner.lifeHP;
 		RunTo(4.1f);
 		Assert.Equal(3, GameData.LolipopPerGame);
@@ -73,7 +67,7 @@ public class WorldTests : AdventureTest
 	[Fact]
 	public void J44_TheBeastPillTurnsTheRunnerIntoItsBeastAndTheOthersPillsAreHidden()
 	{
-		StartRun();
+		StartRun(0.1f);
 		Assert.Equal("GGBond", global::Runner.id);
 		Transform piece = GameObject.Find("PlatformManager").transform.GetChild(0);
 		// BearPill, CranePill and DeerPill are for other characters: they hide with their holders.
@@ -96,7 +90,7 @@ public class WorldTests : AdventureTest
 	[Fact]
 	public void TheWulingLockTurnsTheRunnerIntoItsBeastOnTheScenesShapeShiftRoad()
 	{
-		StartRun();
+		StartRun(0.1f);
 		Type("wait 0.5");
 		PlayerConfig.GetCharacter(0).isWulingUnLock = true;
 		GameObject.Find("GameGUI").GetComponent<GameGUI>().OnShapeShiftBtnClick();
@@ -113,7 +107,7 @@ public class WorldTests : AdventureTest
 	[Fact]
 	public void J45_TheBossIconBringsTheBossAndFortyLollipopsKillIt()
 	{
-		StartRun();
+		StartRun(0.1f);
 		RunTo(36.3f);
 		Type("wait 0.5");
 		Assert.True(GameState.isInBossMode);
@@ -246,7 +240,7 @@ public class WorldTests : AdventureTest
 	public void WhatEachPickUpOnTheRoadDoesToTheRunner()
 	{
 		// Past the first piece's own candies, before its boss icon.
-		StartRun();
+		StartRun(0.1f);
 		RunTo(25f);
 		Put("Tour", "BossIcon", 0.5f);
 		Type("wait 0.4");
@@ -274,7 +268,7 @@ public class WorldTests : AdventureTest
 	public void MonstersBulletsAndTheBossStrikeHurtTheRunner()
 	{
 		// Past the first piece's monsters and the blinking after their hits.
-		StartRun();
+		StartRun(0.1f);
 		RunTo(13.5f);
 		Type("wait 2");
 		float full = Runner.lifeHP;
@@ -298,7 +292,7 @@ public class WorldTests : AdventureTest
 	[Fact]
 	public void TheDesertsBuildingsStandInARowEdgeToEdgeOnTheirBase()
 	{
-		StartRun();
+		StartRun(0.1f);
 		foreach (bool thirdParty in new[] { false, true })
 		{
 			// As on the scene's Desert Buildings.
@@ -317,7 +311,7 @@ public class WorldTests : AdventureTest
 	[Fact]
 	public void BothBossesLoseThreeHpToEachLollipopThrownAtThem()
 	{
-		StartRun();
+		StartRun(0.1f);
 		RunnerObject.GetComponent<ActionCtrl>().SetAttackState(AttackState.BossRange);
 		foreach (string boss in new[] { "Enemies/boss_long", "Enemies/boss_firelong" })
 		{
