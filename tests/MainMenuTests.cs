@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The main menu's jobs (J2-J36), each from the launch as a player does it.</summary>
+/// <summary>The main menu's jobs, each from the launch as a player does it.</summary>
 public class MainMenuTests : GameTest
 {
 	const string Main = "UI Root/Main Panel", Award = "UI Root/DailyAward Panel", Tip = "UI Root/Tip Popup V2(Clone)",
@@ -80,19 +80,24 @@ public class MainMenuTests : GameTest
 	}
 
 	[Fact]
-	public void J6_TheMaxUpgradeGoesToBillingAndAnUnpaidAnswerChangesNothing()
+	public void J6_TheMaxUpgradeGoesToBillingAnUnpaidAnswerChangesNothingAPaidOneGivesTheTopLevel()
 	{
 		MainMenu();
 		Type("click " + Main + "/Upgrade Max Button", "wait 1");
 		Assert.Contains("UI Root/Main Panel|OnPaySuccess|111", output.ToString());
 		Assert.Equal("[b]Lv 1 猪猪侠[/b]", Text(Main + "/Character Name"));
 		Assert.Equal(-1, Pref("pc_character0"));
+		Android.UnityPlayerActivity.PayAnswersPaid = true;
+		Type("click " + Main + "/Upgrade Max Button", "wait 1");
+		Assert.Equal("[b]Lv 4 猪猪侠[/b]", Text(Main + "/Character Name"));
+		Assert.Equal(4, Pref("pc_character0"));
 	}
 
 	[Fact]
-	public void J7_ALockedCharacterIsUnlockedWithLollipops()
+	public void J7_ALockedCharacterIsUnlockedWithLollipopsOrForMoney()
 	{
-		MainMenu(true, ("lolipopNum", 20000));
+		// The day's tasks, saved earlier that day, include spending lollipops.
+		LaunchToMainMenu(() => { PlayerPrefs.SetInt("lolipopNum", 20000); PlayerPrefs.SetString("dtcv2_ids", "0,1,6,10,15,16"); });
 		Type("key UpArrow", "key LeftArrow", "key UpArrow", "key LeftArrow", "key Return");
 		Assert.Equal(CharacterAttribute.ID_FEIFEI, GameState.iCurrentCharacter);
 		Type("click " + Main + "/Unlock Fifei Button");
@@ -103,6 +108,13 @@ public class MainMenuTests : GameTest
 		Assert.Equal(8000, Pref("lolipopNum"));
 		Assert.Equal(1, Pref("pc_character2"));
 		Assert.True(Active(Main + "/Upgrade Button"));
+		Assert.False(Active(Main + "/Lock"));
+		Assert.Equal(12000, Pref("dtV2_current" + DailyTaskAttribute.DT_CONSUME_1000_LOLIPOP));
+		Android.UnityPlayerActivity.PayAnswersPaid = true;
+		Type("key Return", "click " + Main + "/Unlock Button", "wait 1");
+		Assert.Equal(CharacterAttribute.ID_CRQ, GameState.iCurrentCharacter);
+		Assert.Contains("UI Root/Main Panel|OnPaySuccess|107", output.ToString());
+		Assert.Equal(1, Pref("pc_character4"));
 		Assert.False(Active(Main + "/Lock"));
 	}
 
@@ -140,7 +152,7 @@ public class MainMenuTests : GameTest
 	}
 
 	[Fact]
-	public void J11_AGiftPackGoesToBillingAndAnUnpaidAnswerGrantsNothing()
+	public void J11_AGiftPackGoesToBillingAnUnpaidAnswerGrantsNothingAPaidOneItsContents()
 	{
 		MainMenu();
 		Type("click " + Main + "/RightMenu Widget/Libao");
@@ -151,6 +163,14 @@ public class MainMenuTests : GameTest
 		Assert.Contains("UI Root/Main Panel|OnPayFail|122", output.ToString());
 		Assert.Equal(-1, Pref("libao_" + LibaoAttribute.LIBAO_ZHUANGB));
 		Assert.Equal(-1, Pref("pc_character2"));
+		Android.UnityPlayerActivity.PayAnswersPaid = true;
+		Type("click " + Main + "/RightMenu Widget/Libao", "click UI Root/Libao Panel V2(Clone)/Buy Button", "wait 1");
+		Assert.Equal(1, Pref("libao_" + LibaoAttribute.LIBAO_ZHUANGB));
+		Assert.Equal(1, Pref("pc_character2"));
+		Assert.Equal(1, Pref("pc_character4"));
+		Assert.Equal(58 + 128, Pref("goldNum"));
+		Assert.Equal("186", Text(Main + "/TopBar/Goldegg/Num"));
+		Assert.Equal(1 + 5, Pref("pc_powerup" + PowerupItemAttribute.POWERUP_XUEPING));
 	}
 
 	[Fact]
@@ -250,17 +270,19 @@ public class MainMenuTests : GameTest
 	}
 
 	[Fact]
-	public void J19_ThePrizesOnTheRewardPanelAreCreditedOnItsButton()
+	public void J19_ThePrizesOnTheRewardPanelAreCreditedOnItsButtonAFirstPetAtLevelOne()
 	{
 		MainMenu();
-		Type("click " + Main + "/RightMenu Widget/Choujiang", "click " + Gacha + "/Gold Button", "wait 3");
+		Type("click " + Main + "/RightMenu Widget/Choujiang");
+		UnityEngine.Random.seed = 3;	// the draw gives the sheep, a pet not owned
+		Type("click " + Gacha + "/Gold Button", "wait 3");
 		string row = Reward + "/Scroll View/Grid/Reward Item(Clone)";
-		Assert.Equal("血瓶", Text(row + "/Name"));
+		Assert.Equal("咩咩", Text(row + "/Name"));
 		Assert.Equal("[b]X1[/b]", Text(row + "/Count"));
 		Assert.Equal(8, Pref("goldNum"));
-		Assert.Equal(1, Pref("pc_powerup" + PowerupItemAttribute.POWERUP_XUEPING));
+		Assert.Equal(-1, Pref("pc_pet10"));
 		Type("click " + Reward + "/Button", "wait 0.1");
-		Assert.Equal(2, Pref("pc_powerup" + PowerupItemAttribute.POWERUP_XUEPING));
+		Assert.Equal(1, Pref("pc_pet10"));
 		Assert.Null(Engine.FindAny(Reward));
 		Assert.True(Active(Gacha));
 	}
@@ -305,12 +327,17 @@ public class MainMenuTests : GameTest
 	}
 
 	[Fact]
-	public void J23_ThePetMaxUpgradeGoesToBillingAndAnUnpaidAnswerChangesNothing()
+	public void J23_ThePetMaxUpgradeGoesToBillingAnUnpaidAnswerChangesNothingAPaidOneGivesTheTopLevelForGood()
 	{
 		MainMenu(true, ("pc_pet0", 1));
 		Type("click " + Main + "/BottomBar/Pet Button", "click " + Pets + "/Gallery Button", "click " + Gallery + "/Content/Max Button", "wait 1");
 		Assert.Contains("UI Root/Pet Gallery Panel V2(Clone)|OnPaySuccess|112", output.ToString());
 		Assert.Equal("Lv 1/5", Text(Gallery + "/Content/Level Container/Level Text"));
+		Android.UnityPlayerActivity.PayAnswersPaid = true;
+		Type("click " + Gallery + "/Content/Max Button", "wait 1");
+		Assert.Equal("Lv 5/5", Text(Gallery + "/Content/Level Container/Level Text"));
+		Launch();
+		Assert.Equal(5, PlayerConfig.GetPet(0).level);
 	}
 
 	/// <summary>Buys 2500 lollipops for 50 gold eggs: the lollipop and gold-egg achievements are then done.</summary>
@@ -349,7 +376,7 @@ public class MainMenuTests : GameTest
 	}
 
 	[Fact]
-	public void J25_ADoneDailyTaskIsClaimedForExpAndActiveness()
+	public void J25_ADoneDailyTaskIsClaimedOnceForExpAndActiveness()
 	{
 		MainMenu();
 		int id = DrawForADailyTask();
@@ -360,6 +387,13 @@ public class MainMenuTests : GameTest
 		Assert.Equal(task.activeness, Pref("activenessNum"));
 		Assert.Equal(2, Pref("pc_userlevel"));	// its exp passes level 1's 300
 		Assert.Equal(0, Pref("expNum"));
+		// The claimed row's button takes no more taps.
+		Type("click " + Tasks + "/DailyTask Widget/Scroll View/Grid/daily item" + id + "/Button", "wait 0.1");
+		Assert.Null(Engine.FindAny(Reward));
+		Assert.Equal(task.activeness, Pref("activenessNum"));
+		Assert.Equal(2, Pref("pc_userlevel"));
+		Assert.Equal(0, Pref("expNum"));
+		Assert.DoesNotContain("Exception", output.ToString());
 	}
 
 	[Fact]
@@ -433,13 +467,17 @@ public class MainMenuTests : GameTest
 	}
 
 	[Fact]
-	public void J31_TheAttackButtonSideIsSwitched()
+	public void J31_TheAttackButtonSideIsSwitchedForTheRun()
 	{
 		MainMenu();
 		OpenSettings();
 		Type("click " + Settings + "/Board/Operation Part/operation button");
 		Assert.Equal(0, Pref("leftattack"));
 		Assert.Equal("main_setting_operation1", Sprite(Settings + "/Board/Operation Part/operation button"));
+		// In the run the Attack and Jump buttons have swapped sides.
+		Type("click " + Settings + "/Back Button", "click " + Main + "/Startgame Button", "wait 4");
+		Assert.Equal(540f, Engine.FindAny("UI Root/Attack Button").transform.localPosition.x);
+		Assert.Equal(-540f, Engine.FindAny("UI Root/Jump Button").transform.localPosition.x);
 	}
 
 	[Fact]
@@ -470,17 +508,21 @@ public class MainMenuTests : GameTest
 	}
 
 	[Fact]
-	public void J34_TheInformationPagesOpenFromTheMenu()
+	public void J34_TheInformationPagesOpenFromTheMenuAndTheirBackButtonReturns()
 	{
 		MainMenu();
 		Type("click " + Main + "/BottomBar/Menu Button", "click " + Menu + "/Feedback Button");
 		Assert.True(Active(Main));
-		Type("click " + Menu + "/About Button");
-		Assert.True(Active("UI Root/About Panel V2(Clone)"));
-		Assert.False(Active(Main));
-		Type("click UI Root/About Panel V2(Clone)/Back Button", "wait 0.1", "click " + Menu + "/Help Button");
-		Assert.True(Active("UI Root/Help Panel V2(Clone)"));
-		Assert.False(Active(Main));
+		foreach (string page in new[] { "About Panel V2", "Help Panel V2", "Tousu Panel" })
+		{
+			string panel = "UI Root/" + page + "(Clone)";
+			Type("click " + Menu + "/" + page.Split(' ')[0] + " Button");
+			Assert.True(Active(panel));
+			Assert.False(Active(Main));
+			Type("click " + panel + "/Back Button", "wait 0.1");
+			Assert.Null(Engine.FindAny(panel));
+			Assert.True(Active(Main));
+		}
 	}
 
 	[Fact]

@@ -7,7 +7,7 @@ public class SlipTests : GameTest
 {
 	const string Menu = "UI Root/Main Panel";
 
-	// Achievements (A2, A3)
+	// Achievements
 	[Fact]
 	public void AClaimedTierSurvivesARelaunchAndAFullyClaimedAchievementIsNeverDue()
 	{
@@ -74,21 +74,6 @@ public class SlipTests : GameTest
 		Assert.True(t.IsCollected());
 		Assert.True(t.activeness > 0);
 		Assert.Equal(activeness + t.activeness, GameData.ActivenessNum);
-	}
-
-	// Main menu: unlocking a character with lollipops
-	[Fact]
-	public void ALollipopUnlockCountsTheLollipopsSpentForTheDailyTask()
-	{
-		LaunchToMainMenu(() => PlayerPrefs.SetString("dtcv2_ids", "0,1,6,10,15,16"));	// DT_CONSUME_1000_LOLIPOP among them
-		GameData.LolipopNum = 20000;
-		// Focus the right arrow, move to Bobi, unlock him.
-		Type("key UpArrow", "key LeftArrow", "key UpArrow", "key Return", "click " + Menu + "/Unlock Button");
-		Assert.Equal(CharacterAttribute.ID_BOBI, GameState.iCurrentCharacter);
-		Assert.True(PlayerConfig.bPlayerOwned[CharacterAttribute.ID_BOBI]);
-		int price = PlayerConfig.GetCharacter(CharacterAttribute.ID_BOBI).ownPrice;
-		Assert.Equal(20000 - price, GameData.LolipopNum);
-		Assert.Equal(price, DailyTaskConfig.GetDailyTask(DailyTaskAttribute.DT_CONSUME_1000_LOLIPOP).currentCount);
 	}
 
 	// Rewards
