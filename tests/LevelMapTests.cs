@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -30,18 +31,23 @@ public abstract class AdventureTest : GameTest
 		Assert.Equal("EndlessScene", Engine.CurrentScene);
 	}
 
-	/// <summary>The level's end as the run leaves it, for the run (EndlessScene) cannot be played to its end yet: the
-	/// gems and kills counted, then GameLogic.LevelDone (won) or Runner.GotoFailScene (failed) sets the flag and loads
-	/// the result scene.</summary>
-	protected void EndLevel(bool won, int gems, int kills)
+	/// <summary>The level's run played from the keys to its end: the jump key at each ditch's edge and, with attack, the
+	/// attack key at each monster in reach; then the victory panel of AdvenResultScene.</summary>
+	protected void WinLevel(bool attack)
 	{
-		GameData.GemPerGame = gems;
-		GameData.MonsterNum = kills;
-		GameData.GoldSum = gems * GameData.GoldValue + kills * GameData.MonsterValue;
-		GameState.isAdventrueLevelDone = won;
-		Application.LoadLevel("AdvenResultScene");
+		for (int i = 0; i < 1200 && Engine.CurrentScene == "EndlessScene"; i++)
+		{
+			Collider[] parts = GameObject.Find("PlatformManager").GetComponentsInChildren<Collider>();
+			float ahead = X + 0.4f;
+			if (RunnerObject.transform.position.y < 0.2f && !parts.Any(c => c.tag == TagManager.Ground && c.bounds.min.x <= ahead && c.bounds.max.x >= ahead))
+				Type("key RightArrow");
+			else if (attack && parts.Any(c => c.tag == TagManager.Monster && c.transform.position.x > X && c.transform.position.x < X + 1f))
+				Type("key LeftArrow");
+			Type("wait 0.05");
+		}
 		Type("wait 3");
 		Assert.Equal("AdvenResultScene", Engine.CurrentScene);
+		Assert.True(Active("UI Root/Victory Panel"));
 	}
 }
 

@@ -5,20 +5,34 @@ using Xunit;
 /// <summary>The endless run's result screen (ResultUI in GameLogic.RESULT_SCENE), J50-J52.</summary>
 public class ResultTests : AdventureTest
 {
-	/// <summary>The run's end as GameLogic leaves it, for the run (EndlessScene) cannot be played to its end yet:
-	/// 20 gems and 2 kills (GoldSum = 20 x 100 + 2 x 500), 100 units run (1000 points), a power-up, started 10 minutes
-	/// ago (KaijuShopPanel's Go keeps the start time); then GameLogic loads its result scene.</summary>
+	const string Blessing = "UI Root/Content/Buf Score Part/Kaiju title h";
+	float gold, distance;
+
+	/// <summary>The run's end: the runner dies, Replay declines the revive and GameLogic loads its result scene. The
+	/// run's points (gems and kills) and units run are read before.</summary>
 	void EndRun()
 	{
-		GameData.GemPerGame = 20;
-		GameData.MonsterNum = 2;
-		GameData.GoldSum = 3000;
-		GameData.distancePerGame = 100;
-		GameData.powerupCollectPerGame = 1;
-		GameData.timePerEndlessGame = Time.realtimeSinceStartup - 600;
-		Application.LoadLevel(GameLogic.RESULT_SCENE);
-		Type("wait 6");
+		Die();
+		gold = GameData.GoldSum;
+		distance = GameData.distancePerGame;
+		Type("key LeftArrow", "key Return");
 		Assert.Equal(GameLogic.RESULT_SCENE, Engine.CurrentScene);
+		Type("wait 6");
+	}
+
+	/// <summary>The score rule: the points with ZZX's bonus at level 1 (5%) and the map's first four levels' (1%), and
+	/// ten a unit run; lollipops 0.5% of it, with ZZX's bonus (5%).</summary>
+	(int score, int lolipops) ByTheRule()
+	{
+		float total = gold * (1 + (0.05f + 0.01f)) + Mathf.RoundToInt(distance) * 10;
+		return ((int)total, (int)(total * 0.005f * (1 + 0.05f)));
+	}
+
+	/// <summary>From the main menu: the start button, the pre-run shop's Go and a run of the given seconds.</summary>
+	void StartFromMenu(float seconds)
+	{
+		Type("click UI Root/Main Panel/Startgame Button", "wait 4", "click UI Root/Kaiju Shop Panel/Go Button", "wait " + seconds);
+		Assert.Equal("EndlessScene", Engine.CurrentScene);
 	}
 
 	static string Digits()
@@ -30,15 +44,33 @@ public class ResultTests : AdventureTest
 	[Fact]
 	public void J50_TheRunsEndShowsTheScoreAndCreditsTheLollipopsAndTheBestScore()
 	{
-		LaunchToMainMenu();
+		StartRun();
 		int lolipops = GameData.LolipopNum;
 		EndRun();
-		// ZZX at level 1 (+5%) and the map's first four levels (+1%): 3000 x 1.06 + 1000; lollipops 0.5% of it, +5%.
-		Assert.Equal("4180", Digits());
-		Assert.Equal("21", Text("UI Root/Content/Lolipop Title/Score"));
-		Assert.Equal(lolipops + 21, PlayerPrefs.GetInt("lolipopNum"));
-		Assert.Equal(4180, PlayerPrefs.GetInt("history_score"));
-		Assert.Equal("4180", Text("UI Root/Content/Red Tile/History Top Score Title/Score"));
+		var result = ByTheRule();
+		Assert.True(result.score > 0 && result.lolipops > 0);
+		Assert.Equal(result.score.ToString(), Digits());
+		Assert.Equal(result.lolipops.ToString(), Text("UI Root/Content/Lolipop Title/Score"));
+		Assert.Equal(lolipops + result.lolipops, PlayerPrefs.GetInt("lolipopNum"));
+		Assert.Equal(result.score, PlayerPrefs.GetInt("history_score"));
+		Assert.Equal(result.score.ToString(), Text("UI Root/Content/Red Tile/History Top Score Title/Score"));
+	}
+
+	[Fact]
+	public void J50_ABlessingBoughtForOneRunAddsNothingToTheNext()
+	{
+		ToPreRunShop();
+		Random.seed = 1; // the blessing's draw: a score bonus
+		Type("click UI Root/Kaiju Shop Panel/ZhufuIcon/Button", "click UI Root/Kaiju Shop Panel/Go Button", "wait 1");
+		EndRun();
+		Assert.True(Active(Blessing));
+		Type("click UI Root/Content/Confirm Button", "wait 3");
+		StartFromMenu(1f);
+		EndRun();
+		Assert.False(Active(Blessing));
+		var result = ByTheRule();
+		Assert.Equal(result.score.ToString(), Digits());
+		Assert.Equal(result.lolipops.ToString(), Text("UI Root/Content/Lolipop Title/Score"));
 	}
 
 	[Fact]
@@ -52,13 +84,23 @@ public class ResultTests : AdventureTest
 			PlayerPrefs.SetInt("pc_curpet", 0);
 		});
 		int collected = AchievementsConfig.GetAchievement(AchievementsAttribute.ACH_COLLECT_LOLIPOP).currentCount;
+		// The first piece's magnet is picked up, then the clear skill kills two monsters; it lasts a while.
+		StartFromMenu(2f);
+		Monster(1.5f);
+		Monster(1.8f);
+		Type("key UpArrow", "wait 0.2");
+		Assert.Equal(1, GameData.powerupCollectPerGame);
+		Assert.Equal(2, GameData.MonsterNum);
+		Type("wait 1");
+		// A run in a test lasts seconds: its start is put ten minutes back for the 45 minutes task.
+		GameData.timePerEndlessGame -= 600;
 		EndRun();
 		int lolipops = int.Parse(Text("UI Root/Content/Lolipop Title/Score"));
 		// the lollipop achievement gets the lollipops, nothing more.
 		Assert.Equal(collected + lolipops, AchievementsConfig.GetAchievement(AchievementsAttribute.ACH_COLLECT_LOLIPOP).currentCount);
-		// the power-up task gets the power-up, not the 2 kills.
+		// the power-up task gets the power-up, not the kills.
 		Assert.Equal(1, DailyTaskConfig.GetDailyTask(DailyTaskAttribute.DT_COLLECT_2_POWERS_ENDLESS).currentCount);
-		// the pet task gets the run, not the 2 kills.
+		// the pet task gets the run, not the kills.
 		Assert.Equal(1, DailyTaskConfig.GetDailyTask(DailyTaskAttribute.DT_USEPET2_PLAY).currentCount);
 		// the 45 minutes task gets 10 minutes.
 		Assert.Equal(10, DailyTaskConfig.GetDailyTask(DailyTaskAttribute.DT_PLAY_45_MINs).currentCount);
@@ -67,24 +109,27 @@ public class ResultTests : AdventureTest
 	[Fact]
 	public void J51_ConfirmReturnsToTheMainMenu()
 	{
-		LaunchToMainMenu();
+		StartRun();
 		EndRun();
-		Type("key RightArrow", "key Return", "wait 3");
+		Type("click UI Root/Content/Confirm Button", "wait 3");
 		Assert.Equal("MainScene", Engine.CurrentScene);
 	}
 
 	[Fact]
-	public void J52_UpgradeOpensTheShopAndItsBackReturns()
+	public void J52_UpgradeOpensTheShopAndItsBackReturnsAndMarketGoesToTheMainMenu()
 	{
-		LaunchToMainMenu();
+		StartRun();
 		EndRun();
-		ShopOpensOverAndBackReturnsTo("UI Root/Content", Type);
+		ShopOpensOverAndBackReturnsTo("UI Root/Content", "click UI Root/Content/Upgrade Button", Type);
+		Type("click UI Root/Content/Market Button", "wait 1");
+		Assert.Equal("MainScene", Engine.CurrentScene);
 	}
 
-	/// <summary>The centre key opens the shop in place of the result panel; Escape in the shop brings the panel back.</summary>
-	internal static void ShopOpensOverAndBackReturnsTo(string panel, System.Action<string[]> type)
+	/// <summary>The given command opens the shop in place of the result panel; Escape in the shop brings the panel
+	/// back.</summary>
+	internal static void ShopOpensOverAndBackReturnsTo(string panel, string open, System.Action<string[]> type)
 	{
-		type(new[] { "key Return" });
+		type(new[] { open });
 		Assert.True(Active("UI Root/Shop Panel V2(Clone)"));
 		Assert.False(Active(panel));
 		type(new[] { "key Escape" });
@@ -93,27 +138,30 @@ public class ResultTests : AdventureTest
 	}
 }
 
-/// <summary>An adventure level's result (ResultAdventureSceneUI, FanpaiPanel in AdvenResultScene), J53-J57.
-/// Each starts the level from the map; the run's end is then set as the run leaves it (see EndLevel).</summary>
+/// <summary>An adventure level's result (ResultAdventureSceneUI, FanpaiPanel in AdvenResultScene), J53-J57. Each
+/// plays a level from the map to its end.</summary>
 public class AdventureResultTests : AdventureTest
 {
 	const string Cards = "UI Root/Fanpai Panel(Clone)/Card Container/";
 	const string Stars = "UI Root/Victory Panel/Title/";
 
-	void WinLevelOne(int gems)
+	/// <summary>Level 1 won with jumps alone: every gem, no kill.</summary>
+	void WinLevelOne()
 	{
 		LaunchToMainMenu();
 		OpenMap();
 		StartChosenLevel();
-		EndLevel(true, gems, 0);
+		WinLevel(false);
 		Assert.True(Active("UI Root/Fanpai Panel(Clone)"));
 	}
 
 	[Fact]
 	public void J53_AWonLevelShowsItsStarsAndAFlippedCardsPrizeIsClaimedAndTheNextLevelOpens()
 	{
-		// Level 1's gems for the second star, no kills for the third.
-		WinLevelOne(AdventureLevelData.levelStarReq[0]);
+		WinLevelOne();
+		// The level's gems for the second star, no kills for the third.
+		Assert.Equal(AdventureLevelData.levelStarReq[0], GameData.GemPerGame);
+		Assert.Equal(0, GameData.MonsterNum);
 		Assert.Equal("adven_vic_star", Sprite(Stars + "LeftStar"));
 		Assert.Equal("adven_vic_star", Sprite(Stars + "MidStar"));
 		Assert.Equal("adven_vic_star_gray", Sprite(Stars + "RightStar"));
@@ -132,22 +180,25 @@ public class AdventureResultTests : AdventureTest
 	}
 
 	[Fact]
-	public void J53_SlipA15_AWonPetIsUnlocked()
+	public void J53_AWonPetIsUnlockedAndStaysSoAfterARelaunch()
 	{
-		WinLevelOne(0);
+		WinLevelOne();
 		Random.seed = 12; // the first card's draw: a pet
 		Type("click " + Cards + "Card1", "wait 2");
 		PetAttribute pet = PlayerConfig.pets.Single(p => p.displayName == Text(Cards + "Card1/front/Name"));
 		Assert.True(pet.isLocked);
-		Type("click UI Root/Fanpai Panel(Clone)/Lingqu Btn");
+		Type("click UI Root/Fanpai Panel(Clone)/Lingqu Btn", "wait 3");
 		Assert.False(pet.isLocked);
 		Assert.Contains(pet.id, PlayerConfig.GetOwnedPetId());
+		Launch();
+		Type("wait 3");
+		Assert.False(PlayerConfig.GetPet(pet.id).isLocked);
 	}
 
 	[Fact]
-	public void J54_ClaimAllComesBackUnpaid()
+	public void J54_ClaimAllComesBackUnpaidAndPaidCreditsAllThreeCardsAndOpensTheNextLevel()
 	{
-		WinLevelOne(0);
+		WinLevelOne();
 		int lolipops = GameData.LolipopNum, eggs = GameData.GoldEggNum;
 		Type("key DownArrow", "key Return", "wait 2");
 		Assert.Contains(Android.UnityPlayerActivity.Calls, c => c.StartsWith("ThreePay(006,"));
@@ -155,14 +206,32 @@ public class AdventureResultTests : AdventureTest
 		Assert.Equal(1, PlayerPrefs.GetInt("currentmaxguanka", 1));
 		Assert.Equal(lolipops, GameData.LolipopNum);
 		Assert.Equal(eggs, GameData.GoldEggNum);
+
+		Random.seed = 12; // the cards' draws: a pet, lollipops and gold eggs
+		Type("click " + Cards + "Card2", "wait 2");
+		PetAttribute pet = PlayerConfig.pets.Single(p => p.displayName == Text(Cards + "Card2/front/Name"));
+		Assert.True(pet.isLocked);
+		Assert.Equal("棒棒糖", Text(Cards + "Card1/front/Name"));
+		Assert.Equal("金蛋", Text(Cards + "Card3/front/Name"));
+		lolipops += int.Parse(Text(Cards + "Card1/front/Count"));
+		eggs += int.Parse(Text(Cards + "Card3/front/Count"));
+		Android.UnityPlayerActivity.PayAnswersPaid = true;
+		Type("click UI Root/Fanpai Panel(Clone)/Lingqu All Btn", "wait 3");
+		Assert.Equal(lolipops, PlayerPrefs.GetInt("lolipopNum"));
+		Assert.Equal(eggs, PlayerPrefs.GetInt("goldNum"));
+		Assert.Equal(1, PlayerPrefs.GetInt("pc_pet" + pet.id));
+		Assert.Equal(2, PlayerPrefs.GetInt("currentmaxguanka"));
+		Assert.Equal("NewGuanka", Engine.CurrentScene);
 	}
 
+	/// <summary>Level 1 started from the map; with no jump the runner falls in the first ditch and the level is failed.</summary>
 	void FailLevelOne()
 	{
 		LaunchToMainMenu();
 		OpenMap();
 		StartChosenLevel();
-		EndLevel(false, 0, 0);
+		Type("wait 5");
+		Assert.Equal("AdvenResultScene", Engine.CurrentScene);
 		Assert.True(Active("UI Root/Fail Panel"));
 		Assert.Equal("第[b]1[/b]关", Text("UI Root/Fail Panel/Title/Level Label"));
 	}
@@ -172,30 +241,47 @@ public class AdventureResultTests : AdventureTest
 	{
 		FailLevelOne();
 		Assert.Contains(LogClientConnect.Events, e => e.StartsWith("LogStage(1,"));
-		Type("key LeftArrow", "key Return", "wait 3");
+		Type("click UI Root/Fail Panel/Continue Button", "wait 3");
 		Assert.Equal("NewGuanka", Engine.CurrentScene);
 	}
 
 	[Fact]
-	public void J56_AFailedLevelsUpgradeOpensTheShopAndItsBackReturns()
+	public void J56_AFailedLevelsUpgradeOpensTheShopAndBuysTheCharactersTopLevelForMoney()
 	{
 		FailLevelOne();
-		ResultTests.ShopOpensOverAndBackReturnsTo("UI Root/Fail Panel", Type);
+		ResultTests.ShopOpensOverAndBackReturnsTo("UI Root/Fail Panel", "key Return", Type);
+		CharacterAttribute character = PlayerConfig.GetCharacter(GameState.iCurrentCharacter);
+		int level = character.curLevel;
+		Assert.True(level < character.maxLevel);
+		Type("click UI Root/Fail Panel/Upgrade Button", "wait 1");
+		Assert.Contains(Android.UnityPlayerActivity.Calls, c => c.StartsWith("ThreePay(007,"));
+		Assert.Equal(level, character.curLevel);
+		Assert.Equal("AdvenResultScene", Engine.CurrentScene);
+
+		Android.UnityPlayerActivity.PayAnswersPaid = true;
+		Type("click UI Root/Fail Panel/Upgrade Button", "wait 3");
+		Assert.Equal(character.maxLevel, character.curLevel);
+		Assert.Equal(character.maxLevel, PlayerPrefs.GetInt("pc_character" + GameState.iCurrentCharacter));
+		Assert.Equal("NewGuanka", Engine.CurrentScene);
 	}
 
 	[Fact]
-	public void J57_NextStartsTheNextLevelAndReplayGoesBackToTheMap()
+	public void J57_NextAfterLevel24StartsLevel25AndReplayGoesBackToTheMap()
 	{
-		WinLevelOne(0);
+		LaunchToMainMenu(() => PlayerPrefs.SetInt("currentmaxguanka", 24));
+		OpenMap();
+		StartChosenLevel();
+		Assert.Equal(24, AdventureLevelData.iCurrentLevel);
+		WinLevel(true);
 		Type("click UI Root/Victory Panel/Button Panel/Next Button");
-		Assert.Equal(2, AdventureLevelData.iCurrentLevel);
-		Assert.Equal(2, PlayerPrefs.GetInt("currentmaxguanka"));
+		Assert.Equal(25, AdventureLevelData.iCurrentLevel);
+		Assert.Equal(25, PlayerPrefs.GetInt("currentmaxguanka"));
 		Type("wait 2.5");
-		Assert.Equal("EndlessScene", GameState.preloadLevelName);
+		Assert.Equal("EndlessScene", Engine.CurrentScene);
 
-		EndLevel(true, 0, 0);
+		WinLevel(true);
 		Type("click UI Root/Victory Panel/Button Panel/Replay Button", "wait 3");
-		Assert.Equal(3, PlayerPrefs.GetInt("currentmaxguanka"));
+		Assert.Equal(26, PlayerPrefs.GetInt("currentmaxguanka"));
 		Assert.Equal("NewGuanka", Engine.CurrentScene);
 	}
 }
