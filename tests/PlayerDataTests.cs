@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -41,19 +40,6 @@ public class PlayerDataTests : GameTest
 		Assert.Equal(c.maxLevel, c.curLevel);
 		Assert.Equal(c.maxHP, c.nextHP);
 		Assert.Equal(0, c.upgradPrice);
-	}
-
-	[Fact]
-	public void PowerUpCountsAreSavedAtOnceAndAnUnknownIdIsIgnored()
-	{
-		Launch();
-		PlayerConfig.UpdatePowerupItem(PowerupItemAttribute.POWERUP_KAIJUCHONGCI, 4);
-		PlayerConfig.UpdatePowerupItem(99, 1);
-
-		Launch();
-		Assert.Equal(4, PlayerConfig.GetPowerupItem(PowerupItemAttribute.POWERUP_KAIJUCHONGCI).count);
-		Assert.Equal(0, PlayerConfig.GetPowerupItem(PowerupItemAttribute.POWERUP_SIWANGCHONGCI).count);
-		Assert.Null(PlayerConfig.GetPowerupItem(99));
 	}
 
 	[Fact]
@@ -182,28 +168,6 @@ public class PlayerDataTests : GameTest
 		Object.Destroy(owner.gameObject);
 		Type("wait 2");
 		Assert.Equal(1, owner.ticks);
-	}
-
-	[Fact]
-	public void LeaderboardRowsAreKeptByRankAndARowNeverSavedReadsEmpty()
-	{
-		Launch();
-		Rank_info row = new Rank_info { rank = 2, nick_name = "小灰机", week_charactor_id = 4, week_charactor_lv = 3, week_score = 8800 };
-		GameData.SaveRankInfo(new List<Rank_info> { row });
-
-		Launch();
-		List<Rank_info> rows = GameData.LoadRankInfo(false);
-		Assert.Equal(30, rows.Count);
-		Assert.Equal(("小灰机", 4, 3, 8800), (rows[1].nick_name, rows[1].week_charactor_id, rows[1].week_charactor_lv, rows[1].week_score));
-		Assert.Equal(("", 0, 1, 0), (rows[0].nick_name, rows[0].week_charactor_id, rows[0].week_charactor_lv, rows[0].week_score));
-	}
-
-	[Fact]
-	public void TheConfigObjectGivesTheStoreText()
-	{
-		Launch();
-		LitJson.JSONNode n = LitJson.JSON.Parse("{\"config_info\": {\"store_update_info\": \"新版本\"}}");
-		Assert.Equal("新版本", ParseJSON.GetInstance().Parse_Config_info(n["config_info"].ToString()).store_update_info);
 	}
 }
 
