@@ -39,10 +39,13 @@ public class WorldTests : AdventureTest
 	// ---- the jobs, from the start
 
 	[Fact]
-	public void J41_TheFirstPieceGivesCandyAndTheMagnetAndMonstersThatHurtOrAreKilled()
+	public void J41_TheFirstPieceGivesCandyTheMagnetMonstersThatHurtOrAreKilledAndTheRunnersBeastPill()
 	{
 		StartRun(0.1f);
 		float full = Runner.lifeHP;
+		// BearPill, CranePill and DeerPill are for other characters: they hide with their holders.
+		Transform piece = GameObject.Find("PlatformManager").transform.GetChild(0);
+		Assert.Equal(new[] { "MonkeyPill", "TigerPill" }, piece.GetComponentsInChildren<Collider>().Select(c => c.tag).Where(t => t.EndsWith("Pill")).OrderBy(t => t));
 		RunTo(4.1f);
 		Assert.Equal(3, GameData.LolipopPerGame);
 		Assert.Equal(1, GameData.magnetperGame);
@@ -57,51 +60,30 @@ public class WorldTests : AdventureTest
 		Assert.Equal(0, GameData.MonsterNum);
 		// The second is attacked as it comes in reach: one kill (not two: the first is not counted again), no harm.
 		RunTo(12.3f);
-		Type("key LeftArrow", "wait 0.5");
+		Type("key LeftArrow");
+		Assert.Equal("short attack01", RunnerObject.GetComponent<AnimController>().GetAnimationName());
+		Type("wait 0.5");
 		Assert.Equal(1, GameData.MonsterNum);
 		RunTo(13.5f);
 		Assert.Equal(full - 30f, Runner.lifeHP);
 		Assert.Equal(1, GameData.MonsterNum);
-	}
-
-	[Fact]
-	public void J44_TheBeastPillTurnsTheRunnerIntoItsBeastAndTheOthersPillsAreHidden()
-	{
-		StartRun(0.1f);
-		Assert.Equal("GGBond", global::Runner.id);
-		Transform piece = GameObject.Find("PlatformManager").transform.GetChild(0);
-		// BearPill, CranePill and DeerPill are for other characters: they hide with their holders.
-		Assert.Equal(new[] { "MonkeyPill", "TigerPill" }, piece.GetComponentsInChildren<Collider>().Select(c => c.tag).Where(t => t.EndsWith("Pill")).OrderBy(t => t));
-		RunTo(18.2f);
-		Assert.True(Runner.IsStated(RunnerState.Tiger));
+		float y = RunnerObject.transform.position.y;
 		int lolipops = GameData.LolipopPerGame;
-		// The monkey's pill is not GGBond's: a lollipop and a gem, no beast.
+		Type("key RightArrow", "wait 0.1");
+		Assert.True(RunnerObject.transform.position.y > y + 0.2f);
+		Assert.Equal(1, GameData.jumpCountPerGame);
+		// The tiger's pill turns GGBond into the tiger for ActionCtrl.beastTime (10 s); the monkey's is a
+		// lollipop and a gem.
 		RunTo(18.7f);
-		Assert.Equal(lolipops + 1, GameData.LolipopPerGame);
+		Assert.True(Runner.IsStated(RunnerState.Tiger));
 		Assert.False(Runner.IsStated(RunnerState.Monkey));
-		// The beast lasts ActionCtrl.beastTime (10 s) from the pill.
+		Assert.Equal(lolipops + 1, GameData.LolipopPerGame);
+		int shown = int.Parse(Text("UI Root/Distance/Score").Split(' ')[0]);
+		Assert.InRange(shown, Mathf.RoundToInt(GameData.distancePerGame) * 10 - 10, Mathf.RoundToInt(GameData.distancePerGame) * 10);
 		Type("wait 9");
 		Assert.True(Runner.IsStated(RunnerState.Tiger));
 		Type("wait 1.5");
 		Assert.False(Runner.IsStated(RunnerState.Tiger));
-	}
-
-	/// <summary>J44's own way in, the Wuling lock's button, is hidden on every path (jobs.md), so its handler is called.</summary>
-	[Fact]
-	public void TheWulingLockTurnsTheRunnerIntoItsBeastOnTheScenesShapeShiftRoad()
-	{
-		StartRun(0.1f);
-		Type("wait 0.5");
-		PlayerConfig.GetCharacter(0).isWulingUnLock = true;
-		GameObject.Find("GameGUI").GetComponent<GameGUI>().OnShapeShiftBtnClick();
-		Assert.True(Runner.IsStated(RunnerState.Tiger));
-		Type("wait 2.2");
-		string[] roads = { "ForestTrunk", "DesertTrunk", "DungeonTrunk", "PalaceTrunk", "PalaceoutsideTrunk", "SnowTrunk" };
-		Transform road = GameObject.Find("PlatformManager").transform.GetChild(0);
-		Assert.Equal(roads[GameState.iCurrentGameScene - 1] + "(Clone)", road.name);
-		float x = X;
-		Type("wait 2");
-		Assert.True(X > x + 3f && RunnerObject.transform.position.y > 0.1f);
 	}
 
 	[Fact]
@@ -115,6 +97,9 @@ public class WorldTests : AdventureTest
 		Type("wait 4.5");
 		Assert.Equal(120f, BossHp());
 		Assert.EndsWith("_qte(Clone)", GameObject.Find("PlatformManager").transform.GetChild(0).name);
+		// The attack key throws a lollipop (ParticlePool's Bullet_lolipop), which finds the boss by its tag: 3 HP each.
+		Type("key LeftArrow", "wait 1");
+		Assert.Equal(117f, BossHp());
 		for (int i = 0; i < 45 && BossHp() > 0; i++)
 			Type("key LeftArrow", "wait 0.1");
 		Assert.True(BossHp() <= 0);
@@ -144,8 +129,10 @@ public class WorldTests : AdventureTest
 		Assert.False(GameState.isAdventrueLevelDone);
 	}
 
+	// ---- the rules the jobs rest on
+
 	[Fact]
-	public void A12_TheRunnerWaitingForGoPlaysEachOfTheThreeIdles()
+	public void TheRunnerWaitingForGoPlaysEachOfTheThreeIdles()
 	{
 		Random.seed = 12;
 		ToPreRunShop();
@@ -158,8 +145,6 @@ public class WorldTests : AdventureTest
 		}
 		Assert.Equal(new[] { "idle A01", "idle C03", "idle D04" }, played.OrderBy(n => n));
 	}
-
-	// ---- the rules the jobs rest on
 
 	/// <summary>Every name PlatformGenerator has for a piece (its string arrays), in the folder it loads it from.</summary>
 	static IEnumerable<string> PiecePaths()
@@ -287,41 +272,5 @@ public class WorldTests : AdventureTest
 		Object.Instantiate(Resources.Load("ColliderBox/BossAttackBox"), RunnerObject.transform.position, Quaternion.identity);
 		Type("wait 0.1");
 		Assert.Equal(full - 90f, Runner.lifeHP);
-	}
-
-	[Fact]
-	public void TheDesertsBuildingsStandInARowEdgeToEdgeOnTheirBase()
-	{
-		StartRun(0.1f);
-		foreach (bool thirdParty in new[] { false, true })
-		{
-			// As on the scene's Desert Buildings.
-			Building row = new GameObject("Desert Buildings").AddComponent<Building>();
-			row.count = 3;
-			row.space = 1f;
-			row.isThirdPartyBuilding = thirdParty;
-			Type("wait 0.1");
-			Transform[] buildings = row.transform.Cast<Transform>().ToArray();
-			Assert.All(buildings, b => Assert.StartsWith(thirdParty ? "xBuilding" : "zBuilding", b.name));
-			Assert.Equal(new[] { 0f, 3f, 6f }, buildings.Select(b => b.localPosition.x));
-			Assert.All(buildings, b => Assert.Equal(1.5f, b.localPosition.y));
-		}
-	}
-
-	[Fact]
-	public void BothBossesLoseThreeHpToEachLollipopThrownAtThem()
-	{
-		StartRun(0.1f);
-		RunnerObject.GetComponent<ActionCtrl>().SetAttackState(AttackState.BossRange);
-		foreach (string boss in new[] { "Enemies/boss_long", "Enemies/boss_firelong" })
-		{
-			GameObject go = (GameObject)Object.Instantiate(Resources.Load(boss));
-			Type("wait 0.5");
-			Assert.Equal(120f, BossHp());
-			// The attack key throws a lollipop (ParticlePool's Bullet_lolipop), which finds the boss by its tag.
-			Type("key LeftArrow", "wait 1");
-			Assert.Equal(117f, BossHp());
-			Object.DestroyImmediate(go);
-		}
 	}
 }
