@@ -94,18 +94,17 @@ public abstract class GameTest : IDisposable
 
 public class LaunchTests : GameTest
 {
+	/// <summary>A launch after the first reads the config and the saved player, then goes to the main menu (the
+	/// first launch goes to the tutorial run).</summary>
 	[Fact]
-	public void FirstLaunchGoesToTheTutorialRunAndTheNextToTheMainMenu()
+	public void J1_ALaunchAfterTheFirstReadsTheSaveAndGoesToTheMainMenu()
 	{
 		Launch();
-		Type("wait 2");
-		Assert.Equal(1, PlayerPrefs.GetInt("firstlogin", -1));
-		Assert.True(GameState.isTutorialMode);
-		Assert.Equal("EndlessScene", GameState.preloadLevelName);
-
+		GameData.LolipopNum = 1234;
 		Launch();
-		Type("wait 2");
-		Assert.False(GameState.isTutorialMode);
-		Assert.Equal("MainScene", GameState.preloadLevelName);
+		Type("wait 3");
+		Assert.Equal("MainScene", Engine.CurrentScene);
+		Assert.Equal(1234, GameData.LolipopNum);
+		Assert.Equal("", PlayerConfig.storeInfo);	// the config's store text, empty in this build
 	}
 }

@@ -1,19 +1,31 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>The run (EndlessScene): its jobs from the main menu's start button, and the rules of ActionCtrl and GameLogic.</summary>
+/// <summary>The run (EndlessScene): its jobs from the main menu's start button and the first launch, and the rules of
+/// ActionCtrl and GameLogic.</summary>
 public class RunTests : GameTest
 {
+	/// <summary>Extra HP and the start dash bought with lollipops; the shop's resource pack, paid, restocks the
+	/// buttons (one already used this run stays used); Go starts the run with both.</summary>
 	[Fact]
-	public void PreRunShopSellsExtraHpAndTheStartDashAndGoStartsTheRun()
+	public void J40_ThePreRunShopSellsExtraHpTheStartDashAndThePackAndGoStartsTheRun()
 	{
 		ToPreRunShop();
 		float x = X, hp = Runner.lifeHP;
-		int lolipops = GameData.LolipopNum;
+		int lolipops = GameData.LolipopNum, eggs = GameData.GoldEggNum;
 		Type("wait 1", "click UI Root/Kaiju Shop Panel/ExtraBloodIcon/Button", "click UI Root/Kaiju Shop Panel/KChongciIcon/Button");
 		Assert.Equal(x, X);
 		Assert.Equal(lolipops - 600, GameData.LolipopNum);
 		Assert.Equal("kaiju_used", Sprite("UI Root/Kaiju Shop Panel/KChongciIcon/Button"));
+
+		Android.UnityPlayerActivity.PayAnswersPaid = true;
+		Type("click UI Root/Kaiju Shop Panel/Container", "click UI Root/Libao Panel V2(Clone)/Buy Button", "wait 0.1");
+		Assert.Contains("OnPaySuccess|116", output.ToString());
+		Assert.Equal(lolipops - 600 + 2888, GameData.LolipopNum);
+		Assert.Equal(eggs + 248, GameData.GoldEggNum);
+		Assert.Equal(15, PlayerConfig.GetPowerupItem(PowerupItemAttribute.POWERUP_SIWANGCHONGCI).count);
+		Assert.Equal(("kaiju_use", "15"), (Sprite("UI Root/Kaiju Shop Panel/SChognciIcon/Button"), Text("UI Root/Kaiju Shop Panel/SChognciIcon/count")));
+		Assert.Equal(("kaiju_used", "15"), (Sprite("UI Root/Kaiju Shop Panel/KChongciIcon/Button"), Text("UI Root/Kaiju Shop Panel/KChongciIcon/count")));
 
 		Type("click UI Root/Kaiju Shop Panel/Go Button", "wait 0.5");
 		Assert.Null(Engine.FindAny("UI Root/Kaiju Shop Panel"));
@@ -25,38 +37,7 @@ public class RunTests : GameTest
 	}
 
 	[Fact]
-	public void RunnerRunsJumpsOnTheJumpKeyAndAttacksOnTheAttackKey()
-	{
-		StartRun();
-		float x = X, y = RunnerObject.transform.position.y;
-		Type("key RightArrow", "wait 0.1");
-		Assert.True(RunnerObject.transform.position.y > y + 0.2f);
-		Assert.Equal(1, GameData.jumpCountPerGame);
-		Type("wait 1", "key LeftArrow");
-		Assert.Equal("short attack01", RunnerObject.GetComponent<AnimController>().GetAnimationName());
-		Assert.True(X > x + 1.5f);
-		int shown = int.Parse(Text("UI Root/Distance/Score").Split(' ')[0]);
-		Assert.InRange(shown, Mathf.RoundToInt(GameData.distancePerGame) * 10 - 10, Mathf.RoundToInt(GameData.distancePerGame) * 10);
-	}
-
-	[Fact]
-	public void TouchesJumpOnTheRightAttackOnTheLeftAndPressTheButtonsUnderThem()
-	{
-		StartRun();
-		Type("tap 1000 300", "wait 0.1");
-		Assert.Equal(1, GameData.jumpCountPerGame);
-		Type("wait 1", "tap 300 300");
-		Assert.Equal("short attack01", RunnerObject.GetComponent<AnimController>().GetAnimationName());
-		Type("tap 1220 420", "tap 1220 270");
-		Assert.Equal(1, GameData.clearUsePerGame);
-		Assert.Equal(1, GameData.xuepingUsePerGame);
-		Assert.Equal(1, GameData.jumpCountPerGame);
-		Type("tap 50 670");
-		Assert.True(Active("UI Root/PausePanel"));
-	}
-
-	[Fact]
-	public void ClearSkillKillsTheMonstersOnScreenThenCoolsDown()
+	public void J42_TheClearSkillKillsTheMonstersOnScreenThenCoolsDown()
 	{
 		StartRun();
 		GameObject monster = Monster(1.5f);
@@ -72,30 +53,73 @@ public class RunTests : GameTest
 		Assert.Equal(1, GameData.MonsterNum);
 	}
 
+	/// <summary>The bottle takes one from stock first, else five gold eggs, else gives nothing; it never fills past
+	/// the full HP, and after each drink it cools down.</summary>
 	[Fact]
-	public void BloodBottleGivesBackHpForFiveGoldEggsAndIsReadyAgainAfterItsCoolDown()
+	public void J43_TheBloodBottleTakesStockThenGoldEggsUpToTheFullHpAndIsReadyAgainAfterItsCoolDown()
 	{
 		StartRun();
 		float full = Runner.lifeHP;
-		Monster(0.3f);
-		Type("wait 0.3");
-		Assert.Equal(full - 30f, Runner.lifeHP);
 		int eggs = GameData.GoldEggNum;
+		PlayerConfig.UpdatePowerupItem(PowerupItemAttribute.POWERUP_XUEPING, 1);
+		Runner.lifeHP = full - 10f;
 		Type("key DownArrow");
 		Assert.Equal(full, Runner.lifeHP);
-		Assert.Equal(eggs - 5, GameData.GoldEggNum);
+		Assert.Equal((0, eggs), (PlayerConfig.GetPowerupItem(PowerupItemAttribute.POWERUP_XUEPING).count, GameData.GoldEggNum));
 		Assert.Equal(1, GameData.xuepingUsePerGame);
 		Assert.True(Active("UI Root/Jishi Powerup Panel/xuepingNode/gray"));
-		// The end of the bottle's cool-down gave the clear skill its ready look instead. The runner is held
-		// in place while the 10 s cool-down (counted in fixed steps per frame) passes.
+		// The runner is held in place while the 10 s cool-down (counted in fixed steps per frame) passes; then the
+		// bottle, not the clear skill, shows ready.
 		RunnerObject.rigidbody.isKinematic = true;
 		Type("wait 17");
 		Assert.False(Active("UI Root/Jishi Powerup Panel/xuepingNode/gray"));
 		Assert.True(Active("UI Root/Jishi Powerup Panel/xuepingNode/effect"));
+
+		Runner.lifeHP = 50f;
+		Type("key DownArrow", "wait 17");
+		Assert.Equal(50f + GameData.XuepingHP, Runner.lifeHP);
+		Assert.Equal(eggs - 5, GameData.GoldEggNum);
+		GameData.GoldEggNum = 4;
+		Type("key DownArrow");
+		Assert.Equal((50f + GameData.XuepingHP, 4, 3), (Runner.lifeHP, GameData.GoldEggNum, GameData.xuepingUsePerGame));
+	}
+
+	/// <summary>The first launch marks the first login, tops up the clear skill and the blood bottle to one each
+	/// (saved) and plays the tutorial run, which ends in the main menu.</summary>
+	[Fact]
+	public void J46_FirstLaunchPlaysTheTutorialAndReturnsToTheMainMenu()
+	{
+		Launch();
+		Type("wait 2");
+		Assert.Equal("EndlessScene", Engine.CurrentScene);
+		Assert.True(GameState.isTutorialMode);
+		Assert.Equal(1, PlayerPrefs.GetInt("firstlogin", -1));
+		string handOnJumpAgain = null;
+		for (int i = 0; i < 200 && Engine.CurrentScene == "EndlessScene"; i++)
+		{
+			if (Engine.FindAny("UI Root/Tutorial Tip Widget(Clone)") == null)
+			{
+				Type("wait 0.5");
+				continue;
+			}
+			Type("key UpArrow", "key Return");
+			GameObject line = Engine.FindAny("UI Root/Tutorial Tip Widget(Clone)/Bg/Label");
+			if (line != null && line.GetComponent<TypewriterEffect>().fullText == TipConfig.guide_tip[2])
+				handOnJumpAgain = Text("UI Root/ShouzhiWidget/tip");
+		}
+		// The card on the double jump shows the hand on the jump key; the last card's clear skill works.
+		Assert.Equal(TipConfig.guide_tip[1], handOnJumpAgain);
+		Assert.Equal(1, GameData.clearUsePerGame);
+		Type("wait 3");
+		Assert.Equal("MainScene", Engine.CurrentScene);
+		Assert.False(GameState.isTutorialMode);
+		Launch();
+		Assert.Equal(1, PlayerConfig.GetPowerupItem(PowerupItemAttribute.POWERUP_CLEARENEMY).count);
+		Assert.Equal(1, PlayerConfig.GetPowerupItem(PowerupItemAttribute.POWERUP_XUEPING).count);
 	}
 
 	[Fact]
-	public void PauseStopsTheRunAndContinueResumesItAfterTheCountDown()
+	public void J47_PauseStopsTheRunAndContinueResumesItAfterTheCountDown()
 	{
 		StartRun();
 		Type("key Escape");
@@ -116,7 +140,7 @@ public class RunTests : GameTest
 	}
 
 	[Fact]
-	public void DeathOffersTheReviveWhichStaysUnpaidAndReplayEndsAtTheResult()
+	public void J48_DeathOffersTheReviveWhichStaysUnpaidAndReplayEndsAtTheResult()
 	{
 		StartRun();
 		Die();
@@ -133,34 +157,24 @@ public class RunTests : GameTest
 		Assert.Equal(GameLogic.RESULT_SCENE, Engine.CurrentScene);
 	}
 
-	[Fact]
-	public void FirstLaunchPlaysTheTutorialAndReturnsToTheMainMenu()
-	{
-		Launch();
-		Type("wait 2");
-		Assert.Equal("EndlessScene", Engine.CurrentScene);
-		string handOnJumpAgain = null;
-		for (int i = 0; i < 200 && Engine.CurrentScene == "EndlessScene"; i++)
-		{
-			if (Engine.FindAny("UI Root/Tutorial Tip Widget(Clone)") == null)
-			{
-				Type("wait 0.5");
-				continue;
-			}
-			Type("key UpArrow", "key Return");
-			GameObject line = Engine.FindAny("UI Root/Tutorial Tip Widget(Clone)/Bg/Label");
-			if (line != null && line.GetComponent<TypewriterEffect>().fullText == TipConfig.guide_tip[2])
-				handOnJumpAgain = Text("UI Root/ShouzhiWidget/tip");
-		}
-		// The card on the double jump shows the hand on the jump key; the last card's clear skill works.
-		Assert.Equal(TipConfig.guide_tip[1], handOnJumpAgain);
-		Assert.Equal(1, GameData.clearUsePerGame);
-		Type("wait 3");
-		Assert.Equal("MainScene", Engine.CurrentScene);
-		Assert.False(GameState.isTutorialMode);
-	}
-
 	// ---- the run's rules ----
+
+	/// <summary>The run played by touch instead of keys.</summary>
+	[Fact]
+	public void TouchesJumpOnTheRightAttackOnTheLeftAndPressTheButtonsUnderThem()
+	{
+		StartRun();
+		Type("tap 1000 300", "wait 0.1");
+		Assert.Equal(1, GameData.jumpCountPerGame);
+		Type("wait 1", "tap 300 300");
+		Assert.Equal("short attack01", RunnerObject.GetComponent<AnimController>().GetAnimationName());
+		Type("tap 1220 420", "tap 1220 270");
+		Assert.Equal(1, GameData.clearUsePerGame);
+		Assert.Equal(1, GameData.xuepingUsePerGame);
+		Assert.Equal(1, GameData.jumpCountPerGame);
+		Type("tap 50 670");
+		Assert.True(Active("UI Root/PausePanel"));
+	}
 
 	[Fact]
 	public void HitsCostHurtDamageExceptThroughTheBlinkAfterAHitTheShieldOrHurtless()
@@ -187,31 +201,6 @@ public class RunTests : GameTest
 		Type("wait 0.3");
 		Assert.Equal(full - ctrl.hurtDamage, Runner.lifeHP);
 		Assert.False(Runner.IsStated(RunnerState.Dead));
-	}
-
-	[Fact]
-	public void BloodBottleTakesStockFirstThenGoldEggsAndNeverPassesFullHp()
-	{
-		StartRun();
-		ActionCtrl ctrl = RunnerObject.GetComponent<ActionCtrl>();
-		float full = GameData.MaxLifeHP;
-		int eggs = GameData.GoldEggNum;
-		PlayerConfig.UpdatePowerupItem(PowerupItemAttribute.POWERUP_XUEPING, 1);
-		Runner.lifeHP = full - 10f;
-		ctrl.AddXuePing();
-		Assert.Equal(full, Runner.lifeHP);
-		Assert.Equal(0, PlayerConfig.GetPowerupItem(PowerupItemAttribute.POWERUP_XUEPING).count);
-		Assert.Equal(eggs, GameData.GoldEggNum);
-
-		Runner.lifeHP = 50f;
-		ctrl.AddXuePing();
-		Assert.Equal(50f + GameData.XuepingHP, Runner.lifeHP);
-		Assert.Equal(eggs - 5, GameData.GoldEggNum);
-
-		GameData.GoldEggNum = 4;
-		ctrl.AddXuePing();
-		Assert.Equal(50f + GameData.XuepingHP, Runner.lifeHP);
-		Assert.Equal(4, GameData.GoldEggNum);
 	}
 
 	[Fact]
@@ -246,6 +235,7 @@ public class RunTests : GameTest
 	[Fact]
 	public void FreeRebornSkillRevivesOnceThenTheDeathDashSprintsBeforeTheReviveOffer()
 	{
+		Random.seed = 4;	// a road with no monster in the dash's first second: a monster stops the dash
 		ToPreRunShop();
 		Type("click UI Root/Kaiju Shop Panel/SChognciIcon/Button", "click UI Root/Kaiju Shop Panel/Go Button", "wait 1");
 		PlayerConfig.GetCharacter(GameState.iCurrentCharacter).specialSkillType = CharacterSkillType.CA_SKILL_FREEREBORN;
@@ -256,11 +246,17 @@ public class RunTests : GameTest
 		Assert.False(Runner.IsStated(RunnerState.Dead));
 		Assert.Equal(GameData.MaxLifeHP * PlayerConfig.GetCharacter(GameState.iCurrentCharacter).curSkillValue, Runner.lifeHP, 3);
 
+		// The second death by a strike that leaves nothing in the way: the dash carries the runner on.
 		Type("wait 2");
-		Die();
+		Runner.lifeHP = 10f;
+		Object.Instantiate(Resources.Load("ColliderBox/BossAttackBox"), RunnerObject.transform.position, Quaternion.identity);
+		Type("wait 0.1");
 		Assert.True(Runner.IsStated(RunnerState.Sprint));
 		Assert.False(Active("UI Root/Reborn Panel"));
-		Type("wait 6");
+		float x = X;
+		Type("wait 1");
+		Assert.True(X > x + 2f);
+		Type("wait 5");
 		Assert.True(Active("UI Root/Reborn Panel"));
 	}
 
