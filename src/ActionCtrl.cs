@@ -221,9 +221,10 @@ public class ActionCtrl : MonoBehaviour {
 
     // A hit: the shield breaks on it, a sprint or Hurtless goes through, the blinking after a hit or a revive
     // ignores it; otherwise it costs hurtDamage HP and the hurt reaction, and the runner dies at 0 (no hurt
-    // reaction then). True when the runner goes on.
+    // reaction then). True when the runner goes on through what hit it: a lethal hit too, out of a death sprint's way.
     private bool Hit() {
-        if (!bRunning || bFailed || runner.IsStated(RunnerState.Dead)) {
+        // A dead runner takes no hit; the death sprint goes through what it meets, as a sprint does.
+        if (!bRunning || (bFailed || runner.IsStated(RunnerState.Dead)) && !runner.IsStated(RunnerState.Sprint)) {
             return false;
         }
         if (runner.IsStated(RunnerState.Sprint) || runner.IsStated(RunnerState.Hurtless) || flash > 0f) {
@@ -239,7 +240,7 @@ public class ActionCtrl : MonoBehaviour {
         SoundManager.PlaySfxHurt();
         if (runner.lifeHP <= 0f) {
             Die();
-            return false;
+            return true;
         }
         GameEventManager.TriggerHurt();
         OnTriggerFlash();

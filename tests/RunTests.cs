@@ -235,7 +235,6 @@ public class RunTests : GameTest
 	[Fact]
 	public void FreeRebornSkillRevivesOnceThenTheDeathDashSprintsBeforeTheReviveOffer()
 	{
-		Random.seed = 4;	// a road with no monster in the dash's first second: a monster stops the dash
 		ToPreRunShop();
 		Type("click UI Root/Kaiju Shop Panel/SChognciIcon/Button", "click UI Root/Kaiju Shop Panel/Go Button", "wait 1");
 		PlayerConfig.GetCharacter(GameState.iCurrentCharacter).specialSkillType = CharacterSkillType.CA_SKILL_FREEREBORN;
@@ -246,11 +245,10 @@ public class RunTests : GameTest
 		Assert.False(Runner.IsStated(RunnerState.Dead));
 		Assert.Equal(GameData.MaxLifeHP * PlayerConfig.GetCharacter(GameState.iCurrentCharacter).curSkillValue, Runner.lifeHP, 3);
 
-		// The second death by a strike that leaves nothing in the way: the dash carries the runner on.
+		// The second death: the dash carries the runner on through the monster that killed it and the next one.
 		Type("wait 2");
-		Runner.lifeHP = 10f;
-		Object.Instantiate(Resources.Load("ColliderBox/BossAttackBox"), RunnerObject.transform.position, Quaternion.identity);
-		Type("wait 0.1");
+		Die();
+		Monster(1f);
 		Assert.True(Runner.IsStated(RunnerState.Sprint));
 		Assert.False(Active("UI Root/Reborn Panel"));
 		float x = X;
