@@ -123,7 +123,9 @@ public class AchievementPanelV2  : UIBasePanel {
 			if(type == RIGHT_DIR){
 				iCurrentFocusId = BTN_TOP_ACHIEVE;
 			}else if( type == DOWN_DIR){
-				iCurrentFocusId = BTN_REFRESH;
+				// Refresh is only active on the daily tab.
+				if(bDailyFocus)
+					iCurrentFocusId = BTN_REFRESH;
 			}
 		} else if (iCurrentFocusId == BTN_REFRESH) {
 			if(type == RIGHT_DIR){
@@ -206,8 +208,9 @@ public class AchievementPanelV2  : UIBasePanel {
 			item.transform.FindChild("Gold/Num").GetComponent<UILabel>().text = "[b]x"+cfg.price[level]+"[/b]";
 			GameObject button = item.transform.FindChild("Button").gameObject;
 			// The claim button routes to OnButtonClick, which finds the achievement by its
-			// parent's name "achievement item"+id.
-			UIEventListener.Get(button).onClick =  OnButtonClick; //关键
+			// parent's name "achievement item"+id; a fully claimed one gets no handler.
+			if(cfg.level<3)
+				UIEventListener.Get(button).onClick =  OnButtonClick; //关键
 			// Level 3 or higher means all tiers are claimed: the button stays visible as a
 			// disabled "claimed" sprite.
 			if(cfg.level>=3){

@@ -371,8 +371,7 @@ public class AchievementsConfig {
     }
 
     /// <summary>
-    /// Sets the counter for one achievement id back to 0 and saves it. ACH_KILL_BOSS has no branch,
-    /// so its counter is left untouched; unknown ids do nothing.
+    /// Sets the counter for one achievement id back to 0 and saves it; unknown ids do nothing.
     /// </summary>
     public static void ResetValue(int id)
     {
@@ -383,6 +382,10 @@ public class AchievementsConfig {
         else if (id == AchievementsAttribute.ACH_KILL_MONSTER)
         {
             MonsterNumKilled = 0;
+        }
+        else if (id == AchievementsAttribute.ACH_KILL_BOSS)
+        {
+            BossKilledNum = 0;
         }
         else if (id == AchievementsAttribute.ACH_COLLECT_SHIELD)
         {

@@ -17,10 +17,9 @@ public class ActivenessAttribute	{
 		Reset(id);
 	}
 	/// <summary>
-	/// Static and shared by every instance: each constructor or Reset clears it and refills it, so
-	/// GetRewards returns the rewards of whichever box was built or reset last.
+	/// This box's own rewards; the constructor and Reset clear it and refill it.
 	/// </summary>
-	private static List<RewardItemAttribute> rewards = new List<RewardItemAttribute>();
+	private List<RewardItemAttribute> rewards = new List<RewardItemAttribute>();
 	private static string PREFIX_BOX = "openbox_";
 	
 	/// <summary>

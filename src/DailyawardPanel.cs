@@ -23,9 +23,8 @@ public class DailyawardPanel : UIBasePanel {
     }
 
     private void Update() {
-        // Any of the three centre-key codes claims the award for currentday. Nothing here stops a
-        // second press during the 0.25 s before the panel is destroyed, so the reward can be
-        // granted twice.
+        // Any of the three centre-key codes claims the award for currentday; a second press during
+        // the 0.25 s before the panel is destroyed finds it collected and grants nothing.
         if(Input.GetKeyDown(GameState.DPAD_CENTER) 
             || Input.GetKeyDown(GameState.DPAD_CENTER1) ||
             Input.GetKeyDown(GameState.DPAD_CENTER2)) {
@@ -109,6 +108,9 @@ public class DailyawardPanel : UIBasePanel {
     }
 
     private void OnDailyAwardButtonClick(GameObject button) {
+        if (GameData.IsDailyAwardCollected(currentday)) {
+            return;
+        }
         SoundManager.PlaySfxClickButton();
         // The award is marked collected before the reward is applied. Column 1 of dailyAwardBonus
         // is the reward type and column 0 is its amount or id.

@@ -35,7 +35,7 @@ public class MainMenuTests : GameTest
 		MainMenu(false);
 		Assert.True(Active(Award));
 		Assert.False(Active(Main));
-		Type("key Return", "wait 1");
+		Type("key Return", "key Return", "wait 1");	// a second press before the panel goes grants nothing
 		Assert.Equal(58, Pref("goldNum"));
 		Assert.Equal(1, Pref("0dayaward"));
 		Assert.Equal(1, Pref("achv2_current7"));
@@ -349,10 +349,15 @@ public class MainMenuTests : GameTest
 	[Fact]
 	public void J24_ADoneAchievementIsClaimedForGoldEggs()
 	{
-		MainMenu();
+		MainMenu(true, ("achv2_level" + AchievementsAttribute.ACH_KILL_MONSTER, 3));
 		Type("click " + Main + "/BottomBar/Task Button", "click " + Tasks + "/Board/TopRightFocus");
 		string row = Tasks + "/Achievement Widget/Scroll View/Grid/achievement item" + AchievementsAttribute.ACH_COLLECT_LOLIPOP;
 		Assert.False(Active(row + "/Button"));
+		// A fully claimed achievement's button takes no tap.
+		Type("click " + Tasks + "/Achievement Widget/Scroll View/Grid/achievement item" + AchievementsAttribute.ACH_KILL_MONSTER + "/Button", "wait 0.1");
+		Assert.Null(Engine.FindAny(Reward));
+		Assert.Equal(3, Pref("achv2_level" + AchievementsAttribute.ACH_KILL_MONSTER));
+		Assert.DoesNotContain("Exception", output.ToString());
 		Type("click " + Tasks + "/Back Button");
 		BuyLollipops();
 		Type("click " + Main + "/BottomBar/Task Button", "click " + Tasks + "/Board/TopRightFocus", "click " + row + "/Button", "wait 0.1");
@@ -414,6 +419,14 @@ public class MainMenuTests : GameTest
 	public void J27_TheDailyTasksAreRedrawnForFiveGoldEggs()
 	{
 		MainMenu();
+		// On the achievement tab the hidden refresh button takes no focus: down from the daily tab and confirm opens it.
+		string ids = PlayerPrefs.GetString("dtcv2_ids");
+		Type("click " + Main + "/BottomBar/Task Button", "click " + Tasks + "/Board/TopRightFocus",
+			"key LeftArrow", "key LeftArrow", "key DownArrow", "key Return");
+		Assert.Equal(58, Pref("goldNum"));
+		Assert.Equal(ids, PlayerPrefs.GetString("dtcv2_ids"));
+		Assert.True(Active(Tasks + "/DailyTask Widget"));
+		Type("click " + Tasks + "/Back Button");
 		BuyLollipops();
 		Type("click " + Main + "/BottomBar/Task Button", "click " + Tasks + "/Board/Refresh Button");
 		Assert.Equal(3, Pref("goldNum"));

@@ -27,6 +27,27 @@ public class SlipTests : GameTest
 		Assert.DoesNotContain(a, AchievementsConfig.GetCompleteAchievemtns());
 	}
 
+	[Fact]
+	public void ResettingTheBossAchievementsCounterSetsItToZero()
+	{
+		Launch();
+		AchievementsConfig.BossKilledNum = 12;
+		AchievementsConfig.ResetValue(AchievementsAttribute.ACH_KILL_BOSS);
+		Assert.Equal(0, AchievementsConfig.BossKilledNum);
+		Assert.Equal(0, PlayerPrefs.GetInt("ach_bossKilledNum", -1));
+	}
+
+	// Activeness chests
+	[Fact]
+	public void EachChestKeepsItsOwnRewardsWhenAnotherIsBuiltAfterIt()
+	{
+		ActivenessAttribute first = new ActivenessAttribute(0);
+		new ActivenessAttribute(4);
+		RewardItemAttribute r = Assert.Single(first.GetRewards());
+		Assert.Equal(RewardItemAttribute.DT_REWARD_POWERUP, r.rewardType);
+		Assert.Equal(PowerupItemAttribute.POWERUP_CLEARENEMY, r.rewardCount);
+	}
+
 	// Daily award
 	[Fact]
 	public void EachNextDayTheDailyAwardDayAdvancesAndIsStored()
