@@ -164,9 +164,7 @@ public class DailyTaskAttribute {
 			exp = 5500;
 			activeness = 15;
 		} else if (id == DT_SCORE_5000_ENDLESS) {
-			// The target here is 50000 while the task text reads 5000; SetDesp uses the same
-			// 50000.
-			totalCount = 50000;
+			totalCount = 5000;
 			exp = 5500;
 			activeness = 15;
 		} else if (id == DT_COLLECT_400_GEM) {
@@ -288,7 +286,7 @@ public class DailyTaskAttribute {
 			activeness = 15;
 		} else if (id == DT_SCORE_5000_ENDLESS) {
 			desp = "在无尽模式单局分数达到5000分";
-			totalCount = 50000;
+			totalCount = 5000;
 			exp = 5500;
 			activeness = 15;
 		} else if (id == DT_COLLECT_400_GEM) {

@@ -352,10 +352,10 @@ public class ResultUI : MonoBehaviour {
 			}
 		}
 		
-		if (iScoreNum > 50000) {
+		if (iScoreNum >= 5000) {
 			DailyTaskAttribute dtScore5000 = DailyTaskConfig.GetDailyTask(DailyTaskAttribute.DT_SCORE_5000_ENDLESS);
 			if (dtScore5000 != null) {
-				dtScore5000.currentCount += 50000;
+				dtScore5000.currentCount += 5000;
 				dtScore5000.SaveAttribute();
 			}
 		}

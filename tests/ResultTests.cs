@@ -76,10 +76,11 @@ public class ResultTests : AdventureTest
 	[Fact]
 	public void J50_TheRunCreditsTasksAndAchievementsWithWhatItDid()
 	{
-		// A day with the pet task (0), the power-up task (3) and the 45 minutes task (18); pet 0 at level 2 in use.
+		// A day with the pet task (0), the power-up task (3), the score task (7) and the 45 minutes task (18); pet 0 at
+		// level 2 in use.
 		LaunchToMainMenu(() =>
 		{
-			PlayerPrefs.SetString("dtcv2_ids", "0,3,9,14,12,18");
+			PlayerPrefs.SetString("dtcv2_ids", "0,3,7,14,12,18");
 			PlayerPrefs.SetInt("pc_pet0", 2);
 			PlayerPrefs.SetInt("pc_curpet", 0);
 		});
@@ -94,6 +95,8 @@ public class ResultTests : AdventureTest
 		Type("wait 1");
 		// A run in a test lasts seconds: its start is put ten minutes back for the 45 minutes task.
 		GameData.timePerEndlessGame -= 600;
+		// and 500 units further for the score task: 5000 points.
+		GameData.distancePerGame += 500;
 		EndRun();
 		int lolipops = int.Parse(Text("UI Root/Content/Lolipop Title/Score"));
 		// the lollipop achievement gets the lollipops, nothing more.
@@ -104,6 +107,9 @@ public class ResultTests : AdventureTest
 		Assert.Equal(1, DailyTaskConfig.GetDailyTask(DailyTaskAttribute.DT_USEPET2_PLAY).currentCount);
 		// the 45 minutes task gets 10 minutes.
 		Assert.Equal(10, DailyTaskConfig.GetDailyTask(DailyTaskAttribute.DT_PLAY_45_MINs).currentCount);
+		// the score task, 5000 in a run as its text says, is done.
+		Assert.InRange(ByTheRule().score, 5000, 49999);
+		Assert.True(DailyTaskConfig.GetDailyTask(DailyTaskAttribute.DT_SCORE_5000_ENDLESS).IsSatisfied());
 	}
 
 	[Fact]
