@@ -109,7 +109,7 @@ public class LevelScene : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-		if (Input.GetKey(KeyCode.Escape)) 
+		if (Input.GetKeyDown(KeyCode.Escape)) 
 		{
             GameData.SavePlayerInfo();
             OnBackButtonClick();
@@ -134,7 +134,7 @@ public class LevelScene : MonoBehaviour
 
     }
 
-    void FixedUpdate()
+    void LateUpdate()
     {
         if (Application.platform == RuntimePlatform.OSXEditor || Application.platform == RuntimePlatform.WindowsEditor)
         {

@@ -415,9 +415,8 @@ public class ResultUI : MonoBehaviour {
 		if (iScoreNum > GameData.historyScore) {
 			GameData.historyScore = iScoreNum;
 			GameData.SaveHistoryScore();
-			
-			historyTopScoreL.GetComponent<UILabel>().text = string.Empty + GameData.historyScore;
 		}
+		historyTopScoreL.GetComponent<UILabel>().text = string.Empty + GameData.historyScore;
 
 		UploadScore(iScoreNum.ToString());
 	}

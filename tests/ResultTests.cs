@@ -76,12 +76,14 @@ public class ResultTests : AdventureTest
 	[Fact]
 	public void J50_TheRunCreditsTasksAndAchievementsWithWhatItDid()
 	{
-		// A day with the pet task (0), the power-up task (3) and the 45 minutes task (18); pet 0 at level 2 in use.
+		// A day with the pet task (0), the power-up task (3) and the 45 minutes task (18); pet 0 at level 2 in use; a best
+		// score that the run stays below.
 		LaunchToMainMenu(() =>
 		{
 			PlayerPrefs.SetString("dtcv2_ids", "0,3,9,14,12,18");
 			PlayerPrefs.SetInt("pc_pet0", 2);
 			PlayerPrefs.SetInt("pc_curpet", 0);
+			PlayerPrefs.SetInt("history_score", 99999);
 		});
 		int collected = AchievementsConfig.GetAchievement(AchievementsAttribute.ACH_COLLECT_LOLIPOP).currentCount;
 		// The first piece's magnet is picked up, then the clear skill kills two monsters; it lasts a while.
@@ -104,6 +106,9 @@ public class ResultTests : AdventureTest
 		Assert.Equal(1, DailyTaskConfig.GetDailyTask(DailyTaskAttribute.DT_USEPET2_PLAY).currentCount);
 		// the 45 minutes task gets 10 minutes.
 		Assert.Equal(10, DailyTaskConfig.GetDailyTask(DailyTaskAttribute.DT_PLAY_45_MINs).currentCount);
+		// the best score stays and shows.
+		Assert.Equal(99999, PlayerPrefs.GetInt("history_score"));
+		Assert.Equal("99999", Text("UI Root/Content/Red Tile/History Top Score Title/Score"));
 	}
 
 	[Fact]
