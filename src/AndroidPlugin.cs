@@ -10,6 +10,7 @@ public class AndroidPlugin
 	{
 		AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+		unityPlayer.Dispose();
 		
 		if (functionParams == null)
 			currentActivity.Call(functionName);
@@ -18,6 +19,7 @@ public class AndroidPlugin
 			Debug.Log("CallAndroidFunction ");
 			currentActivity.Call(functionName, functionParams);
 		}
+		currentActivity.Dispose();
 	}
 
 	public static void SetScreenRotation()

@@ -55,13 +55,15 @@ namespace AnyPaySDK
 			if(dict.TryGetValue(key,out info)){
 				if(Application.platform == RuntimePlatform.Android){
                     // Not wrapped in using: jo is still used inside the runnable, which runs later
-                    // on the UI thread. Disposing it here would release the reference first.
+                    // on the UI thread, and is disposed there once it is done with.
                     AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
                     AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+                    jc.Dispose();
                     // BasePay is invoked on the Android UI thread. The lambda carries info,
                     // success and failed across to it.
                     jo.Call("runOnUiThread", new AndroidJavaRunnable(() => {
                         jo.Call("BasePay", info.code, info.price, success, failed);
+                        jo.Dispose();
                     }));
 				}else if(Application.platform == RuntimePlatform.IPhonePlayer){
 				}
