@@ -77,12 +77,13 @@ public class ResultTests : AdventureTest
 	public void J50_TheRunCreditsTasksAndAchievementsWithWhatItDid()
 	{
 		// A day with the pet task (0), the power-up task (3), the score task (7) and the 45 minutes task (18); pet 0 at
-		// level 2 in use.
+		// level 2 in use; a best score that the run stays below.
 		LaunchToMainMenu(() =>
 		{
 			PlayerPrefs.SetString("dtcv2_ids", "0,3,7,14,12,18");
 			PlayerPrefs.SetInt("pc_pet0", 2);
 			PlayerPrefs.SetInt("pc_curpet", 0);
+			PlayerPrefs.SetInt("history_score", 99999);
 		});
 		int collected = AchievementsConfig.GetAchievement(AchievementsAttribute.ACH_COLLECT_LOLIPOP).currentCount;
 		// The first piece's magnet is picked up, then the clear skill kills two monsters; it lasts a while.
@@ -110,6 +111,9 @@ public class ResultTests : AdventureTest
 		// the score task, 5000 in a run as its text says, is done.
 		Assert.InRange(ByTheRule().score, 5000, 49999);
 		Assert.True(DailyTaskConfig.GetDailyTask(DailyTaskAttribute.DT_SCORE_5000_ENDLESS).IsSatisfied());
+		// the best score stays and shows.
+		Assert.Equal(99999, PlayerPrefs.GetInt("history_score"));
+		Assert.Equal("99999", Text("UI Root/Content/Red Tile/History Top Score Title/Score"));
 	}
 
 	[Fact]
