@@ -725,6 +725,7 @@ public class ResultAdventureSceneUI : MonoBehaviour
 			GameData.SavePlayerInfo();
 		}
 		SoundManager.PlaySfxClickButton();
+		bEnableBtnClick = false;
 		StartCoroutine(VsReplayBtnClickEx());
 	}
 	
@@ -754,6 +755,7 @@ public class ResultAdventureSceneUI : MonoBehaviour
 				GameData.iCurrentMaxGuanka = nextLevel;
 				GameData.SavePlayerInfo();
 			}
+			bEnableBtnClick = false;
 			StartCoroutine(VsNextBtnClickEx());
 		}
 	}

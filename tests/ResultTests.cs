@@ -283,7 +283,8 @@ public class AdventureResultTests : AdventureTest
 		StartChosenLevel();
 		Assert.Equal(24, AdventureLevelData.iCurrentLevel);
 		WinLevel(true);
-		Type("click UI Root/Victory Panel/Button Panel/Next Button");
+		// A second tap before the next level loads moves on no further.
+		Type("click UI Root/Victory Panel/Button Panel/Next Button", "click UI Root/Victory Panel/Button Panel/Next Button");
 		Assert.Equal(25, AdventureLevelData.iCurrentLevel);
 		Assert.Equal(25, PlayerPrefs.GetInt("currentmaxguanka"));
 		Type("wait 2.5");
