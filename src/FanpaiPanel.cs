@@ -137,6 +137,8 @@ public class FanpaiPanel : MonoBehaviour
 
     private bool bCardClicked = false;
 
+    private bool bLingqued = false;
+
     void Awake()
     {
 
@@ -324,10 +326,10 @@ public class FanpaiPanel : MonoBehaviour
         }
     }
     void OnConfirmButtonClick() {
-         if(iCurrentFocusId == BTN_LINGQU) {
+         if(iCurrentFocusId == BTN_LINGQU && bCardClicked) {
             OnLingquBtnClick(lingquBtn.gameObject); 
         }
-        else if(iCurrentFocusId == BTN_LINGQUALL) {
+        else if(iCurrentFocusId == BTN_LINGQUALL && bCardClicked) {
             OnLingquAllBtnClick(lingquAllBtn.gameObject);
         }
         else if(iCurrentFocusId == BTN_CARD1) {
@@ -754,6 +756,10 @@ public class FanpaiPanel : MonoBehaviour
 
     public void OnLingquBtnClick(GameObject btn)
     {
+        if (bLingqued)
+            return;
+        bLingqued = true;
+
         SoundManager.PlaySfxClickButton();
 
         if (iClickedCardId==1) {

@@ -172,7 +172,8 @@ public class AdventureResultTests : AdventureTest
 		Type("click " + Cards + "Card2", "wait 2");
 		Assert.Equal("棒棒糖", Text(Cards + "Card2/front/Name"));
 		int prize = int.Parse(Text(Cards + "Card2/front/Count"));
-		Type("click UI Root/Fanpai Panel(Clone)/Lingqu Btn", "wait 3");
+		// A second click before the map loads claims nothing more.
+		Type("click UI Root/Fanpai Panel(Clone)/Lingqu Btn", "click UI Root/Fanpai Panel(Clone)/Lingqu Btn", "wait 3");
 		Assert.Equal(lolipops + prize, PlayerPrefs.GetInt("lolipopNum"));
 		Assert.Equal(2, PlayerPrefs.GetInt("currentmaxguanka"));
 		Assert.Equal("NewGuanka", Engine.CurrentScene);
@@ -200,15 +201,19 @@ public class AdventureResultTests : AdventureTest
 	{
 		WinLevelOne();
 		int lolipops = GameData.LolipopNum, eggs = GameData.GoldEggNum;
-		Type("key DownArrow", "key Return", "wait 2");
+		// Before a card is flipped the keys reach neither the claim nor the claim of all.
+		Type("key DownArrow", "key Return", "key UpArrow", "key UpArrow", "key Return", "wait 2");
+		Assert.DoesNotContain(Android.UnityPlayerActivity.Calls, c => c.StartsWith("ThreePay(006,"));
+		Assert.True(Active("UI Root/Fanpai Panel(Clone)"));
+		Assert.Equal(1, PlayerPrefs.GetInt("currentmaxguanka", 1));
+
+		Random.seed = 12; // the cards' draws: a pet, lollipops and gold eggs
+		Type("click " + Cards + "Card2", "wait 2", "key DownArrow", "key DownArrow", "key Return", "wait 2");
 		Assert.Contains(Android.UnityPlayerActivity.Calls, c => c.StartsWith("ThreePay(006,"));
 		Assert.True(Active("UI Root/Fanpai Panel(Clone)"));
 		Assert.Equal(1, PlayerPrefs.GetInt("currentmaxguanka", 1));
 		Assert.Equal(lolipops, GameData.LolipopNum);
 		Assert.Equal(eggs, GameData.GoldEggNum);
-
-		Random.seed = 12; // the cards' draws: a pet, lollipops and gold eggs
-		Type("click " + Cards + "Card2", "wait 2");
 		PetAttribute pet = PlayerConfig.pets.Single(p => p.displayName == Text(Cards + "Card2/front/Name"));
 		Assert.True(pet.isLocked);
 		Assert.Equal("棒棒糖", Text(Cards + "Card1/front/Name"));
