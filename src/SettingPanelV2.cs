@@ -51,6 +51,8 @@ public class SettingPanelV2 : UIBasePanel {
 				UIEventListener.Get(tutorialBtn.gameObject).onClick = OnButtonClick;
 				UIEventListener.Get(exchangeBtn.gameObject).onClick = OnButtonClick;
 				UIEventListener.Get(choujiangBtn.gameObject).onClick = OnButtonClick;
+
+				UpdateContent();
 		}
 
 		void OnButtonClick (GameObject button)

@@ -452,6 +452,10 @@ public class MainMenuTests : GameTest
 		Type("click " + Settings + "/Board/Music Part/music button");
 		Assert.Equal(0, Pref("musictoggle"));
 		Assert.Equal("main_setting_music_off", Sprite(Settings + "/Board/Music Part/music button"));
+		// Opened again, the panel shows the saved switches.
+		Type("click " + Settings + "/Back Button", "click " + Menu + "/Setting Button");
+		Assert.Equal("main_setting_music_off", Sprite(Settings + "/Board/Music Part/music button"));
+		Assert.Equal("main_setting_sfx_on", Sprite(Settings + "/Board/Sfx Part/sfx button"));
 		Type("click " + Settings + "/Board/Music Part/music button");
 		Assert.Equal(1, Pref("musictoggle"));
 	}
