@@ -149,9 +149,7 @@ public class GachaPanelV2 : UIBasePanel {
         //要在这里触发MC
         ChoujiangMachine cjc = gachaMachineBall.GetComponent<ChoujiangMachine>();
 
-        // The check is strictly greater than the price. A player holding exactly 2000 candy, or
-        // exactly 50 eggs for the gold draw, is refused.
-        if(GameData.LolipopNum > 2000) {
+        if(GameData.LolipopNum >= 2000) {
             StartCoroutine(PlayMachine());
             SoundManager.PlaySfxSlotInsert();
             // This flag blocks new draws until the delayed coroutine finishes. Back stays active,
@@ -175,7 +173,7 @@ public class GachaPanelV2 : UIBasePanel {
 
         ChoujiangMachine cjc = gachaMachineBall.GetComponent<ChoujiangMachine>();
 
-        if(GameData.GoldEggNum > 50) {
+        if(GameData.GoldEggNum >= 50) {
             StartCoroutine(PlayMachine());
             SoundManager.PlaySfxSlotInsert();
             bInGachaProcess = true;

@@ -422,6 +422,7 @@ public class MainSceneUI:MonoBehaviour {
 		if(GameData.GoldEggNum >= gold) {
 			GameData.EnergyNum += energy;
 			GameData.GoldEggNum -= gold;
+			GameData.SavePropsInfo();
 			mainPanelEnergy.transform.FindChild("Energy Number").GetComponent<UILabel>().text = GameData.EnergyNum.ToString();
 			mainPanelGoldegg.transform.FindChild("Goldegg Number").GetComponent<UILabel>().text = GameData.GoldEggNum.ToString();
 			TDGAUtils.GetInstance().OnPurchase("energy", energy, gold);
@@ -1987,7 +1988,7 @@ public class MainSceneUI:MonoBehaviour {
 			return;
 		}
 		ChoujiangMachine machine = gachaMachineBall.GetComponent<ChoujiangMachine>();
-		if(GameData.LolipopNum > 2000) {
+		if(GameData.LolipopNum >= 2000) {
 			StartCoroutine(PlayMachine());
 			SoundManager.PlaySfxSlotInsert();
 			bInGachaProcess = true;
@@ -2013,7 +2014,7 @@ public class MainSceneUI:MonoBehaviour {
 			return;
 		}
 		ChoujiangMachine machine = gachaMachineBall.GetComponent<ChoujiangMachine>();
-		if(GameData.GoldEggNum > 50) {
+		if(GameData.GoldEggNum >= 50) {
 			StartCoroutine(PlayMachine());
 			SoundManager.PlaySfxSlotInsert();
 			bInGachaProcess = true;
@@ -2378,10 +2379,10 @@ public class MainSceneUI:MonoBehaviour {
 		iCurrentPanel.SetActive(true);
 		iCurrentPanel.transform.localEulerAngles = new Vector3(0, 180, 0);
 		TweenParms paramCurrent = new TweenParms();
-		paramLast.Prop("rotation", new Vector3(0, 0, 0))
+		paramCurrent.Prop("rotation", new Vector3(0, 0, 0))
 			.Ease(EaseType.EaseOutBack)
 			.OnComplete(OnCurrentPanelComplete);
-		HOTween.To(iCurrentPanel.transform, 0.5f, paramLast);
+		HOTween.To(iCurrentPanel.transform, 0.5f, paramCurrent);
 	}
 	
 	private void OnCurrentPanelComplete() {
@@ -2791,7 +2792,7 @@ public class MainSceneUI:MonoBehaviour {
 	private IEnumerator ShowResLibao(float delay=0.1f) {
 		yield return new WaitForSeconds(delay);
 		if(GameState.isXiaomiBuild) {
-			yield return null;
+			yield break;
 		}
 		
 		giftPanel = NGUITools.AddChild(uiRoot, (GameObject)Resources.Load("UI/Libao Panel"));

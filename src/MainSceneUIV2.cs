@@ -460,9 +460,8 @@ public class MainSceneUIV2 : MonoBehaviour
 			break;
 		}
 
-		// Removing while counting up skips the element after each removed one, so consecutive
-		// destroyed panels need more than one call to be cleared.
-		for (int i = 0; i < panelList.Count; i++)
+		// Counts down, so removing a destroyed panel skips none of the others.
+		for (int i = panelList.Count - 1; i >= 0; i--)
 		{
 			if (panelList[i] == null)
 			{

@@ -184,7 +184,6 @@ public class ShopPanel : MonoBehaviour {
 		if(GameData.GoldEggNum >= eggNum) {
 			GameData.LolipopNum += popNum;
 			GameData.GoldEggNum -= eggNum;
-			// Saved here, whereas BuyEnergy never calls SavePropsInfo.
 			GameData.SavePropsInfo();
 			TDGAUtils.GetInstance().OnPurchase("lolipop", popNum, eggNum);
 			UpdateTopBar();
@@ -204,6 +203,7 @@ public class ShopPanel : MonoBehaviour {
 		if(GameData.GoldEggNum >= eggCount) {
 			GameData.EnergyNum += energy;
 			GameData.GoldEggNum -= eggCount;
+			GameData.SavePropsInfo();
 			UpdateTopBar();
 			TDGAUtils.GetInstance().OnPurchase("energy", energy, eggCount); 
 			LogClientConnect.GetInstance().LogBuy(7, energy);
@@ -240,6 +240,8 @@ public class ShopPanel : MonoBehaviour {
 				int count = powerupItem.count + 1;
 				PlayerConfig.UpdatePowerupItem(PowerupItemAttribute.POWERUP_EXTRABLOOD, count);
 			}
+			GameData.SavePropsInfo();
+			UpdateTopBar();
 			UpdatePowerupBar();
 		}else {
 			
