@@ -47,8 +47,8 @@ public class ChararcterInfoWidget : MonoBehaviour {
         // material, so every renderer using that material gets it.
         particle.GetComponent<ParticleSystem>().renderer.sharedMaterial.renderQueue = 3200;
 
-        // Clicks on the tab and clicks on the whole widget are separate listeners. Both toggle
-        // bExpand.
+        // Clicks on the tab and clicks on the whole widget are separate listeners. The tab
+        // toggles bExpand; the widget only collapses.
         UIEventListener.Get(tab.gameObject).onClick = OnTabClick;
 
         bExpand = false;
@@ -60,10 +60,9 @@ public class ChararcterInfoWidget : MonoBehaviour {
 
     private void OnWidgetClick(GameObject button) {
         Debug.Log("OnWidgetClick bExpand " + bExpand);
-        // This handler can only collapse. A click that toggles bExpand to true changes nothing on
-        // screen, so the flag can say expanded while the panel still sits collapsed at -268.
-        bExpand = !bExpand;
-        if (!bExpand) {
+        // This handler can only collapse; a click while collapsed changes nothing.
+        if (bExpand) {
+            bExpand = false;
             tab.GetComponent<UISprite>().spriteName = "main_btn_level";
             arrow.gameObject.SetActive(true);
             // This target must match the collapsed position in OnTabClick, or the two paths leave
@@ -93,8 +92,7 @@ public class ChararcterInfoWidget : MonoBehaviour {
     }
 
     /// <summary>
-    /// Reports the flag, not the tween position. It can be true during a tween, or after a widget
-    /// click that made no visual change.
+    /// Reports the flag, not the tween position. It can be true during a tween.
     /// </summary>
     public bool isExpand() {
         return bExpand;

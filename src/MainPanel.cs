@@ -255,8 +255,8 @@ public class MainPanel : UIBasePanel
         UIEventListener.Get(maxUpgradeBtn.gameObject).onClick = OnButtonClick;
         UIEventListener.Get(unlockBtn.gameObject).onClick = OnButtonClick;
         UIEventListener.Get(unlockFeifeiBtn.gameObject).onClick = OnButtonClick;
-        UIEventListener.Get(leftArrow.gameObject).onClick = OnButtonClick;
-        UIEventListener.Get(rightArrow.gameObject).onClick = OnButtonClick;
+        UIEventListener.Get(leftArrow.gameObject).onClick = OnLeftArrowClick;
+        UIEventListener.Get(rightArrow.gameObject).onClick = OnRightArrowClick;
 
         GameEventManager.ShowGameCodeGift += HandleShowGameCodeGift;
         GameEventManager.ShowGameCodeError += HandleShowGameCodeError;
@@ -1031,6 +1031,7 @@ public class MainPanel : UIBasePanel
     {
         Debug.Log("OnCharacterCenter " + go.name);
         UpdateCharacterID(go);
+        icurrentPosid = Array.IndexOf(characterids, GameState.iCurrentCharacter);
         UpdateCharacterUIGroup();
 
         for (int i = 0; i < 5; ++i)
@@ -1700,11 +1701,13 @@ public class MainPanel : UIBasePanel
 
     private void OnLeftArrowClick(GameObject button)
     {
-
+        iCurrentFocusId = BTN_LEFTARROW;
+        OnConfirmKeyClick();
     }
     
     private void OnRightArrowClick(GameObject button)
     {
-        
+        iCurrentFocusId = BTN_RIGHTARROW;
+        OnConfirmKeyClick();
     }
 }

@@ -221,6 +221,7 @@ public class PetPanelV2 : UIBasePanel
 			return;
 		}
 		
+		bool bInPetList = iCurrentFocus == BTN_PET;
 		if (Input.GetKeyDown (KeyCode.LeftArrow)) {
 			SetFocus(LEFT_DIR);
 			UpdatePos();
@@ -238,7 +239,7 @@ public class PetPanelV2 : UIBasePanel
 			return;
 		}
 		
-		if (iCurrentFocus == BTN_PET) {
+		if (iCurrentFocus == BTN_PET && bInPetList) {
             if (Input.GetKeyDown (KeyCode.LeftArrow)) {
 				icurrentPetFocus--;
 				if(icurrentPetFocus < 0){

@@ -1091,8 +1091,8 @@ public class ShopPanelV2 : UIBasePanel
             for (int num = 0; num < 10; num++)
             {
                 Gacha_Return gc = GachaConfig.Gacha(1, PlayerConfig.GetOwnedPetId());
-                TDGAUtils.GetInstance().OnPurchase("gacha", 1, 450);
-				LogClientConnect.GetInstance().LogBuy(6, 450);
+                TDGAUtils.GetInstance().OnPurchase("gacha", 1, 45);
+				LogClientConnect.GetInstance().LogBuy(6, 45);
 				panel.AddData(gc);
             }
             panel.UpdatePanel(4);

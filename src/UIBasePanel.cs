@@ -117,10 +117,10 @@ public class UIBasePanel : MonoBehaviour
 
 	void Start () 
 	{
-		// Retries the lookup in case Awake ran before UI Root existed; if jf is still null this
-		// line throws.
+		// Retries the lookups in case Awake ran before UI Root existed.
 		if (handFocus == null)
 		{
+			jf = GameObject.Find("UI Root");
 			handFocus = jf.transform.FindChild("Guide Panel/Guide hand").gameObject;
 		}
 	}
