@@ -196,17 +196,18 @@ public class ActionCtrl : MonoBehaviour {
         }
         else if (other.CompareTag(TagManager.Monster) || other.CompareTag(TagManager.Bullet) || other.CompareTag(TagManager.OilTank)) {
             if (Hit()) {
+                // A monster breaks as the obstacles do: a disabled one would stay in AttackBox's list (no trigger
+                // exit for it) and count as killed by the next attack. It breaks first, while its collider still
+                // has the bounds that place the explosion.
+                SimpleMonster monster = other.GetComponent<SimpleMonster>();
+                if (monster != null) {
+                    monster.HandleDestroyBlock();
+                }
                 // The runner goes on through what hit it.
                 foreach (Collider c in other.gameObject.GetComponents<Collider>()) {
                     if (!c.isTrigger) {
                         c.enabled = false;
                     }
-                }
-                // A monster breaks as the obstacles do: a disabled one would stay in AttackBox's list (no trigger
-                // exit for it) and count as killed by the next attack.
-                SimpleMonster monster = other.GetComponent<SimpleMonster>();
-                if (monster != null) {
-                    monster.HandleDestroyBlock();
                 }
             }
         }

@@ -20,12 +20,12 @@ public class DiChi : MonoBehaviour
 	
 	void HandleDestroyBlock()
 	{
-		collider.enabled = false;
 	    // Destroy takes effect at the end of the frame, so the collider bounds can still be read
 	    // below.
 	    Destroy(gameObject);
 	    Transform obj = PathologicalGames.PoolManager.Pools["ParticlePool"].Spawn("baozha");
 	   	obj.position = collider.bounds.center + new Vector3(0, 0.1f, -collider.bounds.size.x * 0.5f);
+		collider.enabled = false;
 	    SoundManager.PlayExposionSound();
 	}
 }

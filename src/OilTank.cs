@@ -22,16 +22,17 @@ public class OilTank : MonoBehaviour
 	
 	public GameObject boomPrefab;
 	/// <summary>
-	/// Turning the collider off first keeps further contacts from setting off a second explosion.
+	/// Turning the collider off keeps further contacts from setting off a second explosion; it goes off once
+	/// its bounds have placed the explosion, since a disabled collider's bounds are empty.
 	/// </summary>
 	void DestroyItself ()
 	{
-		collider.enabled = false;
 		Object boomPrefab = Resources.Load("Obstacles/baozha");
 		GameObject boom = (GameObject)Instantiate(boomPrefab);
 		// The explosion goes at the collider centre, pushed back along z by half the collider's x
 		// size.
 		boom.transform.position = collider.bounds.center + new Vector3(0, 0, - collider.bounds.size.x * 0.5f);
+		collider.enabled = false;
 		boomPrefab = null;
 		animation.Play (bomb.name); 
 		SoundManager.PlayExposionSound();

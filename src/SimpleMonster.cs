@@ -69,11 +69,11 @@ public class SimpleMonster : MonoBehaviour
 	}
 
 	public void HandleDestroyBlock () {
-		collider.enabled = false;
 		Destroy (gameObject);
 		// The explosion comes from the pool named ParticlePool, not from a new instance.
 		Transform obj = PathologicalGames.PoolManager.Pools["ParticlePool"].Spawn("baozha");
 		obj.position = collider.bounds.center + new Vector3(0, 0.1f, - collider.bounds.size.x * 0.5f);
+		collider.enabled = false;
 		SoundManager.PlayExposionSound();
 	}
 	

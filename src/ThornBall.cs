@@ -28,7 +28,6 @@ public class ThornBall : MonoBehaviour {
 	// send to the animation event
     void HandleDestroyBlock()
 	{
-        collider.enabled = false;
 		// Destroy is deferred to end of frame, so collider and bounds still hold for the explosion
 		// placement below.
 		Destroy (gameObject);
@@ -38,6 +37,7 @@ public class ThornBall : MonoBehaviour {
 		// Spawns from the pool instead of instantiating; places it slightly up and half the x size
 		// toward -z.
 		trans.position = collider.bounds.center + new Vector3(0,0.1f,-collider.bounds.size.x*0.5f);
+        collider.enabled = false;
 		SoundManager.PlayExposionSound ();
 	}
 }

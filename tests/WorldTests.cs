@@ -54,10 +54,12 @@ public class WorldTests : AdventureTest
 		RunTo(6.5f);
 		Assert.Equal(4, GameData.LolipopPerGame);
 		Assert.Equal(4, GameData.GemPerGame);
-		// The first monster is run into: it hurts, and breaks.
+		// The first monster is run into: it hurts, and breaks with an explosion where it stood.
 		RunTo(9.5f);
 		Assert.Equal(full - 30f, Runner.lifeHP);
 		Assert.Equal(0, GameData.MonsterNum);
+		Transform boom = GameObject.Find("ParticlePool").transform.Cast<Transform>().Single(t => t.name.StartsWith("baozha"));
+		Assert.InRange(boom.position.x, X - 2f, X);
 		// The second is attacked as it comes in reach: one kill (not two: the first is not counted again), no harm.
 		RunTo(12.3f);
 		Type("key LeftArrow");

@@ -9,8 +9,8 @@ namespace UnityEngine
 		// The rigidbody on this object or the nearest one above it, as Unity attaches colliders to bodies.
 		public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
 
-		// A BoxCollider's box, any other collider a unit box, in world space.
-		public Bounds bounds => this is BoxCollider b ? Bounds.Local(transform, b.center, b.size) : Bounds.Local(transform, Vector3.zero, Vector3.one);
+		// A BoxCollider's box, any other collider a unit box, in world space; a disabled one's is empty, as in Unity.
+		public Bounds bounds => !enabled ? new Bounds(Vector3.zero, Vector3.zero) : this is BoxCollider b ? Bounds.Local(transform, b.center, b.size) : Bounds.Local(transform, Vector3.zero, Vector3.one);
 	}
 
 	public sealed class BoxCollider : Collider
