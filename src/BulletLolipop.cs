@@ -38,6 +38,12 @@ public class BulletLolipop : MonoBehaviour {
 	// Update is called once per frame
 	void FixedUpdate ()
 	{
+		// Start's destroy only takes effect at the end of the frame, and the boss can go while the bullet flies.
+		if(target == null)
+		{
+			GameObject.Destroy(gameObject);
+			return;
+		}
 		//1.approximation way to target
 		float tRate = Time.deltaTime * 7;		
 		// t reaches 1 after 0.125 seconds, so the sine lift rises and falls once and then stays at

@@ -10,9 +10,9 @@ public class DestroyParticle : MonoBehaviour
 	public float time = 0;
 	void Start ()
 	{
-		// A positive time only picks this branch; the delay is always 1.5 s.
+		// A positive time removes the object after that many seconds.
 		if(time > 0) {
-			Invoke("Dismiss", 1.5f);
+			Invoke("Dismiss", time);
 		} else {
 			// An empty list falls back to every particle system in the children.
 			if(particles.Length <= 0) {
@@ -29,20 +29,21 @@ public class DestroyParticle : MonoBehaviour
 	void Update ()
 	{
 		if(time <= 0) {
+			// The systems still alive are counted anew each frame, so an object shown again for reuse
+			// counts its restarted systems before it is judged done.
+			particleCount = particles.Length;
+			foreach(ParticleSystem particle in particles) {
+				if(!particle.IsAlive()) {
+					particleCount--;
+				}
+			}
+			
 			if(particleCount <= 0) {
 				// justDisactive hides the object instead of destroying it, so it can be reused.
 				if(justDisactive) {
 					gameObject.SetActive(false);
 				}else {
 					Destroy(gameObject);
-				}
-			}
-			
-			// Each dead system is counted again on every frame, so the count can reach zero
-			// quickly.
-			foreach(ParticleSystem particle in particles) {
-				if(!particle.IsAlive()) {
-					particleCount--;
 				}
 			}
 		}

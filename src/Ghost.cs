@@ -29,7 +29,7 @@ public class Ghost : SimpleMonster
 	IEnumerator OnFire()
 	{
 		animation.CrossFade(animAttack.name);
-		yield return new WaitForSeconds(animAttack.time / animAttack.speed + 0.2f);
+		yield return new WaitForSeconds(animAttack.length / animAttack.speed + 0.2f);
 		
 	   	Object prefab = Resources.Load("Enemies/GhostBullet");
 		GameObject bullet = (GameObject)Instantiate(prefab);

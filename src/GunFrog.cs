@@ -32,9 +32,9 @@ public class GunFrog : SimpleMonster {
 	{
         animation.CrossFade(animAttack.name);
 
-        // Waits out the attack clip's remaining time scaled by its speed, so the bullet appears
-        // only after the attack pose finishes.
-        yield return new WaitForSeconds(animAttack.time / animAttack.speed);
+        // Waits out the attack clip's length scaled by its speed, so the bullet appears only after
+        // the attack pose finishes.
+        yield return new WaitForSeconds(animAttack.length / animAttack.speed);
 
         animation.CrossFade(animIdle.name);
 

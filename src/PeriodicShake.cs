@@ -18,6 +18,7 @@ public class PeriodicShake : MonoBehaviour {
     private bool enableZ;
 	
 	private bool isInShake;
+	private Vector3 originalCamPos;
 
 	public void PlayShakeHorizontally()
 	{
@@ -41,9 +42,9 @@ public class PeriodicShake : MonoBehaviour {
 			return;
 		}
 
-		// Stopping a running shake here leaves the object at its offset position, since the
-		// restore only runs at the end of the coroutine.
-		StopAllCoroutines();
+		// A running shake is stopped with the object put back, so the new one starts from the same
+		// position.
+		StopShake();
 		
 		isInShake = true;
 		StartCoroutine("Shake");
@@ -52,6 +53,11 @@ public class PeriodicShake : MonoBehaviour {
 	public void StopShake()
 	{
 		StopAllCoroutines();
+		if (isInShake)
+		{
+			transform.position = originalCamPos;
+			isInShake = false;
+		}
 	}
 	
 	void Update()
@@ -72,7 +78,7 @@ public class PeriodicShake : MonoBehaviour {
 		float randomStartY = Random.Range(-1000.0f, 1000.0f);
         float randomStartZ = Random.Range(-1000.0f, 1000.0f);
 		
-		Vector3 originalCamPos = transform.position;
+		originalCamPos = transform.position;
 
 		
 		while(elapsed < duration)

@@ -12,6 +12,9 @@ public class PerlinShake : MonoBehaviour {
 	public float speed = 1.0f;
 	public float magnitude = 0.1f;
 
+	bool isInShake = false;
+	Vector3 originalCamPos;
+
 	public void PlayShake()
 	{
 		StopAllCoroutines();
@@ -31,7 +34,12 @@ public class PerlinShake : MonoBehaviour {
 	{
 		float elapsed = 0.0f;
 		
-		Vector3 originalCamPos = Camera.main.transform.position;
+		// A shake started over a running one keeps its start, where the camera goes back at the end.
+		if (!isInShake)
+		{
+			originalCamPos = Camera.main.transform.position;
+		}
+		isInShake = true;
 		
 		float randomStart = Random.Range(-1000.0f, 1000.0f);
 		
@@ -60,5 +68,6 @@ public class PerlinShake : MonoBehaviour {
 		}
 		
 		Camera.main.transform.position = originalCamPos;
+		isInShake = false;
 	}
 }

@@ -12,6 +12,8 @@ public class RandomShake : MonoBehaviour
 	public float magnitude = 0.1f;
 
 	Camera camera = null;
+	bool isInShake = false;
+	Vector3 originalCamPos;
 
 	public void SetCamera(Camera c)
 	{
@@ -37,11 +39,12 @@ public class RandomShake : MonoBehaviour
 	{
 		float elapsed = 0.0f;
 		
-		Vector3 originalCamPos = Camera.main.transform.position;
-		if (camera != null)
+		// A shake started over a running one keeps its start, where the camera goes back at the end.
+		if (!isInShake)
 		{
-			originalCamPos = camera.transform.position;
+			originalCamPos = camera != null ? camera.transform.position : Camera.main.transform.position;
 		}
+		isInShake = true;
 		
 		while(elapsed < duration)
 		{			
@@ -78,5 +81,6 @@ public class RandomShake : MonoBehaviour
 		{
 			Camera.main.transform.position = originalCamPos;			
 		}
+		isInShake = false;
 	}
 }

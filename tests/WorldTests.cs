@@ -86,6 +86,12 @@ public class WorldTests : AdventureTest
 		Assert.True(Runner.IsStated(RunnerState.Tiger));
 		Type("wait 1.5");
 		Assert.False(Runner.IsStated(RunnerState.Tiger));
+		// One attack on two monsters shakes the camera for each; it is back at its height afterwards.
+		float camY = Camera.main.transform.position.y;
+		Monster(0.4f);
+		Monster(0.6f);
+		Type("key LeftArrow", "wait 1");
+		Assert.Equal(camY, Camera.main.transform.position.y);
 	}
 
 	[Fact]
@@ -95,8 +101,13 @@ public class WorldTests : AdventureTest
 		RunTo(36.3f);
 		Type("wait 0.5");
 		Assert.True(GameState.isInBossMode);
-		// The boss panel puts the boss in 4 s later and the throwing attack 3.5 s after it opens.
-		Type("wait 4.5");
+		// The boss panel shows its HP bar 3 s after it opens, the throwing attack at 3.5 s and the boss at 4 s: a
+		// lollipop thrown before the boss is there goes away.
+		for (int i = 0; i < 40 && !Active("UI Root/Boss Panel(Clone)/Progress Group"); i++)
+			Type("wait 0.1");
+		Type("wait 0.6", "key LeftArrow", "wait 0.7");
+		Assert.DoesNotContain("Exception", output.ToString());
+		Assert.DoesNotContain(GameObject.Find("ParticlePool").transform.Cast<Transform>(), t => t.name.StartsWith("Bullet_lolipop"));
 		Assert.Equal(120f, BossHp());
 		Assert.EndsWith("_qte(Clone)", GameObject.Find("PlatformManager").transform.GetChild(0).name);
 		// The attack key throws a lollipop (ParticlePool's Bullet_lolipop), which finds the boss by its tag: 3 HP each.
@@ -251,6 +262,39 @@ public class WorldTests : AdventureTest
 		Assert.False(candy.activeSelf);
 	}
 
+	/// <summary>An effect kept for reuse hides once all its particle systems are done, and again after it is shown
+	/// anew; a shake started over another puts the camera back where the first began.</summary>
+	[Fact]
+	public void EffectsHideWhenAllTheirParticlesAreDoneAndShakesPutTheCameraBack()
+	{
+		Launch();
+		GameObject fx = new GameObject("fx");
+		Object.DontDestroyOnLoad(fx);
+		new GameObject("short").AddComponent<ParticleSystem>().transform.parent = fx.transform;
+		new GameObject("long").AddComponent<ParticleSystem>().transform.parent = fx.transform;
+		fx.GetComponentsInChildren<ParticleSystem>()[0].duration = 0.2f;
+		DestroyParticle done = fx.AddComponent<DestroyParticle>();
+		(done.justDisactive, done.particles) = (true, new ParticleSystem[0]);
+		// The boot scene has no camera tagged main: the shake takes the camera it is given.
+		Camera cam = new GameObject("camera").AddComponent<Camera>();
+		Object.DontDestroyOnLoad(cam.gameObject);
+		RandomShake shake = cam.gameObject.AddComponent<RandomShake>();
+		shake.SetCamera(cam);
+		shake.PlayShake();
+		Type("wait 0.2");
+		shake.PlayShake();
+		Type("wait 0.6");
+		Assert.Equal(Vector3.zero, cam.transform.position);
+		Assert.True(fx.activeSelf);
+		Type("wait 0.4");
+		Assert.False(fx.activeSelf);
+		// Shown again, its systems play anew.
+		fx.SetActive(true);
+		Type("wait 0.1");
+		Assert.True(fx.activeSelf);
+		Assert.DoesNotContain("Exception", output.ToString());
+	}
+
 	[Fact]
 	public void MonstersBulletsAndTheBossStrikeHurtTheRunner()
 	{
@@ -266,9 +310,13 @@ public class WorldTests : AdventureTest
 		Assert.Equal(full - 30f, Runner.lifeHP);
 		Assert.Null(GameObject.Find("RobotBullet(Clone)"));
 		// The ghost fires too, once the 2 s of blinking after a hit are over.
+		// Its bullet comes once its attack clip is over.
 		Type("wait 2.5");
-		Put("Ghost", "m", 4.5f);
-		Type("wait 2.5");
+		Animation ghost = Put("Ghost", "m", 4.5f).GetComponent<Animation>();
+		for (int i = 0; i < 60 && GameObject.Find("GhostBullet(Clone)") == null; i++)
+			Type("wait 0.03");
+		Assert.False(ghost.IsPlaying("attack"));
+		Type("wait 2");
 		Assert.Equal(full - 60f, Runner.lifeHP);
 		Type("wait 2.5");
 		Object.Instantiate(Resources.Load("ColliderBox/BossAttackBox"), RunnerObject.transform.position, Quaternion.identity);
