@@ -64,6 +64,8 @@ public class ClearBox : MonoBehaviour
 
     private IEnumerator Clear()
     {
+        // Each clear keeps its own timer, so a clear raised within another's window cuts neither short.
+        float clearInterval = 0f;
         Object prefab = null;
         // Looked up again in case the runner object changed since Start.
         target = GameObject.FindWithTag(TagManager.Runner).transform;
@@ -138,7 +140,8 @@ public class ClearBox : MonoBehaviour
                 // this statement means can't operate Dictionary monsters in cycle.
                 // so we adopt "deepClone" in this condition.
             {
-                if (kv.Value == null)
+                // A monster an attack already struck flies off with its colliders off (no trigger exit here).
+                if (kv.Value == null || !kv.Value.enabled)
                 {
                     continue;
                 }

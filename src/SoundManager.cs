@@ -326,10 +326,8 @@ public static class SoundManager {
     //冲刺结束
     public static void StopSheild()
     {
-        if(!bEnableSfx)
-            return;
-
-        // Stops the clip started by PlayShield; both use the same clip name.
+        // Stops the clip started by PlayShield; both use the same clip name. It stops even when the
+        // effects were switched off after the loop started.
         AudioController.Stop("Invicible");
     }
 
@@ -344,10 +342,8 @@ public static class SoundManager {
 
     public static void StopMagnetFx()
     {
-        if(!bEnableSfx)
-            return;
-        
-        // Pairs with PlayMagnetFx by clip name.
+        // Pairs with PlayMagnetFx by clip name; it stops even when the effects were switched off
+        // after the loop started.
         AudioController.Stop("StartMagnet");
     }
 

@@ -86,12 +86,15 @@ public class WorldTests : AdventureTest
 		Assert.True(Runner.IsStated(RunnerState.Tiger));
 		Type("wait 1.5");
 		Assert.False(Runner.IsStated(RunnerState.Tiger));
-		// One attack on two monsters shakes the camera for each; it is back at its height afterwards.
+		// One attack on two monsters shakes the camera for each, and the clear skill's shake comes over them: the
+		// camera is back at its height afterwards. The clear does not count again the monsters flying off.
 		float camY = Camera.main.transform.position.y;
+		int kills = GameData.MonsterNum;
 		Monster(0.4f);
 		Monster(0.6f);
-		Type("key LeftArrow", "wait 1");
+		Type("key LeftArrow", "key UpArrow", "wait 1");
 		Assert.Equal(camY, Camera.main.transform.position.y);
+		Assert.Equal(kills + 2, GameData.MonsterNum);
 	}
 
 	[Fact]
