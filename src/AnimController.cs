@@ -369,13 +369,12 @@ public class AnimController : MonoBehaviour {
     }
 
     IEnumerator HurtStop() {
-    	// Position X is frozen for 0.1 s to stall forward motion during the hurt reaction. XOR
-    	// removes the bit again, so it would set the bit instead if something else cleared the
-    	// freeze in the meantime.
+    	// Position X is frozen for 0.1 s to stall forward motion during the hurt reaction, then
+    	// cleared, also when another hurt within the 0.1 s has already cleared it.
     	rigidbody.constraints |= RigidbodyConstraints.FreezePositionX;
     	
     	yield return new WaitForSeconds(0.1f);
-    	rigidbody.constraints ^= RigidbodyConstraints.FreezePositionX;
+    	rigidbody.constraints &= ~RigidbodyConstraints.FreezePositionX;
     }
 
     private void Attack(AttackState state ) {
@@ -389,11 +388,12 @@ public class AnimController : MonoBehaviour {
                 }
             }
 
-            lastAnim = animAttack.name;
+            // A set without the attack clip (see Start) keeps its motion and still fires.
+            if (animAttack != null) lastAnim = animAttack.name;
             // The projectile spawns 0.15 s after the punch clip starts, so it appears partway
             // through the swing rather than on the first frame.
             float onFireDelay = 0.15f;
-            animation.Play(animAttack.name);
+            if (animAttack != null) animation.Play(animAttack.name);
 			SoundManager.PlayPunchSfx();
             // As in Hurt, the second jump is not queued again after the attack.
             if (playingAnim != jumpTwo.name) {

@@ -258,6 +258,25 @@ public class RunTests : GameTest
 		Assert.True(Active("UI Root/Reborn Panel"));
 	}
 
+	/// <summary>A long-range attack fires its projectile also from a character without the attack clip; two hurts
+	/// within the 0.1 s stall each leave the runner free to run on.</summary>
+	[Fact]
+	public void ALongRangeAttackFiresWithoutTheAttackClipAndQuickHurtsLeaveTheRunnerRunning()
+	{
+		StartRun();
+		RunnerObject.GetComponent<ActionCtrl>().SetAttackState(AttackState.LongRange);
+		Type("key LeftArrow", "wait 0.3");
+		Assert.NotNull(GameObject.Find("quantao bullet(Clone)"));
+
+		GameEventManager.TriggerHurt();
+		Type("wait 0.05");
+		GameEventManager.TriggerHurt();
+		Type("wait 0.2");
+		float x = X;
+		Type("wait 0.5");
+		Assert.True(X > x + 0.5f);
+	}
+
 	[Fact]
 	public void ReplayInAnEndlessAdventureLevelWinsItOnceTheFirstStarsMetresAreRun()
 	{
