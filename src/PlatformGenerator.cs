@@ -14,15 +14,17 @@ public class PlatformGenerator : MonoBehaviour {
 	int[] sceneOrder4 = new int[]{3,4,1,2};
 	int[] sceneOrder5 = new int[]{3,5,4,6,2,1};
 	
-	int[] iceworldEasyTrunkOrder1;
-	int[] iceworldEasyTrunkOrder2;
-	int[] forestNormalTrunkOrder1;
-	int[] forestNormalTrunkOrder2;
+	// No file gives these orders: they take the scene's pieces of that difficulty listed below, with the
+	// blood-bottle piece where the other scenes' orders have it (second in easy and normal, first in hard).
+	int[] iceworldEasyTrunkOrder1 = new int[]{2,15,3,4};
+	int[] iceworldEasyTrunkOrder2 = new int[]{11,15,14,2};
+	int[] forestNormalTrunkOrder1 = new int[]{9,13,11,12};
+	int[] forestNormalTrunkOrder2 = new int[]{12,13,11,9};
 	int[] desertNormalTrunkOrder2;
-	int[] forestHardTrunkOrder1;
-	int[] foresthardTrunkOrder2;
-	int[] iceworldHardTrunkOrder1;
-	int[] iceworldHardTrunkOrder2;
+	int[] forestHardTrunkOrder1 = new int[]{13,3,6,7};
+	int[] foresthardTrunkOrder2 = new int[]{13,8,10,11};
+	int[] iceworldHardTrunkOrder1 = new int[]{15,6,7,8};
+	int[] iceworldHardTrunkOrder2 = new int[]{15,9,10,12};
 	
 	int[] forestEasyTrunks = new int[]{2,3,5,9,12};
 	int[] forestNormalTrunks = new int[]{9,11,12,13};
@@ -2015,8 +2017,8 @@ public class PlatformGenerator : MonoBehaviour {
 			
 			string curPlatformName;
 			// Moves forward until a piece that ends a whole piece is found: a single piece, or the
-			// last part of a multi-part piece. If the list runs out, a new endless piece is
-			// generated, which also advances the piece index.
+			// last part of a multi-part piece. If the list runs out, a new piece of the level, or
+			// else an endless one, is generated, which also advances the piece index.
 			do
 			{
 				if(tunkIdx < platformList.Count-1)
@@ -2024,7 +2026,13 @@ public class PlatformGenerator : MonoBehaviour {
 				    curPlatformName = platformList[tunkIdx+1].name;
 				}else
 				{
-					GeneratePlatform();
+					if(iPlatformType == PLATFORM_ADVENTRUE)
+					{
+						GenerateAdventurePlatform();
+					}else
+					{
+						GeneratePlatform();
+					}
 				    iCurrentTrunkIndex++;
 				    curPlatformName = platformList[platformList.Count-1].name;
 				}
@@ -2058,8 +2066,9 @@ public class PlatformGenerator : MonoBehaviour {
 	
 	bool IsRebornTrunk(string trunkName,string nextTrunkName="")
 	{
-		// Names without "-" are whole pieces and count as reborn points at once.
-		bool bCaculatePosition =	trunkName.Contains("-");
+		// Names without "-" are whole pieces and count as reborn points at once, and so are a level's
+		// pieces ("guanqia03-2"), whose dash numbers the level's pieces, not the parts of one piece.
+		bool bCaculatePosition =	trunkName.Contains("-") && trunkName.Contains("Trunk");
 		if(!bCaculatePosition)
 		{
 			return true;

@@ -860,6 +860,7 @@ public class Runner : MonoBehaviour {
         //有开局重辞道具则触发技能
         if( item != null && item.bUse == true )
         {
+            item.bUse = false;
             PlayerConfig.SavePowerupsConfig();
             StartCoroutine(GameStartSprit());
 
@@ -966,6 +967,7 @@ public class Runner : MonoBehaviour {
             PowerupItemAttribute item = PlayerConfig.GetPowerupItem(PowerupItemAttribute.POWERUP_SIWANGCHONGCI);
             if (item != null && item.bUse == true)
             {
+                item.bUse = false;
                 PlayerConfig.SavePowerupsConfig();
                 StartCoroutine(GameOverSprint());
             }

@@ -258,6 +258,36 @@ public class RunTests : GameTest
 		Assert.True(Active("UI Root/Reborn Panel"));
 	}
 
+	/// <summary>The start and death dashes bought for an endless run are used up in it: a level played next starts
+	/// without the dash and its death offers the revive at once; paid, it puts the runner back on the level's pieces.</summary>
+	[Fact]
+	public void TheDashesServeTheRunThatBoughtThemAndAPaidReviveInALevelKeepsToItsPieces()
+	{
+		ToPreRunShop();
+		Type("click UI Root/Kaiju Shop Panel/KChongciIcon/Button", "click UI Root/Kaiju Shop Panel/SChognciIcon/Button",
+			"click UI Root/Kaiju Shop Panel/Go Button", "wait 1");
+		Assert.True(Runner.IsStated(RunnerState.Sprint));
+		Type("wait 5");
+		Die();
+		Assert.True(Runner.IsStated(RunnerState.Sprint));
+		Type("wait 7", "key LeftArrow", "key Return", "wait 6", "click UI Root/Content/Confirm Button", "wait 3");
+		Assert.Equal("MainScene", Engine.CurrentScene);
+
+		AdventureLevelData.SetLevel(1, 1);
+		GameState.preloadLevelName = "EndlessScene";
+		Application.LoadLevel("Loading");
+		Type("wait 4");
+		Assert.False(Runner.IsStated(RunnerState.Sprint));
+		Die();
+		Assert.True(Active("UI Root/Reborn Panel"));
+
+		Android.UnityPlayerActivity.PayAnswersPaid = true;
+		Type("key Return", "wait 2");
+		Assert.False(Runner.IsStated(RunnerState.Dead));
+		foreach (Transform piece in GameObject.Find("PlatformManager").transform)
+			Assert.StartsWith("guanqia", piece.name);
+	}
+
 	/// <summary>A long-range attack fires its projectile also from a character without the attack clip; two hurts
 	/// within the 0.1 s stall each leave the runner free to run on.</summary>
 	[Fact]

@@ -172,6 +172,20 @@ public class WorldTests : AdventureTest
 		return all.Where(c => c.tag == TagManager.Ground && !c.isTrigger).Select(c => c.bounds).OrderBy(b => b.min.x).ToList();
 	}
 
+	/// <summary>Each of the six scenes, reached at any place of the scene order, has its pieces for every difficulty.</summary>
+	[Fact]
+	public void EverySceneHasAnOrderOfItsPiecesForEveryDifficulty()
+	{
+		Launch();
+		MethodInfo order = typeof(PlatformGenerator).GetMethod("GenerateRandomTrunkOrder", BindingFlags.Instance | BindingFlags.NonPublic);
+		PlatformGenerator generator = new PlatformGenerator();
+		Random.seed = 1;
+		for (int i = 0; i < 20; i++)
+			for (int scene = 1; scene <= 6; scene++)
+				for (int place = 1; place <= 3; place++)
+					Assert.NotEmpty((int[])order.Invoke(generator, new object[] { scene, place, false }));
+	}
+
 	[Fact]
 	public void EveryPieceThePlatformGeneratorNamesIsThereWithItsEndsAndGround()
 	{
