@@ -840,9 +840,11 @@ public static class GameEventManager
 		TransformIntoBear = null;
 		TransformIntoTiger = null;
 		TransformIntoMonkey = null;
-		// Of the stop-transform events, only the crane one is cleared here. The bear, tiger, deer
-		// and monkey stop events keep their listeners.
 		StopTransformIntoCrane = null;
+		StopTransformIntoBear = null;
+		StopTransformIntoTiger = null;
+		StopTransformIntoDeer = null;
+		StopTransformIntoMonkey = null;
 		DestroyBlock = null;
 		CollectCoin = null;
 		SpeedUp = null;

@@ -203,8 +203,8 @@ public class PausePanel : UIBasePanel {
 	}
 	void OnRestartBtnClick()
 	{		
-		// Restart and main menu both call the same GameLogic handler.
-		logic.OnGameSceneMenuBtnClick();
+		// Restart ends the run, to its result, as the revive offer's Replay does; Main menu leaves it for the menu.
+		logic.OnGameSceneReplayClick();
 	}
 	void OnMainBtnClick()
 	{

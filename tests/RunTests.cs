@@ -137,6 +137,10 @@ public class RunTests : GameTest
 		Assert.Null(Engine.FindAny("UI Root/CountDownPanel(Clone)"));
 		Type("wait 0.5");
 		Assert.True(X > x + 0.5f);
+
+		// Restart ends the run, to its result, as declining the revive does.
+		Type("key Escape", "key DownArrow", "key Return");
+		Assert.Equal(GameLogic.RESULT_SCENE, Engine.CurrentScene);
 	}
 
 	[Fact]
@@ -305,6 +309,22 @@ public class RunTests : GameTest
 		float x = X;
 		Type("wait 0.5");
 		Assert.True(X > x + 0.5f);
+	}
+
+	/// <summary>The run's end (Runner.GameOver) drops every listener of the stop-shape-shift events.</summary>
+	[Fact]
+	public void UnregisterAllDropsTheListenersOfEveryStopShapeShiftEvent()
+	{
+		int calls = 0;
+		GameEventManager.StopTransformIntoCrane += () => calls++;
+		GameEventManager.StopTransformIntoBear += () => calls++;
+		GameEventManager.StopTransformIntoTiger += () => calls++;
+		GameEventManager.StopTransformIntoDeer += () => calls++;
+		GameEventManager.StopTransformIntoMonkey += () => calls++;
+		GameEventManager.UnregisterAll();
+		foreach (string beast in new[] { "crane", "bear", "tiger", "deer", "monkey" })
+			GameEventManager.TriggerStopShapeShifting(beast);
+		Assert.Equal(0, calls);
 	}
 
 	[Fact]
