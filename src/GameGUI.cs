@@ -583,7 +583,7 @@ public class GameGUI : MonoBehaviour {
     void FixedUpdate() {
         GameObject go = GameObject.FindWithTag(TagManager.Runner);
 
-        if(actionCtrl == null) {
+        if(actionCtrl == null && go != null) {
             actionCtrl = go.GetComponent<ActionCtrl>();
         }
 

@@ -762,6 +762,7 @@ public class Runner : MonoBehaviour {
 		GameEventManager.GameStopIdle -= GameStopIdle;
 
         GameEventManager.MoveRunnerAndMonster -= HandleMoveRunnerAndMonster;
+        GameEventManager.ForceShapeShift -= HandleForceShapeShift;
     }
 
     #region Shield & Magnet & Sprint Region

@@ -117,6 +117,8 @@ public class TutorialPanel : MonoBehaviour {
         // the card at once.
         if (Time.realtimeSinceStartup > pauseTimePoint + 2)
         {
+            // The card is going: a second tap must not dismiss it, and resume the game, again.
+            UIEventListener.Get(panelBg.gameObject).onClick = null;
             DismissPanel();
         }
     }
