@@ -137,6 +137,10 @@ public class RunTests : GameTest
 		Assert.Null(Engine.FindAny("UI Root/CountDownPanel(Clone)"));
 		Type("wait 0.5");
 		Assert.True(X > x + 0.5f);
+
+		// Restart ends the run, to its result, as declining the revive does.
+		Type("key Escape", "key DownArrow", "key Return");
+		Assert.Equal(GameLogic.RESULT_SCENE, Engine.CurrentScene);
 	}
 
 	[Fact]
@@ -256,6 +260,71 @@ public class RunTests : GameTest
 		Assert.True(X > x + 2f);
 		Type("wait 5");
 		Assert.True(Active("UI Root/Reborn Panel"));
+	}
+
+	/// <summary>The start and death dashes bought for an endless run are used up in it: a level played next starts
+	/// without the dash and its death offers the revive at once; paid, it puts the runner back on the level's pieces.</summary>
+	[Fact]
+	public void TheDashesServeTheRunThatBoughtThemAndAPaidReviveInALevelKeepsToItsPieces()
+	{
+		ToPreRunShop();
+		Type("click UI Root/Kaiju Shop Panel/KChongciIcon/Button", "click UI Root/Kaiju Shop Panel/SChognciIcon/Button",
+			"click UI Root/Kaiju Shop Panel/Go Button", "wait 1");
+		Assert.True(Runner.IsStated(RunnerState.Sprint));
+		Type("wait 5");
+		Die();
+		Assert.True(Runner.IsStated(RunnerState.Sprint));
+		Type("wait 7", "key LeftArrow", "key Return", "wait 6", "click UI Root/Content/Confirm Button", "wait 3");
+		Assert.Equal("MainScene", Engine.CurrentScene);
+
+		AdventureLevelData.SetLevel(1, 1);
+		GameState.preloadLevelName = "EndlessScene";
+		Application.LoadLevel("Loading");
+		Type("wait 4");
+		Assert.False(Runner.IsStated(RunnerState.Sprint));
+		Die();
+		Assert.True(Active("UI Root/Reborn Panel"));
+
+		Android.UnityPlayerActivity.PayAnswersPaid = true;
+		Type("key Return", "wait 2");
+		Assert.False(Runner.IsStated(RunnerState.Dead));
+		foreach (Transform piece in GameObject.Find("PlatformManager").transform)
+			Assert.StartsWith("guanqia", piece.name);
+	}
+
+	/// <summary>A long-range attack fires its projectile also from a character without the attack clip; two hurts
+	/// within the 0.1 s stall each leave the runner free to run on.</summary>
+	[Fact]
+	public void ALongRangeAttackFiresWithoutTheAttackClipAndQuickHurtsLeaveTheRunnerRunning()
+	{
+		StartRun();
+		RunnerObject.GetComponent<ActionCtrl>().SetAttackState(AttackState.LongRange);
+		Type("key LeftArrow", "wait 0.3");
+		Assert.NotNull(GameObject.Find("quantao bullet(Clone)"));
+
+		GameEventManager.TriggerHurt();
+		Type("wait 0.05");
+		GameEventManager.TriggerHurt();
+		Type("wait 0.2");
+		float x = X;
+		Type("wait 0.5");
+		Assert.True(X > x + 0.5f);
+	}
+
+	/// <summary>The run's end (Runner.GameOver) drops every listener of the stop-shape-shift events.</summary>
+	[Fact]
+	public void UnregisterAllDropsTheListenersOfEveryStopShapeShiftEvent()
+	{
+		int calls = 0;
+		GameEventManager.StopTransformIntoCrane += () => calls++;
+		GameEventManager.StopTransformIntoBear += () => calls++;
+		GameEventManager.StopTransformIntoTiger += () => calls++;
+		GameEventManager.StopTransformIntoDeer += () => calls++;
+		GameEventManager.StopTransformIntoMonkey += () => calls++;
+		GameEventManager.UnregisterAll();
+		foreach (string beast in new[] { "crane", "bear", "tiger", "deer", "monkey" })
+			GameEventManager.TriggerStopShapeShifting(beast);
+		Assert.Equal(0, calls);
 	}
 
 	[Fact]
