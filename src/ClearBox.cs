@@ -20,7 +20,6 @@ public class ClearBox : MonoBehaviour
     private int lightingCount = 0;
     private int clearEffectID = 0;
     
-    private float clearInterval = 0f;
     private float ilastX;
 
     private void Start()
