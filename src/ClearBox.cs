@@ -225,7 +225,6 @@ public class ClearBox : MonoBehaviour
                 //OnImpactee
                 OnImpact(kkv.Value.transform);                
                 
-                GameData.MonsterNum++;
                 SoundManager.PlaySfxHitContact();
             }
             

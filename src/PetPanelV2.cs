@@ -295,6 +295,8 @@ public class PetPanelV2 : UIBasePanel
 		foreach(Transform child in petGrid.transform){
 			Destroy(child.gameObject);
 		}
+		// The old items go at the frame's end; detached now, the grid counts only the new ones.
+		petGrid.transform.DetachChildren();
 		
 		foreach(PetAttribute pet in PlayerConfig.pets){
 			if(pet.isLocked == false){

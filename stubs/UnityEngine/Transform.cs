@@ -86,6 +86,7 @@ namespace UnityEngine
 		public Transform root { get { Transform t = this; while (t.par != null) t = t.par; return t; } }
 		public int childCount { get { return kids.Count; } }
 		public Transform GetChild(int index) { return kids[index]; }
+		public void DetachChildren() { foreach (Transform k in kids.ToArray()) k.parent = null; }
 
 		// A child by name or a relative path "a/b/c"; inactive children too; null if missing.
 		public Transform Find(string name) { return Find(name, true); }
