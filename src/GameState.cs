@@ -18,7 +18,7 @@ public static class GameState
 	public const int GAMESCREEN_FOREST = 3;
 	public const int GAMESCREEN_STREET = 4;
 
-	// Values of iCurrentState (0 while running); IdleController compares it with 3.
+	// Values of iCurrentState (0 while running).
 	public const int GAMESTATE_PAUSED = 3;
 	public const int GAMESTATE_RESUMED = 4;
 

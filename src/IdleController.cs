@@ -48,7 +48,7 @@ public class IdleController : MonoBehaviour {
             idles = new string[] { "idle A01", "idle C03", "idle D04" };
         else
         {
-            if (GameState.iCurrentState == 3)
+            if (GameState.iCurrentState == GameState.GAMESTATE_PAUSED)
                 idles = new string[] { "idle A01", "idle C03", "idle D04" };
             else
                 idles = new string[] { "idle A01", "idle C03", "idle D04" };
