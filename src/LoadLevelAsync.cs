@@ -48,7 +48,6 @@ public class LoadLevelAsync : MonoBehaviour {
 
     IEnumerator LoadLevel()
 	{
-		Object o = null;
 		int t = Random.Range(1,3);
 		Debug.Log("t "+t);
 

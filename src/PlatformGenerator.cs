@@ -1929,8 +1929,6 @@ public class PlatformGenerator : MonoBehaviour {
 			runner.collider.enabled = true;
 		}
 		
-		int[] hparray = GameData.getCurrentHPArray();
-		
 		// Revive restores 70% of maximum HP.
 		runner.GetComponent<Runner>().lifeHP = GameData.MaxLifeHP * 0.7f;
 		runner.SetActive(false);

@@ -165,7 +165,6 @@ public class Runner : MonoBehaviour {
 
 		
 		//取得血值
-		int[] maxBlood = GameData.getCurrentHPArray();
 		
 		//与宠物、道具有关的生命值加成...
 		PetAttribute curPet					= PlayerConfig.GetPet(PlayerConfig.iCurUsedPet);
@@ -216,7 +215,6 @@ public class Runner : MonoBehaviour {
 
     void HandleMoveRunnerAndMonster()
     {
-        PlatformGenerator platforms = (PlatformGenerator)(GameObject.Find("/PlatformManager").GetComponent(typeof(PlatformGenerator)));
         rigidbody.isKinematic=false; 
 
     }
@@ -521,7 +519,7 @@ public class Runner : MonoBehaviour {
     
     void FlyingStarsComplete(TweenEvent e)
     {
-        if( (object[])e.parms != null )
+        if( e.parms != null )
         {
         }
     }
@@ -612,14 +610,12 @@ public class Runner : MonoBehaviour {
         }
         else
         {        
-            float baseSprint = GetComponent<ActionCtrl>().baseVelocity;
             Timer timer = TimerManager.GetInstance().CreateTimer( duration, TimerType.Once ,-1);
             timer.Tick += StopSprint;
             timer.Start();
             sprintTimerId = timer.timerId;
             GameEventManager.TriggerSprint();
             
-            float endSprint = GetComponent<ActionCtrl>().baseVelocity;
             GameEventManager.TriggerSpeedUp(8);
         }
     }
@@ -670,12 +666,10 @@ public class Runner : MonoBehaviour {
         Timer timer = TimerManager.GetInstance().GetTimer( sprintTimerId );
         if( timer != null )
             timer.Stop();
-        float baseSprint = GetComponent<ActionCtrl>().baseVelocity;
         sprintTimerId = -1;
         SubState( RunnerState.Sprint );
         SubState( RunnerState.Protection );
         GameEventManager.TriggerStopSprint();
-        float endSprint = GetComponent<ActionCtrl>().baseVelocity ;
         GameEventManager.TriggerSlowDown(12);
     }
 
