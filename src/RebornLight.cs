@@ -8,16 +8,16 @@ public class RebornLight : MonoBehaviour
 		// On touching ground, spawns the landing effect and removes itself, so this fires once.
 		if(other.CompareTag(TagManager.Ground))
 		{
-			Object clearScreenObj = Resources.Load("Animations/luodi_baozha");
-			GameObject clearScreen = (GameObject)Instantiate(clearScreenObj);
+			Object prefab = Resources.Load("Animations/luodi_baozha");
+			GameObject landingEffect = (GameObject)Instantiate(prefab);
 			if(runner != null) {
 				// Parented to the runner so the effect follows it, at a small offset.
-				clearScreen.transform.parent = runner;
-				clearScreen.transform.localPosition = new Vector3(0.1f, 0.1f, 0f);
+				landingEffect.transform.parent = runner;
+				landingEffect.transform.localPosition = new Vector3(0.1f, 0.1f, 0f);
 			} else {
-				clearScreen.transform.position = transform.position;
+				landingEffect.transform.position = transform.position;
 			}
-			clearScreenObj = null;
+			prefab = null;
 			Destroy(gameObject);
 		}
 	}

@@ -841,9 +841,9 @@ public class Runner : MonoBehaviour {
             return;
         
         string petName = arrPet[iPetIndex];
-        Object star=Resources.Load("Pets/"+petName);
-        pet=(GameObject)Instantiate(star);
-        star = null;
+        Object prefab=Resources.Load("Pets/"+petName);
+        pet=(GameObject)Instantiate(prefab);
+        prefab = null;
 
     }
     

@@ -134,8 +134,8 @@ public class TipConfig
 		public static bool ShouldShowTip(int level)
 		{
 				if (level == 1 || level == 5 || level == 9 || level == 13 || level == 17 || level == 21 || level == 24) {
-						int mybool = PlayerPrefs.GetInt (GUANGKA_ENTER_KEY_PREFIX + level.ToString(), -1);
-						if (mybool == -1) {
+						int stored = PlayerPrefs.GetInt (GUANGKA_ENTER_KEY_PREFIX + level.ToString(), -1);
+						if (stored == -1) {
 								return true;
 						} else {
 								return false;
