@@ -164,8 +164,6 @@ public class Runner : MonoBehaviour {
         _gameGUI = GameObject.Find("GameGUI").GetComponent<GameGUI>();
 
 		
-		//取得血值
-		
 		//与宠物、道具有关的生命值加成...
 		PetAttribute curPet					= PlayerConfig.GetPet(PlayerConfig.iCurUsedPet);
 		CharacterAttribute curCha			= PlayerConfig.GetCharacter(GameState.iCurrentCharacter);
@@ -1028,7 +1026,7 @@ public class Runner : MonoBehaviour {
         rigidbody.constraints |= RigidbodyConstraints.FreezePositionX;
         rigidbody.constraints |= RigidbodyConstraints.FreezePositionY;
         // Set then toggle clears FreezePositionY whatever its prior value, leaving only X frozen
-        // until FreezePositionPhase2 releases it.
+        // until FreeRebornPhase2 releases it.
         rigidbody.constraints ^= RigidbodyConstraints.FreezePositionY;
 
         GetComponent<ActionCtrl>().UseGravity(true);
