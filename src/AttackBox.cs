@@ -74,9 +74,9 @@ public class AttackBox : MonoBehaviour
                 // Keeps the box centred on screen at the runner's depth, so the full-screen size
                 // from SetFullScreen stays aligned with the view.
                 float Zdistance = Camera.main.WorldToViewportPoint(target.position).z;
-                Vector3 leftDown = Camera.main.ViewportToWorldPoint(new Vector3(0.5f, 0.5f, Zdistance));
+                Vector3 center = Camera.main.ViewportToWorldPoint(new Vector3(0.5f, 0.5f, Zdistance));
 
-                transform.position = leftDown;
+                transform.position = center;
             }
             else
             {
@@ -324,9 +324,9 @@ public class AttackBox : MonoBehaviour
 
         float screenWidth = 1920.0f;
         float screenHeight = 1080.0f;
-        Vector3 AAA = Camera.main.WorldToViewportPoint(other.transform.position);
-        AAA.x = (AAA.x > 0.5f) ? AAA.x * screenWidth / 2 : -AAA.x * screenWidth / 2;
-        AAA.y = (AAA.y > 0.5f) ? AAA.y * screenHeight / 2 : -AAA.y * screenHeight / 2;
+        Vector3 screenPos = Camera.main.WorldToViewportPoint(other.transform.position);
+        screenPos.x = (screenPos.x > 0.5f) ? screenPos.x * screenWidth / 2 : -screenPos.x * screenWidth / 2;
+        screenPos.y = (screenPos.y > 0.5f) ? screenPos.y * screenHeight / 2 : -screenPos.y * screenHeight / 2;
     }
 
     private void ClearAttackCount()
@@ -441,7 +441,7 @@ public class AttackBox : MonoBehaviour
         float width = rightUp.x - leftDown.x;
         float height = rightUp.y - leftDown.y;
         float length = collider.bounds.size.z;
-        BoxCollider mesh = GetComponent<BoxCollider>();
-        mesh.size = new Vector3(width, height, length);
+        BoxCollider box = GetComponent<BoxCollider>();
+        box.size = new Vector3(width, height, length);
     }
 }

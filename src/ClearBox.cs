@@ -42,9 +42,9 @@ public class ClearBox : MonoBehaviour
         {
             //follow the target to deal with media attack
             float Zdistance = Camera.main.WorldToViewportPoint(target.position).z;
-            Vector3 leftDown = Camera.main.ViewportToWorldPoint(new Vector3(0.5f, 0.5f, Zdistance));     
+            Vector3 center = Camera.main.ViewportToWorldPoint(new Vector3(0.5f, 0.5f, Zdistance));     
             
-            transform.position = leftDown;
+            transform.position = center;
         }
     }
 
@@ -296,9 +296,9 @@ public class ClearBox : MonoBehaviour
        
         float screenWidth = 1920.0f;
         float screenHeight = 1080.0f;
-        Vector3 AAA = Camera.main.WorldToViewportPoint(other.transform.position);
-        AAA.x = (AAA.x > 0.5f) ? AAA.x * screenWidth / 2 : -AAA.x * screenWidth / 2;
-        AAA.y = (AAA.y > 0.5f) ? AAA.y * screenHeight / 2 : -AAA.y * screenHeight / 2;
+        Vector3 screenPos = Camera.main.WorldToViewportPoint(other.transform.position);
+        screenPos.x = (screenPos.x > 0.5f) ? screenPos.x * screenWidth / 2 : -screenPos.x * screenWidth / 2;
+        screenPos.y = (screenPos.y > 0.5f) ? screenPos.y * screenHeight / 2 : -screenPos.y * screenHeight / 2;
 
         GameObject uiroot = GameObject.Find("UI Root");
         GameObject prefab = (GameObject)Resources.Load("UI/FlyLabel");
@@ -434,8 +434,8 @@ public class ClearBox : MonoBehaviour
         float width = rightUp.x - leftDown.x;
         float height = rightUp.y - leftDown.y;
         float length = collider.bounds.size.z;
-        BoxCollider mesh = GetComponent<BoxCollider>();
+        BoxCollider box = GetComponent<BoxCollider>();
         // Width is 1.5 times the view, so targets just past the screen edges are caught too.
-        mesh.size = new Vector3(width*1.5f, height, length);
+        box.size = new Vector3(width*1.5f, height, length);
     }
 }
