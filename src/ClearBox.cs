@@ -14,7 +14,7 @@ public class ClearBox : MonoBehaviour
     private Dictionary<int, Collider> bullets;
 
     /// <summary>
-    /// The loop below uses the literal 1.0 seconds rather than this constant.
+    /// How long each clear keeps removing targets, in seconds.
     /// </summary>
     private const float clearDuration = 1.0f;
     private int lightingCount = 0;
@@ -132,7 +132,7 @@ public class ClearBox : MonoBehaviour
         Camera.main.GetComponent<PeriodicShake>().PlayShake(true, true, true);
 
         // Every target entering during the one-second window is also cleared.
-        while (clearInterval < 1.0f)
+        while (clearInterval < clearDuration)
         {
             
             foreach (KeyValuePair<int, Collider> kv in monsters)   
