@@ -30,11 +30,11 @@ public class PeriodicShake : MonoBehaviour {
 		PlayShake(false, true, false);
 	}
 
-	public void PlayShake(bool horizontal = true, bool vertical = true, bool ztical = false)
+	public void PlayShake(bool horizontal = true, bool vertical = true, bool depth = false)
 	{
 		enableHorizontal = horizontal;
 		enableVertical = vertical;
-        enableZ = ztical;
+        enableZ = depth;
 
 		// With all axes off nothing starts and any running shake keeps going.
 		if (!enableHorizontal && !enableVertical && !enableZ)
@@ -91,9 +91,9 @@ public class PeriodicShake : MonoBehaviour {
 			float damper = 1f - Mathf.Clamp(4.0f * percentComplete - 3.0f, 0.0f, 1.0f);
 			
 			// map noise to [-1, 1]
-			float x = Mathf.Sin(randomStartX + percentComplete * (float)speed);
-			float y = Mathf.Cos(randomStartY + percentComplete * (float)speed);			
-			float z = Mathf.Cos(randomStartZ + percentComplete * (float)speed);
+			float x = Mathf.Sin(randomStartX + percentComplete * speed);
+			float y = Mathf.Cos(randomStartY + percentComplete * speed);			
+			float z = Mathf.Cos(randomStartZ + percentComplete * speed);
 
 			// Offsets accumulate each frame on top of the position, so the peak drift can exceed
 			// magnitude.
