@@ -259,7 +259,7 @@ public class BossFireLong : MonoBehaviour {
 		
 		count ++;
 		
-		var bossUlti = null as Transform ;
+		Transform bossUlti = null;
 		// Size cycles with count: 1 gives M, 2 gives S, 3 gives L, and so on.
 		if ((count % 3) == 0) {
 			bossUlti = PathologicalGames.PoolManager.Pools["ParticlePool"].Spawn("huolong_die_L_fx");
