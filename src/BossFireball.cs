@@ -9,7 +9,7 @@ public class BossFireball : MonoBehaviour {
 	private GameObject target;
 	private float distanceToTarget;
 	private Vector3 targetPos;
-	private Vector3 tmp ;
+	private Vector3 aimPos ;
 	
 	
 	float speed = 10f;
@@ -44,16 +44,16 @@ public class BossFireball : MonoBehaviour {
 		
 		// Each step closes 2 × deltaTime of the remaining gap, for example 0.04 at a 0.02 s step,
 		// so it slows as it gets close.
-		float overTerm = Time.deltaTime * 2;
+		float lerpRate = Time.deltaTime * 2;
 		t = t + Time.deltaTime * 2;
 		
 		targetPos = target.transform.position;
 		// Aims 0.2 left of and 0.3 below the runner's position.
-		tmp.x = targetPos.x  - 0.2f;
-		tmp.y = targetPos.y - 0.3f;
-		tmp.z = targetPos.z;	
+		aimPos.x = targetPos.x  - 0.2f;
+		aimPos.y = targetPos.y - 0.3f;
+		aimPos.z = targetPos.z;	
 		
-		Vector3 currentPos = Vector3.Lerp(transform.position, tmp, overTerm);
+		Vector3 currentPos = Vector3.Lerp(transform.position, aimPos, lerpRate);
 			// Adds an arc up to 0.08 high while t runs from 0 to 1 over the first 0.5 s; after
 			// that the clamp keeps sin(pi) at zero.
 			currentPos.y = currentPos.y + 0.08f * Mathf.Sin(Mathf.Clamp01(t) * Mathf.PI);
