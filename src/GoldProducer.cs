@@ -8,14 +8,14 @@ public class GoldProducer : MonoBehaviour
 
 	void Start ()
 	{
-		int randPos = 0;
+		int choice = 0;
 		// Four extra outcomes destroy the producer. With 3 prefabs, 3 of the 7 draws spawn gold.
-		randPos = Random.Range(0, prefabs.Length+4);
-		if(randPos > prefabs.Length-1) {
+		choice = Random.Range(0, prefabs.Length+4);
+		if(choice > prefabs.Length-1) {
 			Destroy(gameObject);
 			return;
 		}
-		Transform gold = (Transform)Instantiate(prefabs[randPos]);
+		Transform gold = (Transform)Instantiate(prefabs[choice]);
 		gold.position = Vector3.zero;
 		gold.parent = transform;
 		gold.localPosition = Vector3.zero;
