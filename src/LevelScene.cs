@@ -31,9 +31,7 @@ public class LevelScene : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        GameObject toLoad = Resources.Load("UI Elements/Guanka Scroll View") as GameObject;
         map = NGUITools.AddChild(uiRoot, Resources.Load("UI Elements/Guanka Scroll View") as GameObject);
-        toLoad = null;
 
         if (TipConfig.ShouldShowTip(GameData.iCurrentMaxGuanka) && !GameData.bXMEanble)
         {
