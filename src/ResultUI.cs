@@ -242,18 +242,18 @@ public class ResultUI : MonoBehaviour {
 		}
 		
 		
-		int score1 = Mathf.RoundToInt(GameData.distancePerGame) * 10;
+		int distanceScore = Mathf.RoundToInt(GameData.distancePerGame) * 10;
 		
-		float scoreTotal = GameData.GoldSum * (1 + scoreBufPercent) + score1;
+		float scoreTotal = GameData.GoldSum * (1 + scoreBufPercent) + distanceScore;
 		
 		float lolipopNumFinal = scoreTotal * GameData.ratioScoreCandy * (1 + lolipopBufPercent);
 		
 		bufTotalScore = GameData.GoldSum * scoreBufPercent;
 		
-		int debugInt = (int)bufTotalScore;
-		bufTotalScoreL.GetComponent<UILabel>().text = "+" + debugInt.ToString();
+		int iBufTotalScore = (int)bufTotalScore;
+		bufTotalScoreL.GetComponent<UILabel>().text = "+" + iBufTotalScore.ToString();
 		Debug.Log("distance " + GameData.distancePerGame);
-		performScoreL.GetComponent<UILabel>().text = score1.ToString();
+		performScoreL.GetComponent<UILabel>().text = distanceScore.ToString();
 		
 		if (bUseCharacterBuf) {
 			scoreCharBuf = charAttr.curScoreBuf;
@@ -372,10 +372,10 @@ public class ResultUI : MonoBehaviour {
 			dtPlay2Endless.SaveAttribute();
 		}
 		
-		DailyTaskAttribute dtLocollec500Lo = DailyTaskConfig.GetDailyTask(DailyTaskAttribute.DT_COLLECT_500_LOLIPOP);
-		if (dtLocollec500Lo != null) {
-			dtLocollec500Lo.currentCount += iLolipopNum;
-			dtLocollec500Lo.SaveAttribute();
+		DailyTaskAttribute dtCollect500Lolipop = DailyTaskConfig.GetDailyTask(DailyTaskAttribute.DT_COLLECT_500_LOLIPOP);
+		if (dtCollect500Lolipop != null) {
+			dtCollect500Lolipop.currentCount += iLolipopNum;
+			dtCollect500Lolipop.SaveAttribute();
 		}
 		
 		bool bUseExtraBlood = false;
