@@ -295,15 +295,13 @@ public class ResultUI : MonoBehaviour {
 		achievementLolipopColle.currentCount += iLolipopNum;
 		achievementLolipopColle.SaveAttribute();
 		
-		AchievementsAttribute achievementPlayEndless = AchievementsConfig.GetAchievement(AchievementsAttribute.ACH_PLAY_ENDLESS);
-		
 		AchievementsAttribute achievementKillMonster = AchievementsConfig.GetAchievement(AchievementsAttribute.ACH_KILL_MONSTER);
 		achievementKillMonster.currentCount += GameData.MonsterNum;
 		achievementKillMonster.SaveAttribute();
 		
-		AchievementsAttribute achievementPlayEndless2 = AchievementsConfig.GetAchievement(AchievementsAttribute.ACH_PLAY_ENDLESS);
-		achievementPlayEndless2.currentCount++;
-		achievementPlayEndless2.SaveAttribute();
+		AchievementsAttribute achievementPlayEndless = AchievementsConfig.GetAchievement(AchievementsAttribute.ACH_PLAY_ENDLESS);
+		achievementPlayEndless.currentCount++;
+		achievementPlayEndless.SaveAttribute();
 		
 		AchievementsAttribute achievement2Jump = AchievementsConfig.GetAchievement(AchievementsAttribute.ACH_DO_2JUMP);
 		achievement2Jump.currentCount += GameData.jump2CountPerGame;
