@@ -52,7 +52,7 @@ public class ResultAdventureSceneUI : MonoBehaviour
 
 	private static int BTN_CONTINUE = 1;
 	private static int BTN_UPGRADE = 2;
-	private int iCurrentFocusId = 1;
+	private int iCurrentFocusId = BTN_CONTINUE;
 	private static int LEFT_DIR = 1;
 	private static int RIGHT_DIR = 2;
 	private static int UP_DIR = 3;
@@ -85,8 +85,7 @@ public class ResultAdventureSceneUI : MonoBehaviour
 		}
 
 		handFocus = uiRoot.transform.FindChild("Guide Panel/Guide hand");
-		float f = (float)GameData.GoldSum;
-		iScoreNum = (int)f;
+		iScoreNum = (int)GameData.GoldSum;
 		score = "000";
 
 		scorechars = score.ToCharArray();
@@ -277,7 +276,7 @@ public class ResultAdventureSceneUI : MonoBehaviour
 				countNumberTick = 0;
 				countNumberStepIdx++;
 				if(countNumberStepIdx <= countNumberStep) {
-					score = Mathf.RoundToInt(Mathf.Lerp((float)countNumberStart, (float)countNumberEnd, (1.0f * countNumberStepIdx / countNumberStep))).ToString();
+					score = Mathf.RoundToInt(Mathf.Lerp(countNumberStart, countNumberEnd, (1.0f * countNumberStepIdx / countNumberStep))).ToString();
 				} else {
 					countNumberStepIdx = -1;
 					score = countNumberEnd.ToString();
@@ -512,7 +511,7 @@ public class ResultAdventureSceneUI : MonoBehaviour
 
 
         uiRoot = GameObject.Find("UI Root");
-        GameObject trophy = NGUITools.AddChild(uiRoot, Resources.Load("UI/AdventureResultScene/Fanpai Panel") as GameObject);
+        NGUITools.AddChild(uiRoot, Resources.Load("UI/AdventureResultScene/Fanpai Panel") as GameObject);
 	}
 
 	private IEnumerator ShowFailpanel()
@@ -693,8 +692,7 @@ public class ResultAdventureSceneUI : MonoBehaviour
 	
 	private IEnumerator ContinueBtnClickEx() {
 		yield return new WaitForSeconds(0.3f);
-		int trunkId = AdventureLevelData.iCurrentLevel;
-		AdventureLevelData.SetLevel(trunkId, AdventureLevelData.iCurrentScene);
+		AdventureLevelData.SetLevel(AdventureLevelData.iCurrentLevel, AdventureLevelData.iCurrentScene);
 		Application.LoadLevel("Loading");
 		GameState.preloadLevelName = "NewGuanka";
 	}
