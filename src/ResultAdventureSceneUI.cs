@@ -668,10 +668,10 @@ public class ResultAdventureSceneUI : MonoBehaviour
 			LibaoAttribute libao = LibaoConfig.GetLibao(LibaoAttribute.LIBAO_POWERUPS);
 			libao.OnLibaoRecieved();
 		} else if(id.Contains("111")) {
-			CharacterAttribute alex = PlayerConfig.GetCharacter(GameState.iCurrentCharacter);
-			alex.isLocked = false;
-			alex.curLevel = alex.maxLevel;
-			PlayerConfig.GetCharacterAttribute(GameState.iCurrentCharacter, alex.maxLevel);
+			CharacterAttribute charAttr = PlayerConfig.GetCharacter(GameState.iCurrentCharacter);
+			charAttr.isLocked = false;
+			charAttr.curLevel = charAttr.maxLevel;
+			PlayerConfig.GetCharacterAttribute(GameState.iCurrentCharacter, charAttr.maxLevel);
 			PlayerConfig.SaveCharactersConfig();
 			Application.LoadLevel("Loading");
 			GameState.preloadLevelName = "NewGuanka";
@@ -745,8 +745,8 @@ public class ResultAdventureSceneUI : MonoBehaviour
 			AdventureLevelData.iCurrentLevel = maxLevel;
 			OnVsReplayBtnClick();
 		} else {
-			int trunkId = nextLevel - 1;
-			int idx = Mathf.Min(trunkId / 4, sceneIdxArr.Length - 1);
+			int levelIdx = nextLevel - 1;
+			int idx = Mathf.Min(levelIdx / 4, sceneIdxArr.Length - 1);
 			AdventureLevelData.SetLevel(nextLevel, sceneIdxArr[idx]);
 			SoundManager.PlaySfxClickButton();
 			if(GameData.iCurrentMaxGuanka < nextLevel) {
