@@ -9,7 +9,7 @@ public static class AdventureLevelData
 {
 	// Road pieces of levels 1..26 (PlatformGenerator's strAdventureLevelNTrunks).
 	static int[] levelPieces = { 3, 3, 5, 5, 5, 4, 5, 6, 5, 7, 7, 5, 7, 8, 8, 7, 6, 6, 6, 7, 8, 9, 6, 7, 5, 5 };
-	const int FIRST_ENDLESS_LEVEL = 27;
+	public const int FIRST_ENDLESS_LEVEL = 27;
 
 	public static int iCurrentLevel = 1;
 	public static int iCurrentScene = 1;

@@ -92,7 +92,7 @@ public class ResultAdventureSceneUI : MonoBehaviour
 		//胜利界面附加设置
 		int iStar = Random.Range(1,4);
 		iStar = 1;
-		if(AdventureLevelData.iCurrentLevel >= 27) {
+		if(AdventureLevelData.iCurrentLevel >= AdventureLevelData.FIRST_ENDLESS_LEVEL) {
 			iStar = AdventureLevelData.GetEndlessAdventureStar(AdventureLevelData.iCurrentLevel);
 		}
 
@@ -135,7 +135,7 @@ public class ResultAdventureSceneUI : MonoBehaviour
 			failPanel.gameObject.SetActive(false);
 
 			Debug.Log("icurrentlevel = " + AdventureLevelData.iCurrentLevel);
-		    if (AdventureLevelData.iCurrentLevel < 27)
+		    if (AdventureLevelData.iCurrentLevel < AdventureLevelData.FIRST_ENDLESS_LEVEL)
 		    {
 		        if (GameData.GemPerGame >=
 		            AdventureLevelData.levelStarReq[AdventureLevelData.iCurrentLevel - 1])
