@@ -52,7 +52,7 @@ public class ResultAdventureSceneUI : MonoBehaviour
 
 	private static int BTN_CONTINUE = 1;
 	private static int BTN_UPGRADE = 2;
-	private int iCurrentFocusId = 1;
+	private int iCurrentFocusId = BTN_CONTINUE;
 	private static int LEFT_DIR = 1;
 	private static int RIGHT_DIR = 2;
 	private static int UP_DIR = 3;
@@ -85,15 +85,14 @@ public class ResultAdventureSceneUI : MonoBehaviour
 		}
 
 		handFocus = uiRoot.transform.FindChild("Guide Panel/Guide hand");
-		float f = (float)GameData.GoldSum;
-		iScoreNum = (int)f;
+		iScoreNum = (int)GameData.GoldSum;
 		score = "000";
 
 		scorechars = score.ToCharArray();
 		//胜利界面附加设置
 		int iStar = Random.Range(1,4);
 		iStar = 1;
-		if(AdventureLevelData.iCurrentLevel >= 27) {
+		if(AdventureLevelData.iCurrentLevel >= AdventureLevelData.FIRST_ENDLESS_LEVEL) {
 			iStar = AdventureLevelData.GetEndlessAdventureStar(AdventureLevelData.iCurrentLevel);
 		}
 
@@ -136,7 +135,7 @@ public class ResultAdventureSceneUI : MonoBehaviour
 			failPanel.gameObject.SetActive(false);
 
 			Debug.Log("icurrentlevel = " + AdventureLevelData.iCurrentLevel);
-		    if (AdventureLevelData.iCurrentLevel < 27)
+		    if (AdventureLevelData.iCurrentLevel < AdventureLevelData.FIRST_ENDLESS_LEVEL)
 		    {
 		        if (GameData.GemPerGame >=
 		            AdventureLevelData.levelStarReq[AdventureLevelData.iCurrentLevel - 1])
@@ -277,7 +276,7 @@ public class ResultAdventureSceneUI : MonoBehaviour
 				countNumberTick = 0;
 				countNumberStepIdx++;
 				if(countNumberStepIdx <= countNumberStep) {
-					score = Mathf.RoundToInt(Mathf.Lerp((float)countNumberStart, (float)countNumberEnd, (1.0f * countNumberStepIdx / countNumberStep))).ToString();
+					score = Mathf.RoundToInt(Mathf.Lerp(countNumberStart, countNumberEnd, (1.0f * countNumberStepIdx / countNumberStep))).ToString();
 				} else {
 					countNumberStepIdx = -1;
 					score = countNumberEnd.ToString();
@@ -512,7 +511,7 @@ public class ResultAdventureSceneUI : MonoBehaviour
 
 
         uiRoot = GameObject.Find("UI Root");
-        GameObject trophy = NGUITools.AddChild(uiRoot, Resources.Load("UI/AdventureResultScene/Fanpai Panel") as GameObject);
+        NGUITools.AddChild(uiRoot, Resources.Load("UI/AdventureResultScene/Fanpai Panel") as GameObject);
 	}
 
 	private IEnumerator ShowFailpanel()
@@ -669,10 +668,10 @@ public class ResultAdventureSceneUI : MonoBehaviour
 			LibaoAttribute libao = LibaoConfig.GetLibao(LibaoAttribute.LIBAO_POWERUPS);
 			libao.OnLibaoRecieved();
 		} else if(id.Contains("111")) {
-			CharacterAttribute alex = PlayerConfig.GetCharacter(GameState.iCurrentCharacter);
-			alex.isLocked = false;
-			alex.curLevel = alex.maxLevel;
-			PlayerConfig.GetCharacterAttribute(GameState.iCurrentCharacter, alex.maxLevel);
+			CharacterAttribute charAttr = PlayerConfig.GetCharacter(GameState.iCurrentCharacter);
+			charAttr.isLocked = false;
+			charAttr.curLevel = charAttr.maxLevel;
+			PlayerConfig.GetCharacterAttribute(GameState.iCurrentCharacter, charAttr.maxLevel);
 			PlayerConfig.SaveCharactersConfig();
 			Application.LoadLevel("Loading");
 			GameState.preloadLevelName = "NewGuanka";
@@ -693,8 +692,7 @@ public class ResultAdventureSceneUI : MonoBehaviour
 	
 	private IEnumerator ContinueBtnClickEx() {
 		yield return new WaitForSeconds(0.3f);
-		int trunkId = AdventureLevelData.iCurrentLevel;
-		AdventureLevelData.SetLevel(trunkId, AdventureLevelData.iCurrentScene);
+		AdventureLevelData.SetLevel(AdventureLevelData.iCurrentLevel, AdventureLevelData.iCurrentScene);
 		Application.LoadLevel("Loading");
 		GameState.preloadLevelName = "NewGuanka";
 	}
@@ -747,8 +745,8 @@ public class ResultAdventureSceneUI : MonoBehaviour
 			AdventureLevelData.iCurrentLevel = maxLevel;
 			OnVsReplayBtnClick();
 		} else {
-			int trunkId = nextLevel - 1;
-			int idx = Mathf.Min(trunkId / 4, sceneIdxArr.Length - 1);
+			int levelIdx = nextLevel - 1;
+			int idx = Mathf.Min(levelIdx / 4, sceneIdxArr.Length - 1);
 			AdventureLevelData.SetLevel(nextLevel, sceneIdxArr[idx]);
 			SoundManager.PlaySfxClickButton();
 			if(GameData.iCurrentMaxGuanka < nextLevel) {

@@ -242,18 +242,18 @@ public class ResultUI : MonoBehaviour {
 		}
 		
 		
-		int score1 = Mathf.RoundToInt(GameData.distancePerGame) * 10;
+		int distanceScore = Mathf.RoundToInt(GameData.distancePerGame) * 10;
 		
-		float scoreTotal = GameData.GoldSum * (1 + scoreBufPercent) + score1;
+		float scoreTotal = GameData.GoldSum * (1 + scoreBufPercent) + distanceScore;
 		
 		float lolipopNumFinal = scoreTotal * GameData.ratioScoreCandy * (1 + lolipopBufPercent);
 		
 		bufTotalScore = GameData.GoldSum * scoreBufPercent;
 		
-		int debugInt = (int)bufTotalScore;
-		bufTotalScoreL.GetComponent<UILabel>().text = "+" + debugInt.ToString();
+		int iBufTotalScore = (int)bufTotalScore;
+		bufTotalScoreL.GetComponent<UILabel>().text = "+" + iBufTotalScore.ToString();
 		Debug.Log("distance " + GameData.distancePerGame);
-		performScoreL.GetComponent<UILabel>().text = score1.ToString();
+		performScoreL.GetComponent<UILabel>().text = distanceScore.ToString();
 		
 		if (bUseCharacterBuf) {
 			scoreCharBuf = charAttr.curScoreBuf;
@@ -295,15 +295,13 @@ public class ResultUI : MonoBehaviour {
 		achievementLolipopColle.currentCount += iLolipopNum;
 		achievementLolipopColle.SaveAttribute();
 		
-		AchievementsAttribute achievementPlayEndless = AchievementsConfig.GetAchievement(AchievementsAttribute.ACH_PLAY_ENDLESS);
-		
 		AchievementsAttribute achievementKillMonster = AchievementsConfig.GetAchievement(AchievementsAttribute.ACH_KILL_MONSTER);
 		achievementKillMonster.currentCount += GameData.MonsterNum;
 		achievementKillMonster.SaveAttribute();
 		
-		AchievementsAttribute achievementPlayEndless2 = AchievementsConfig.GetAchievement(AchievementsAttribute.ACH_PLAY_ENDLESS);
-		achievementPlayEndless2.currentCount++;
-		achievementPlayEndless2.SaveAttribute();
+		AchievementsAttribute achievementPlayEndless = AchievementsConfig.GetAchievement(AchievementsAttribute.ACH_PLAY_ENDLESS);
+		achievementPlayEndless.currentCount++;
+		achievementPlayEndless.SaveAttribute();
 		
 		AchievementsAttribute achievement2Jump = AchievementsConfig.GetAchievement(AchievementsAttribute.ACH_DO_2JUMP);
 		achievement2Jump.currentCount += GameData.jump2CountPerGame;
@@ -372,10 +370,10 @@ public class ResultUI : MonoBehaviour {
 			dtPlay2Endless.SaveAttribute();
 		}
 		
-		DailyTaskAttribute dtLocollec500Lo = DailyTaskConfig.GetDailyTask(DailyTaskAttribute.DT_COLLECT_500_LOLIPOP);
-		if (dtLocollec500Lo != null) {
-			dtLocollec500Lo.currentCount += iLolipopNum;
-			dtLocollec500Lo.SaveAttribute();
+		DailyTaskAttribute dtCollect500Lolipop = DailyTaskConfig.GetDailyTask(DailyTaskAttribute.DT_COLLECT_500_LOLIPOP);
+		if (dtCollect500Lolipop != null) {
+			dtCollect500Lolipop.currentCount += iLolipopNum;
+			dtCollect500Lolipop.SaveAttribute();
 		}
 		
 		bool bUseExtraBlood = false;
