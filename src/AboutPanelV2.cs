@@ -25,7 +25,7 @@ public class AboutPanelV2 : UIBasePanel {
 	
 	void OnButtonClick(GameObject button) {
 		if(button.name.Equals(backBtn.name)) {
-			mainscene.ShowPanel(1, 1);
+			mainscene.ShowPanel(MainSceneUIV2.UI_MAINPANEL, 1);
 			Destroy(this.gameObject);
 		}else if(button.name.Equals(tutorialBtn.name)) {
 			PowerupItemAttribute powerup = PlayerConfig.GetPowerupItem(PowerupItemAttribute.POWERUP_CLEARENEMY);

@@ -46,7 +46,7 @@ public class GachaPanelV2 : UIBasePanel {
         UIEventListener.Get(goldBtn.gameObject).onClick = OnButtonClick;
         UIEventListener.Get(backBtn.gameObject).onClick = OnButtonClick;
 
-        iPrePanelID = 1;
+        iPrePanelID = MainSceneUIV2.UI_MAINPANEL;
         iCurrentFocus = BTN_LOLIPOP;
     }
 
@@ -232,7 +232,7 @@ public class GachaPanelV2 : UIBasePanel {
         GameObject go = (GameObject)NGUITools.AddChild(jf, ((GameObject)Resources.Load("UI/MainsceneV2/Reward Panel V2")));
         RewardPanelV2 panel = go.GetComponent<RewardPanelV2>();
         panel.AddData(o);
-        panel.UpdatePanel(6);
+        panel.UpdatePanel(MainSceneUIV2.UI_GACHAPANEL);
         bInGachaProcess = false;
     }
 }

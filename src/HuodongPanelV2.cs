@@ -218,7 +218,7 @@ public class HuodongPanelV2 : UIBasePanel {
 	/// Hands control back to the main scene's panel 1 before this panel is destroyed.
 	/// </summary>
 	void OnBackButtonClick(){
-		mainscene.ShowPanel(1,1);
+		mainscene.ShowPanel(MainSceneUIV2.UI_MAINPANEL,1);
 		Destroy(gameObject);
 	}
 }

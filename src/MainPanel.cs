@@ -278,7 +278,7 @@ public class MainPanel : UIBasePanel
         scrollingTicker = base.transform.FindChild("Scrolling Tick Panel/Label");
 
         int currentMainCount = MainSceneUIV2.iEnterMainCount % 3;
-        if (MainSceneUIV2.iEnterMainCount > 1 && currentMainCount ==0 && mainscene.GetCurrentPanelID() != 0)
+        if (MainSceneUIV2.iEnterMainCount > 1 && currentMainCount ==0 && mainscene.GetCurrentPanelID() != MainSceneUIV2.UI_DAILYPANEL)
         {
             StartCoroutine(ShowLibao(0.8f));
         }
@@ -1185,7 +1185,7 @@ public class MainPanel : UIBasePanel
         RewardPanelV2 panel = go.GetComponent<RewardPanelV2>();
         panel.AddData(item1);
         panel.AddData(item2);
-        panel.UpdatePanel(1);
+        panel.UpdatePanel(MainSceneUIV2.UI_MAINPANEL);
     }
 
     private void OnButtonClick(GameObject button)
@@ -1514,7 +1514,7 @@ public class MainPanel : UIBasePanel
         {
             OnSecondMenuBtnClick();
         }
-        mainscene.ShowPanel(6, 1);
+        mainscene.ShowPanel(MainSceneUIV2.UI_GACHAPANEL, 1);
     }
 
     private void OnWulingBtnClick()
@@ -1538,7 +1538,7 @@ public class MainPanel : UIBasePanel
         {
             OnSecondMenuBtnClick();
         }
-        mainscene.ShowPanel(2, 1);
+        mainscene.ShowPanel(MainSceneUIV2.UI_PETPANEL, 1);
     }
 
     private void OnShopBtnClick()
@@ -1547,7 +1547,7 @@ public class MainPanel : UIBasePanel
         {
             OnSecondMenuBtnClick();
         }
-        mainscene.ShowPanel(4, 2);
+        mainscene.ShowPanel(MainSceneUIV2.UI_SHOPPANEL, 2);
     }
 
     private void OnTaskBtnClick()
@@ -1556,7 +1556,7 @@ public class MainPanel : UIBasePanel
         {
             OnSecondMenuBtnClick();
         }
-        mainscene.ShowPanel(5, 1);
+        mainscene.ShowPanel(MainSceneUIV2.UI_AHIEVEPANEL, 1);
     }
 
     private void OnAdventureBtnClick()

@@ -197,23 +197,23 @@ public class MainSecondMenu : UIBasePanel {
 	{
 		if (button.name.Equals(settingBtn.name))
 		{
-			mainscene.ShowPanel(7, 1);
+			mainscene.ShowPanel(MainSceneUIV2.UI_SETTINGPANEL, 1);
 		}
 		else if(button.name.Equals(tousuBtn.name))
 		{
-			mainscene.ShowPanel(8, 1);
+			mainscene.ShowPanel(MainSceneUIV2.UI_TOUSUPANEL, 1);
 		}
 		else if(button.name.Equals(feedbackBtn.name))
 		{
-			mainscene.ShowPanel(9, 1);
+			mainscene.ShowPanel(MainSceneUIV2.UI_FEEDBACKPANEL, 1);
 		}
 		else if(button.name.Equals(helpBtn.name))
 		{
-			mainscene.ShowPanel(10, 1);
+			mainscene.ShowPanel(MainSceneUIV2.UI_HELPPANEL, 1);
 		}
 		else if(button.name.Equals(aboutBtn.name))
 		{
-			mainscene.ShowPanel(11, 1);
+			mainscene.ShowPanel(MainSceneUIV2.UI_ABOUTPANEL, 1);
 		}
 		
 	}

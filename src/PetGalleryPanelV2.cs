@@ -448,11 +448,11 @@ public class PetGalleryPanelV2 : UIBasePanel
 
         if (button.name.Equals(backBtn.name))
         {
-            mainscene.ShowPanel(1, 1);                            
+            mainscene.ShowPanel(MainSceneUIV2.UI_MAINPANEL, 1);                            
         }
         else if (button.name.Equals(gachaBtn.name))
         {
-            mainscene.ShowPanel(6, 1);
+            mainscene.ShowPanel(MainSceneUIV2.UI_GACHAPANEL, 1);
         }
         else if (button.name.StartsWith("Pet Gallery Item"))
         {
@@ -475,7 +475,7 @@ public class PetGalleryPanelV2 : UIBasePanel
         }
         else if (button.name.Equals(petContentHuoquBtn.name))
         {
-            mainscene.ShowPanel(6, 1);
+            mainscene.ShowPanel(MainSceneUIV2.UI_GACHAPANEL, 1);
         }
     }
 

@@ -267,7 +267,7 @@ public class PetPanelV2 : UIBasePanel
 		SoundManager.PlaySfxClickButton ();
 		base.OnButtonClick (button);
 		if (button.name.Equals (backBtn.name)) {
-			mainscene.ShowPanel (1, 1);
+			mainscene.ShowPanel (MainSceneUIV2.UI_MAINPANEL, 1);
 		}else if (button.name.Equals (libaoBtn.name)) {
 			GameObject libaoPrefab = NGUITools.AddChild (jf, Resources.Load ("UI/MainsceneV2/Libao Panel V2") as GameObject);
 			GiftPanelV2 gift = libaoPrefab.GetComponent<GiftPanelV2>();
@@ -276,15 +276,15 @@ public class PetPanelV2 : UIBasePanel
 			gameObject.SetActive (false);
 			
 		}else if (button.name.Equals (huoquBtn.name)) {
-		   mainscene.ShowPanel(6, 1);
+		   mainscene.ShowPanel(MainSceneUIV2.UI_GACHAPANEL, 1);
 		}else if (button.name.Equals (gachaBtn.name)) {
-		   mainscene.ShowPanel(6, 1);
+		   mainscene.ShowPanel(MainSceneUIV2.UI_GACHAPANEL, 1);
 		}else if (button.name.Equals (galleryBtn.name)) {
-		   mainscene.ShowPanel(3, 1);
+		   mainscene.ShowPanel(MainSceneUIV2.UI_PETGALLERYPANLE, 1);
 		}else if (button.name.Equals (buyInstantBtn.name)) {
-		   mainscene.ShowPanel(6, 1);
+		   mainscene.ShowPanel(MainSceneUIV2.UI_GACHAPANEL, 1);
 		}else if (button.name.Equals ("Upgrade Button")){
-			mainscene.ShowPanel (3, 1);
+			mainscene.ShowPanel (MainSceneUIV2.UI_PETGALLERYPANLE, 1);
 		}
 	}
 	

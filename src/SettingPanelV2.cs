@@ -60,7 +60,7 @@ public class SettingPanelV2 : UIBasePanel {
 				// Buttons are matched by GameObject name, so every button here needs a distinct
 				// name or the earlier branch wins.
 				if (button.name.Equals (backBtn.name)) {
-						mainscene.ShowPanel(1,1);
+						mainscene.ShowPanel(MainSceneUIV2.UI_MAINPANEL,1);
 						Destroy (gameObject);
 				} else if (button.name.Equals (sfxBtn.name)) {
 						// Each toggle is saved at once and then the sprites are refreshed to match
@@ -85,7 +85,7 @@ public class SettingPanelV2 : UIBasePanel {
 						GameData.SaveSettings();
 						UpdateContent();
 				} else if (button.name.Equals (choujiangBtn.name)) {
-						mainscene.ShowPanel(6,1);
+						mainscene.ShowPanel(MainSceneUIV2.UI_GACHAPANEL,1);
 						Destroy(gameObject);
 				} else if (button.name.Equals (tutorialBtn.name)) {
 						// Before replaying the tutorial, the player gets one of each power-up it

@@ -863,7 +863,7 @@ public class ShopPanelV2 : UIBasePanel
 		{
 			if (mainscene != null)
 			{
-				mainscene.ShowPanel(1, 1);
+				mainscene.ShowPanel(MainSceneUIV2.UI_MAINPANEL, 1);
 			}
 			if (resultScene != null)
 			{
@@ -1064,7 +1064,7 @@ public class ShopPanelV2 : UIBasePanel
 			GameObject cj1RewardGo = NGUITools.AddChild(jf, Resources.Load("UI/MainsceneV2/Reward Panel V2") as GameObject);
 			RewardPanelV2 panel = cj1RewardGo.GetComponent<RewardPanelV2>();
 			panel.AddData(gc);
-			panel.UpdatePanel(4);
+			panel.UpdatePanel(MainSceneUIV2.UI_SHOPPANEL);
 		}
 		else
 		{
@@ -1095,7 +1095,7 @@ public class ShopPanelV2 : UIBasePanel
 				LogClientConnect.GetInstance().LogBuy(6, 45);
 				panel.AddData(gc);
             }
-            panel.UpdatePanel(4);
+            panel.UpdatePanel(MainSceneUIV2.UI_SHOPPANEL);
 		}
 		else
 		{

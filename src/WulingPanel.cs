@@ -101,7 +101,7 @@ public class WulingPanel : UIBasePanel {
 
 	public void OnCloseButtonClick(GameObject button) {
 		if(mainscene != null) {
-			mainscene.ShowPanel(1,1);
+			mainscene.ShowPanel(MainSceneUIV2.UI_MAINPANEL,1);
 		}
 		SoundManager.PlaySfxClickButton();
 		Destroy(this.gameObject);
