@@ -40,7 +40,7 @@ public class GachaConfig {
 			Gacha_Return gr = new Gacha_Return();
 			gr.gacha_type = goldeggGachaGoodType[gachaIndex];
 			gr.gacha_value = goldeggGachaGoodCount[gachaIndex];
-			if (gr.gacha_type == 4) {
+			if (gr.gacha_type == RewardItemAttribute.DT_REWARD_PET) {
 				while (IsGachaOwnPet(goldeggGachaGoodCount[gachaIndex], ownPetId)) {
 					gachaIndex = GetGoodIndex(goldeggGachaFactor);
 					gr.gacha_type = goldeggGachaGoodType[gachaIndex];
@@ -54,7 +54,7 @@ public class GachaConfig {
 			Gacha_Return gr = new Gacha_Return();
 			gr.gacha_type = lolipopGachaGoodType[gachaIndex];
 			gr.gacha_value = lolipopGachaGoodCount[gachaIndex];
-			if (gr.gacha_type == 4) {
+			if (gr.gacha_type == RewardItemAttribute.DT_REWARD_PET) {
 				while (IsGachaOwnPet(lolipopGachaGoodCount[gachaIndex], ownPetId)) {
 					gachaIndex = GetGoodIndex(lolipopGachaFactor);
 					gr.gacha_type = lolipopGachaGoodType[gachaIndex];

@@ -1995,7 +1995,7 @@ public class MainSceneUI:MonoBehaviour {
 			machine.PlayCacha();
 			
 			iGachaRequestType = REQUEST_GACHA_LOLIPOP;
-			Gacha_Return ret = GachaConfig.Gacha(2, PlayerConfig.GetOwnedPetId());
+			Gacha_Return ret = GachaConfig.Gacha(REQUEST_GACHA_LOLIPOP, PlayerConfig.GetOwnedPetId());
 			StartCoroutine(Corotine_UpdateGachaPanel(ret));
 			iGachaClickCount++;
 		}
@@ -2020,7 +2020,7 @@ public class MainSceneUI:MonoBehaviour {
 			bInGachaProcess = true;
 			machine.PlayCacha();
 			iGachaRequestType = REQUEST_GACHA_GOLDEGG;
-			Gacha_Return ret = GachaConfig.Gacha(1, PlayerConfig.GetOwnedPetId());
+			Gacha_Return ret = GachaConfig.Gacha(REQUEST_GACHA_GOLDEGG, PlayerConfig.GetOwnedPetId());
 			StartCoroutine(Corotine_UpdateGachaPanel(ret));
 			iGachaClickCount++;
 		}
@@ -3318,7 +3318,7 @@ public class MainSceneUI:MonoBehaviour {
 				return;
 			}
 			Gacha_Return ret = new Gacha_Return();
-			ret.gacha_type = 1;
+			ret.gacha_type = RewardItemAttribute.DT_REWARD_GOLD;
 			ret.gacha_value = acha.price[acha.level];
 			TDGAUtils.GetInstance().OnReward(ret.gacha_value, "achievement id:" + id);
 			GameObject medalPanel = (GameObject)NGUITools.AddChild(uiRoot, (GameObject)Resources.Load("UI/Mainscene/Achievements Medal Panel"));

@@ -55,7 +55,7 @@ public class MainSecondMenu : UIBasePanel {
 		
 		// Focus starts on BTN_TOUSU, but the hand is not moved here, so it stays where it was
 		// until the first arrow press.
-		iCurrentFocus = 1;
+		iCurrentFocus = BTN_TOUSU;
 	}
 	
 	void Start () {
