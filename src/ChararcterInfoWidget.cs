@@ -113,15 +113,13 @@ public class ChararcterInfoWidget : MonoBehaviour {
             PlayerConfig.players[GameState.iCurrentCharacter].curHP.ToString() + "/" + PlayerConfig.players[GameState.iCurrentCharacter].maxHP.ToString();
 
         lolipopProgress.GetComponent<UISlider>().value =
-            (float)PlayerConfig.players[GameState.iCurrentCharacter].curLolipopBuf / (float)PlayerConfig.players[GameState.iCurrentCharacter].maxLolipopoBuf;
+            PlayerConfig.players[GameState.iCurrentCharacter].curLolipopBuf / PlayerConfig.players[GameState.iCurrentCharacter].maxLolipopoBuf;
         // Buff values are treated as fractions, so 0.25 shows as "25%". The float is printed with
         // no formatting, so rounding noise can appear in the text.
         lolipopDesp.GetComponent<UILabel>().text = 
             (PlayerConfig.players[GameState.iCurrentCharacter].curLolipopBuf*100).ToString() + "%/" + 
             (PlayerConfig.players[GameState.iCurrentCharacter].maxLolipopoBuf*100).ToString() + "%";
         
-        // No float cast here, unlike the two bars above. If the score buff fields are integers,
-        // this division truncates and the bar shows only 0 or 1.
         scoreProgress.GetComponent<UISlider>().value =
             PlayerConfig.players[GameState.iCurrentCharacter].curScoreBuf/PlayerConfig.players[GameState.iCurrentCharacter].maxScoreBuf;
         scoreDesp.GetComponent<UILabel>().text =

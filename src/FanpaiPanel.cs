@@ -521,7 +521,7 @@ public class FanpaiPanel : MonoBehaviour
     {
         int type = Get(restCardFactor);
 
-        if (type == (int)FlipCardGoods.FIRST_LOLIPOP)
+        if (type == FlipCardGoods.FIRST_LOLIPOP)
         {
             //Lolipop随机
             int category = Get(secondLolipopFactor);
@@ -540,7 +540,7 @@ public class FanpaiPanel : MonoBehaviour
                card3Goods.lolipop = count;     
             }
         }
-        else if (type == (int)FlipCardGoods.FIRST_GOLDEGG)
+        else if (type == FlipCardGoods.FIRST_GOLDEGG)
         {
             //GoldEgg
             int category = Get(secondGoldFactor);
@@ -558,7 +558,7 @@ public class FanpaiPanel : MonoBehaviour
                card3Goods.goldegg = count;     
             }
         }
-        else if (type == (int)FlipCardGoods.FIRST_POWERUP)
+        else if (type == FlipCardGoods.FIRST_POWERUP)
         {
             //powerup 随机
             int category = Get(secondPowerupFactor);
@@ -576,7 +576,7 @@ public class FanpaiPanel : MonoBehaviour
                 card3Goods.powerlst.Add(category+1);     
             }
         }
-        else if (type == (int)FlipCardGoods.FIRST_PET)
+        else if (type == FlipCardGoods.FIRST_PET)
         {
             //pet随机
             int category = Get(secondPetFactor);
@@ -603,7 +603,7 @@ public class FanpaiPanel : MonoBehaviour
     void AssignFisrtCard(GameObject btn)
     {
         int type = Get(firstCardFactor);
-        if (type == (int)FlipCardGoods.FIRST_LOLIPOP)
+        if (type == FlipCardGoods.FIRST_LOLIPOP)
         {
             //Lolipop随机
             int category = Get(firstLolipopFactor);
@@ -625,7 +625,7 @@ public class FanpaiPanel : MonoBehaviour
                 card3Goods.lolipop = count;
             }
         }
-        else if (type == (int)FlipCardGoods.FIRST_GOLDEGG)
+        else if (type == FlipCardGoods.FIRST_GOLDEGG)
         {
             //GoldEgg
             int category = Get(firstGoldEggFactor);
@@ -646,7 +646,7 @@ public class FanpaiPanel : MonoBehaviour
                 card3Goods.goldegg = count;
             }
         }
-        else if (type == (int)FlipCardGoods.FIRST_POWERUP)
+        else if (type == FlipCardGoods.FIRST_POWERUP)
         {
             //powerup 随机
             int category = Get(firstPowerupFactor);
@@ -667,7 +667,7 @@ public class FanpaiPanel : MonoBehaviour
                 card3Goods.powerlst.Add(category + 1);
             }
         }
-        else if (type == (int)FlipCardGoods.FIRST_PET)
+        else if (type == FlipCardGoods.FIRST_PET)
         {
             //pet
             int category = Get(firstPetFactor);
@@ -698,19 +698,19 @@ public class FanpaiPanel : MonoBehaviour
 
     void UpdateCard(GameObject card, int type, int subtype, int count)
     {
-        if (type == (int)FlipCardGoods.FIRST_LOLIPOP)
+        if (type == FlipCardGoods.FIRST_LOLIPOP)
         {
             card.transform.FindChild("front/Icon").GetComponent<UISprite>().spriteName = "fc_lolipop";
             card.transform.FindChild("front/Name").GetComponent<UILabel>().text = "棒棒糖";
             card.transform.FindChild("front/Count").GetComponent<UILabel>().text = count.ToString();
         }
-        else if (type == (int)FlipCardGoods.FIRST_GOLDEGG)
+        else if (type == FlipCardGoods.FIRST_GOLDEGG)
         {
             card.transform.FindChild("front/Icon").GetComponent<UISprite>().spriteName = "fc_goldegg";
             card.transform.FindChild("front/Name").GetComponent<UILabel>().text = "金蛋";
             card.transform.FindChild("front/Count").GetComponent<UILabel>().text = count.ToString();
         }
-        else if ((type == (int)FlipCardGoods.FIRST_POWERUP))
+        else if (type == FlipCardGoods.FIRST_POWERUP)
         {
             PowerupItemAttribute pa = PlayerConfig.GetPowerupItem(subtype);
             string str = string.Empty;
@@ -745,7 +745,7 @@ public class FanpaiPanel : MonoBehaviour
             card.transform.FindChild("front/Name").GetComponent<UILabel>().text = str;
             card.transform.FindChild("front/Count").GetComponent<UILabel>().text = "1";
         }
-        else if ((type == (int)FlipCardGoods.FIRST_PET))
+        else if (type == FlipCardGoods.FIRST_PET)
         {
             PetAttribute pa = PlayerConfig.GetPet(subtype);
            card.transform.FindChild("front/Icon").GetComponent<UISprite>().spriteName = "fc_" + pa.imagename;

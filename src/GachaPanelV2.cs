@@ -229,7 +229,7 @@ public class GachaPanelV2 : UIBasePanel {
         // The panel hides itself before adding the reward panel as a child of jf, and it stays
         // inactive afterwards.
         gameObject.SetActive(false);
-        GameObject go = (GameObject)NGUITools.AddChild(jf, ((GameObject)Resources.Load("UI/MainsceneV2/Reward Panel V2")));
+        GameObject go = NGUITools.AddChild(jf, (GameObject)Resources.Load("UI/MainsceneV2/Reward Panel V2"));
         RewardPanelV2 panel = go.GetComponent<RewardPanelV2>();
         panel.AddData(o);
         panel.UpdatePanel(MainSceneUIV2.UI_GACHAPANEL);

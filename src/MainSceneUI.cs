@@ -1307,7 +1307,7 @@ public class MainSceneUI:MonoBehaviour {
 		lolipopLowLabel.GetComponent<UILabel>().text = lolipop;
 		lolipopHighLabel.GetComponent<UILabel>().text = (PlayerConfig.players[GameState.iCurrentCharacter].nextLolipopBuf * 100) + "%";
 		lolipopProgressBar.GetComponent<UISlider>().value = PlayerConfig.players[GameState.iCurrentCharacter].curLolipopBuf / PlayerConfig.players[GameState.iCurrentCharacter].maxLolipopoBuf;
-		float lolipoptmpScale = (float)PlayerConfig.players[GameState.iCurrentCharacter].maxLolipopoBuf / 0.65f;
+		float lolipoptmpScale = PlayerConfig.players[GameState.iCurrentCharacter].maxLolipopoBuf / 0.65f;
 		if(lolipoptmpScale > 1) lolipoptmpScale = 1;
 		lolipopProgressBar.localScale = new Vector3(lolipoptmpScale, 1, 1);
 		
@@ -1316,7 +1316,7 @@ public class MainSceneUI:MonoBehaviour {
 		scoreLowLabel.GetComponent<UILabel>().text = score;
 		scoreHighLabel.GetComponent<UILabel>().text = PlayerConfig.players[GameState.iCurrentCharacter].nextScoreBuf * 100 + "%";
 		scoreProgressBar.GetComponent<UISlider>().value = PlayerConfig.players[GameState.iCurrentCharacter].curScoreBuf / PlayerConfig.players[GameState.iCurrentCharacter].maxScoreBuf;
-		float scoretmpScale = (float)PlayerConfig.players[GameState.iCurrentCharacter].maxScoreBuf / 0.8f;
+		float scoretmpScale = PlayerConfig.players[GameState.iCurrentCharacter].maxScoreBuf / 0.8f;
 		if(scoretmpScale > 1) scoretmpScale = 1;
 		scoreProgressBar.localScale = new Vector3(scoretmpScale, 1, 1);
 		
@@ -2563,7 +2563,7 @@ public class MainSceneUI:MonoBehaviour {
 	}
 	
 	private void InitDailyItems() {
-		dailyAwardPanel = (GameObject)NGUITools.AddChild(uiRoot, (GameObject)Resources.Load("UI/Mainscene/DailyAward Panel"));
+		dailyAwardPanel = NGUITools.AddChild(uiRoot, (GameObject)Resources.Load("UI/Mainscene/DailyAward Panel"));
 		dailyAwardPanel.name = "DailyAward Panel";
 		dailyAwardPanel.transform.localPosition = new Vector3(0, 1100, 0);
 		for(int i=0; i<dailyAwardItems.Length; i++) {
@@ -3321,7 +3321,7 @@ public class MainSceneUI:MonoBehaviour {
 			ret.gacha_type = RewardItemAttribute.DT_REWARD_GOLD;
 			ret.gacha_value = acha.price[acha.level];
 			TDGAUtils.GetInstance().OnReward(ret.gacha_value, "achievement id:" + id);
-			GameObject medalPanel = (GameObject)NGUITools.AddChild(uiRoot, (GameObject)Resources.Load("UI/Mainscene/Achievements Medal Panel"));
+			GameObject medalPanel = NGUITools.AddChild(uiRoot, (GameObject)Resources.Load("UI/Mainscene/Achievements Medal Panel"));
 			MedalPanel panel = medalPanel.GetComponent<MedalPanel>();
 			panel.SetMedal(acha.level, 0);
 			
@@ -3336,7 +3336,7 @@ public class MainSceneUI:MonoBehaviour {
 			if(!dailyTask.IsSatisfied() || dailyTask.IsCollected()) {
 				return;
 			}
-			GameObject medalPanel = (GameObject)NGUITools.AddChild(uiRoot, (GameObject)Resources.Load("UI/Mainscene/Achievements Medal Panel"));
+			GameObject medalPanel = NGUITools.AddChild(uiRoot, (GameObject)Resources.Load("UI/Mainscene/Achievements Medal Panel"));
 			MedalPanel panel = medalPanel.GetComponent<MedalPanel>();
 			panel.SetMedal(MedalPanel.MEDAL_GOLD, 1);
 			

@@ -249,7 +249,7 @@ public class MainSceneUIV2 : MonoBehaviour
 
 			if (dailyPanel == null)
 			{
-				GameObject dailyPanelObj = (GameObject)NGUITools.AddChild(
+				GameObject dailyPanelObj = NGUITools.AddChild(
 		        	uiRoot, (GameObject)Resources.Load("UI/MainsceneV2/DailyAward Panel V2"));
 		        dailyPanel = dailyPanelObj.transform;
 				DailyawardPanel dailypanel = dailyPanel.GetComponent<DailyawardPanel>();
@@ -289,7 +289,7 @@ public class MainSceneUIV2 : MonoBehaviour
 
 			if (petPanel == null)
 			{
-				GameObject petPanelObj = (GameObject)NGUITools.AddChild(
+				GameObject petPanelObj = NGUITools.AddChild(
 		        	uiRoot, (GameObject)Resources.Load("UI/MainsceneV2/Pet Panel V2"));
 		        petPanel = petPanelObj.transform;
 			}
@@ -306,7 +306,7 @@ public class MainSceneUIV2 : MonoBehaviour
 
 			if (petGalleryPanel == null)
 			{
-					GameObject petGalleryPanelObj = (GameObject)NGUITools.AddChild(
+					GameObject petGalleryPanelObj = NGUITools.AddChild(
 			        	uiRoot, (GameObject)Resources.Load("UI/MainsceneV2/Pet Gallery Panel V2"));
 			        petGalleryPanel = petGalleryPanelObj.transform;			
 			}
@@ -322,7 +322,7 @@ public class MainSceneUIV2 : MonoBehaviour
 
 			if (shopPanel == null)
 			{
-				GameObject shopPanelObj = (GameObject)NGUITools.AddChild(
+				GameObject shopPanelObj = NGUITools.AddChild(
 		        	uiRoot, (GameObject)Resources.Load("UI/MainsceneV2/Shop Panel V2"));
 		        shopPanel = shopPanelObj.transform;
 			}
@@ -341,7 +341,7 @@ public class MainSceneUIV2 : MonoBehaviour
 
 			if (achievementPanel == null)
 			{
-				GameObject achievementPanelObj = (GameObject)NGUITools.AddChild(
+				GameObject achievementPanelObj = NGUITools.AddChild(
 		        	uiRoot, (GameObject)Resources.Load("UI/MainsceneV2/Achievement Panel V2"));
 				achievementPanel = achievementPanelObj.transform;
 			}
@@ -359,7 +359,7 @@ public class MainSceneUIV2 : MonoBehaviour
 		case UI_GACHAPANEL:
 			if (gachaPanel == null)
 			{
-				GameObject gachaPanelObj = (GameObject)NGUITools.AddChild(
+				GameObject gachaPanelObj = NGUITools.AddChild(
 		        	uiRoot, (GameObject)Resources.Load("UI/MainsceneV2/Gacha Panel V2"));
 		        gachaPanel = gachaPanelObj.transform;
 		    }
@@ -381,7 +381,7 @@ public class MainSceneUIV2 : MonoBehaviour
 
 			if (settingPanel == null)
 			{
-				GameObject settingPanelObj = (GameObject)NGUITools.AddChild(
+				GameObject settingPanelObj = NGUITools.AddChild(
 		        	uiRoot, (GameObject)Resources.Load("UI/MainsceneV2/Setting Panel V2"));
 		        settingPanel = settingPanelObj.transform;
 			}
@@ -397,7 +397,7 @@ public class MainSceneUIV2 : MonoBehaviour
 		case UI_TOUSUPANEL:
 			if (tousuPanel == null)
 			{
-				GameObject tousuPanelObj = (GameObject)NGUITools.AddChild(
+				GameObject tousuPanelObj = NGUITools.AddChild(
 		        	uiRoot, (GameObject)Resources.Load("UI/MainsceneV2/Tousu Panel"));
 		        tousuPanel = tousuPanelObj.transform;
 			}
@@ -413,7 +413,7 @@ public class MainSceneUIV2 : MonoBehaviour
 		case UI_ABOUTPANEL:
 			if (aboutPanel == null)
 			{
-				GameObject aboutPanelObj = (GameObject)NGUITools.AddChild(
+				GameObject aboutPanelObj = NGUITools.AddChild(
 		        	uiRoot, (GameObject)Resources.Load("UI/MainsceneV2/About Panel V2"));
 		        aboutPanel = aboutPanelObj.transform;
 			}
@@ -429,7 +429,7 @@ public class MainSceneUIV2 : MonoBehaviour
 		case UI_HELPPANEL:
 			if (helpPanel == null)
 			{
-				GameObject helpPanelObj = (GameObject)NGUITools.AddChild(
+				GameObject helpPanelObj = NGUITools.AddChild(
 		        	uiRoot, (GameObject)Resources.Load("UI/MainsceneV2/Help Panel V2"));
 		        helpPanel = helpPanelObj.transform;
 			}
@@ -446,7 +446,7 @@ public class MainSceneUIV2 : MonoBehaviour
 
 			if (wulingPanel == null)
 			{
-				GameObject wulingPanelObj = (GameObject)NGUITools.AddChild(
+				GameObject wulingPanelObj = NGUITools.AddChild(
 		        	uiRoot, (GameObject)Resources.Load("UI/MainsceneV2/Wuling Panel"));
 		        wulingPanel = wulingPanelObj.transform;
 			}
