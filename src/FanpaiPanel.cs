@@ -391,8 +391,6 @@ public class FanpaiPanel : MonoBehaviour
 
             card.FindChild("back").gameObject.SetActive(false);
             card.FindChild("front").gameObject.SetActive(true);
-
-            bool firstChange = (bool)((object[])e.parms)[1];
         }
     }
 
@@ -712,7 +710,6 @@ public class FanpaiPanel : MonoBehaviour
         }
         else if (type == FlipCardGoods.FIRST_POWERUP)
         {
-            PowerupItemAttribute pa = PlayerConfig.GetPowerupItem(subtype);
             string str = string.Empty;
             string spriteName = string.Empty;
             

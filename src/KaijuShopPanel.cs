@@ -331,8 +331,6 @@ public class KaijuShopPanel : UIBasePanel {
         if (powerup.count > 0) {
             extraBloodButton.GetComponent<UIButton>().enabled = false;
             extraBloodButton.GetComponent<UISprite>().spriteName = "kaiju_used";
-            int width = extraBloodButton.GetComponent<UISprite>().GetAtlasSprite().width;
-            int height = extraBloodButton.GetComponent<UISprite>().GetAtlasSprite().height;
             extraBloodButton.FindChild("Price").gameObject.SetActive(false);
 
             // Stock goes down by one at once through PlayerConfig; OnGoButtonClick writes the
@@ -351,8 +349,6 @@ public class KaijuShopPanel : UIBasePanel {
             }
             extraBloodButton.GetComponent<UIButton>().enabled = false;
             extraBloodButton.GetComponent<UISprite>().spriteName = "kaiju_used";
-            int width = extraBloodButton.GetComponent<UISprite>().GetAtlasSprite().width;
-            int height = extraBloodButton.GetComponent<UISprite>().GetAtlasSprite().height;
             extraBloodButton.FindChild("Price").gameObject.SetActive(false);
             extraBloodCount.gameObject.SetActive(false);
 
@@ -400,8 +396,6 @@ public class KaijuShopPanel : UIBasePanel {
 			if (kj.count > 0) {
 				kaijuChongciButton.GetComponent<UIButton>().enabled = false;
 				kaijuChongciButton.GetComponent<UISprite>().spriteName = "kaiju_used";
-				int width = kaijuChongciButton.GetComponent<UISprite>().GetAtlasSprite().width;
-				int height = kaijuChongciButton.GetComponent<UISprite>().GetAtlasSprite().height;
 				kaijuChongciButton.FindChild("Price").gameObject.SetActive(false);
 				
 				int count = kj.count - 1;
@@ -415,8 +409,6 @@ public class KaijuShopPanel : UIBasePanel {
 				}
 				kaijuChongciButton.GetComponent<UIButton>().enabled = false;
 				kaijuChongciButton.GetComponent<UISprite>().spriteName = "kaiju_used";
-				int width = kaijuChongciButton.GetComponent<UISprite>().GetAtlasSprite().width;
-				int height = kaijuChongciButton.GetComponent<UISprite>().GetAtlasSprite().height;
 				kaijuChongciButton.FindChild("Price").gameObject.SetActive(false);
 				kaijuChongciCount.gameObject.SetActive(false);
 				
@@ -461,8 +453,6 @@ public class KaijuShopPanel : UIBasePanel {
 		if (sw.count > 0) {
 			dieChongciButton.GetComponent<UIButton>().enabled = false;
 			dieChongciButton.GetComponent<UISprite>().spriteName = "kaiju_used";
-			int width = dieChongciButton.GetComponent<UISprite>().GetAtlasSprite().width;
-			int height = dieChongciButton.GetComponent<UISprite>().GetAtlasSprite().height;
 			dieChongciButton.FindChild("Price").gameObject.SetActive(false);
 			int count = sw.count - 1;
             PlayerConfig.UpdatePowerupItem(PowerupItemAttribute.POWERUP_SIWANGCHONGCI, count);
@@ -475,8 +465,6 @@ public class KaijuShopPanel : UIBasePanel {
 			}
 			dieChongciButton.GetComponent<UIButton>().enabled = false;
 			dieChongciButton.GetComponent<UISprite>().spriteName = "kaiju_used";
-			int width = dieChongciButton.GetComponent<UISprite>().GetAtlasSprite().width;
-			int height = dieChongciButton.GetComponent<UISprite>().GetAtlasSprite().height;
 			dieChongciButton.FindChild("Price").gameObject.SetActive(false);
 			dieChongciCount.gameObject.SetActive(false);
 			 
@@ -520,8 +508,6 @@ public class KaijuShopPanel : UIBasePanel {
 				extraBloodCount.gameObject.SetActive(true);
 			}else {
 				extraBloodButton.GetComponent<UISprite>().spriteName = "kaiju_use";
-				int width = extraBloodButton.GetComponent<UISprite>().GetAtlasSprite().width;
-				int height = extraBloodButton.GetComponent<UISprite>().GetAtlasSprite().height;
 				extraBloodButton.FindChild("Price").gameObject.SetActive(false);
 				extraBloodCount.GetComponent<UILabel>().text = pwAtt.count.ToString();
 				extraBloodCount.gameObject.SetActive(true);
@@ -536,8 +522,6 @@ public class KaijuShopPanel : UIBasePanel {
 				kaijuChongciCount.gameObject.SetActive(true);
 			}else {
 				kaijuChongciButton.GetComponent<UISprite>().spriteName = "kaiju_use";
-				int width = kaijuChongciButton.GetComponent<UISprite>().GetAtlasSprite().width;
-				int height = kaijuChongciButton.GetComponent<UISprite>().GetAtlasSprite().height;
 				kaijuChongciButton.FindChild("Price").gameObject.SetActive(false);
 				kaijuChongciCount.GetComponent<UILabel>().text = pwAtt.count.ToString();
 				kaijuChongciCount.gameObject.SetActive(true);
@@ -552,8 +536,6 @@ public class KaijuShopPanel : UIBasePanel {
 				dieChongciCount.gameObject.SetActive(true);
 			}else {
 				dieChongciButton.GetComponent<UISprite>().spriteName = "kaiju_use";
-				int width = dieChongciButton.GetComponent<UISprite>().GetAtlasSprite().width;
-				int height = dieChongciButton.GetComponent<UISprite>().GetAtlasSprite().height;
 				dieChongciButton.FindChild("Price").gameObject.SetActive(false);
 				dieChongciCount.GetComponent<UILabel>().text = pwAtt.count.ToString();
 				dieChongciCount.gameObject.SetActive(true);

@@ -1561,7 +1561,6 @@ public class MainPanel : UIBasePanel
 
     private void OnAdventureBtnClick()
     {
-        CharacterAttribute curCharacter = PlayerConfig.GetCharacter(GameState.iCurrentCharacter);
         if (!PlayerConfig.bPlayerOwned[GameState.iCurrentCharacter])
         {
             ShowTipPopup("当前角色未解锁，请先购买！");
@@ -1607,7 +1606,6 @@ public class MainPanel : UIBasePanel
             TalkingDataGA.OnEvent("endless_mode_start", dic);
         }
 
-        CharacterAttribute curCharacter = PlayerConfig.GetCharacter(GameState.iCurrentCharacter);
         if (!PlayerConfig.bPlayerOwned[GameState.iCurrentCharacter])
         {
             ShowTipPopup("当前角色未解锁，请先购买！");
@@ -1661,7 +1659,6 @@ public class MainPanel : UIBasePanel
 
     public void OnPkModeBtnclick( string s )
     {
-        CharacterAttribute curCharacter = PlayerConfig.GetCharacter(GameState.iCurrentCharacter);
         if (!PlayerConfig.bPlayerOwned[GameState.iCurrentCharacter])
         {
             ShowTipPopup("当前角色未解锁，请先购买！");

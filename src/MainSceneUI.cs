@@ -203,11 +203,11 @@ public class MainSceneUI:MonoBehaviour {
 		
 		if(GameData.IsRankInfoUpdated()) {
 			Debug.Log("update rank no default");
-			List<Rank_info> infos = GameData.LoadRankInfo(false);
+			GameData.LoadRankInfo(false);
 		}
 		else {
 			Debug.Log("update rank default");
-			List<Rank_info> infos = GameData.LoadRankInfo(true);
+			GameData.LoadRankInfo(true);
 		}
 		escapetime = Time.realtimeSinceStartup;
 	}
@@ -863,7 +863,6 @@ public class MainSceneUI:MonoBehaviour {
 		}
 		GameObject grid = rankPanel.transform.FindChild("Scroll View/Grid").gameObject;
 		UIGrid gridgrid = grid.GetComponent<UIGrid>();
-		List<Transform> list = gridgrid.GetChildList();
 		for(int i=0; i<grid.transform.childCount; i++) {
 			GameObject obj = grid.transform.GetChild(i).gameObject;
 			GameObject.Destroy(obj);
@@ -1057,7 +1056,6 @@ public class MainSceneUI:MonoBehaviour {
 			if(!pet.isLocked) {
 				GameObject obj = NGUITools.AddChild(grid, (GameObject)Resources.Load("UI/Chongwu Item"));
 				obj.name = "PetItem_" + pet.imagename + "_" + pet.id;
-				string imageName = "fc_" + pet.imagename;
 				obj.transform.FindChild("Icon").GetComponent<UISprite>().spriteName = "fc_" + pet.imagename;
 				obj.transform.FindChild("Name").GetComponent<UILabel>().text = pet.displayName + " LV." + (pet.level) + "/" + pet.maxLevel;
 				obj.transform.FindChild("Desp").GetComponent<UILabel>().text = pet.bufDesp;
@@ -1234,7 +1232,7 @@ public class MainSceneUI:MonoBehaviour {
 		}
 		
 		pet.level++;
-		PetAttribute newPet = PlayerConfig.GetPetAttribute(pet.id, pet.level);
+		PlayerConfig.GetPetAttribute(pet.id, pet.level);
 		UpdatePetPanel();
 		PlayerConfig.SavePlayerConfig();
 	}
@@ -2090,7 +2088,6 @@ public class MainSceneUI:MonoBehaviour {
 		characterArray[GameState.iCurrentCharacter].SetActive(false);
 		GameState.iCurrentCharacter = id;
 		characterArray[GameState.iCurrentCharacter].SetActive(true);
-		CharacterAttribute character = PlayerConfig.GetCharacter(GameState.iCurrentCharacter);
 		if(!PlayerConfig.bPlayerOwned[GameState.iCurrentCharacter]) {
 			// show unlock button
 			characterLockIcon.gameObject.SetActive(true);
@@ -2121,7 +2118,6 @@ public class MainSceneUI:MonoBehaviour {
 		}
 		
 		characterArray[GameState.iCurrentCharacter].SetActive(true);
-		CharacterAttribute character = PlayerConfig.GetCharacter(GameState.iCurrentCharacter);
 		if(!PlayerConfig.bPlayerOwned[GameState.iCurrentCharacter]) {
 			// show unlock button
 			characterLockIcon.gameObject.SetActive(true);
@@ -2156,7 +2152,6 @@ public class MainSceneUI:MonoBehaviour {
 		}
 		
 		characterArray[GameState.iCurrentCharacter].SetActive(true);
-		CharacterAttribute character = PlayerConfig.GetCharacter(GameState.iCurrentCharacter);
 		if(!PlayerConfig.bPlayerOwned[GameState.iCurrentCharacter]) {
 			// show unlock button
 			characterLockIcon.gameObject.SetActive(true);
@@ -2679,7 +2674,6 @@ public class MainSceneUI:MonoBehaviour {
 			ShowTipPopup("闯关模式第3关后解锁！");
 			return;
 		}
-		CharacterAttribute character = PlayerConfig.GetCharacter(GameState.iCurrentCharacter);
 		if(!PlayerConfig.bPlayerOwned[GameState.iCurrentCharacter]) {
 			ShowTipPopup("当前角色未解锁，请先购买！");
 			return;
@@ -2699,7 +2693,6 @@ public class MainSceneUI:MonoBehaviour {
 	}
 
 	public void OnPkModeBtnclick(string s) {
-		CharacterAttribute character = PlayerConfig.GetCharacter(GameState.iCurrentCharacter);
 		if(!PlayerConfig.bPlayerOwned[GameState.iCurrentCharacter]) {
 			ShowTipPopup("当前角色未解锁，请先购买！");
 			return;
@@ -3023,8 +3016,6 @@ public class MainSceneUI:MonoBehaviour {
 						yield break;
 					}
 					else if(id[0] == LibaoAttribute.LIBAO_DAIMENG) {
-						CharacterAttribute cafeifei = PlayerConfig.GetCharacter(CHARACTER_FEIFEI);
-						CharacterAttribute caxdd = PlayerConfig.GetCharacter(CHARACTER_XIAODAIDAI);
 						if(!PlayerConfig.bPlayerOwned[CHARACTER_FEIFEI] || 
 						   !PlayerConfig.bPlayerOwned[CHARACTER_XIAODAIDAI]) {
 							giftPanel = NGUITools.AddChild(uiRoot, (GameObject)Resources.Load("UI/Libao Panel"));
@@ -3036,8 +3027,6 @@ public class MainSceneUI:MonoBehaviour {
 						}
 					}
 					else if(id[0] == LibaoAttribute.LIBAO_ZHUANGB) {
-						CharacterAttribute cabobi = PlayerConfig.GetCharacter(CHARACTER_BOBI);
-						CharacterAttribute caCrq = PlayerConfig.GetCharacter(CHARACTER_CRQ);
 						if(!PlayerConfig.bPlayerOwned[CHARACTER_BOBI] || 
 						   !PlayerConfig.bPlayerOwned[CHARACTER_CRQ]) {
 							giftPanel = NGUITools.AddChild(uiRoot, (GameObject)Resources.Load("UI/Libao Panel"));
@@ -3071,8 +3060,6 @@ public class MainSceneUI:MonoBehaviour {
 					yield break;
 				}
 				else if(id[0] == LibaoAttribute.LIBAO_DAIMENG) {
-					CharacterAttribute cafeifei = PlayerConfig.GetCharacter(CHARACTER_FEIFEI);
-					CharacterAttribute caxdd = PlayerConfig.GetCharacter(CHARACTER_XIAODAIDAI);
 					if(!PlayerConfig.bPlayerOwned[CHARACTER_FEIFEI] || 
 					   !PlayerConfig.bPlayerOwned[CHARACTER_XIAODAIDAI]) {
 						giftPanel = NGUITools.AddChild(uiRoot, (GameObject)Resources.Load("UI/Libao Panel"));
@@ -3084,8 +3071,6 @@ public class MainSceneUI:MonoBehaviour {
 					}
 				}
 				else if(id[0] == LibaoAttribute.LIBAO_ZHUANGB) {
-					CharacterAttribute cabobi = PlayerConfig.GetCharacter(CHARACTER_BOBI);
-					CharacterAttribute caCrq = PlayerConfig.GetCharacter(CHARACTER_CRQ);
 					if(!PlayerConfig.bPlayerOwned[CHARACTER_BOBI] || 
 					   !PlayerConfig.bPlayerOwned[CHARACTER_CRQ]) {
 						giftPanel = NGUITools.AddChild(uiRoot, (GameObject)Resources.Load("UI/Libao Panel"));
@@ -3308,7 +3293,6 @@ public class MainSceneUI:MonoBehaviour {
 	}
 	
 	public void OnAchievementTaskBtnClick(GameObject button) {
-		GameObject parent = button.transform.parent.gameObject;
 		string parentName = button.transform.parent.name;
 		if(parentName.Contains("achievement")) {
 			int id = Convert.ToInt32(parentName.Substring(parentName.Length-1));

@@ -571,7 +571,7 @@ public class PetGalleryPanelV2 : UIBasePanel
         }
                         
         petAttribute.level += 1;
-        PetAttribute newPet = PlayerConfig.GetPetAttribute(petAttribute.id, petAttribute.level);
+        PlayerConfig.GetPetAttribute(petAttribute.id, petAttribute.level);
         UpdateContent();
 
         PlayerConfig.SavePlayerConfig();

@@ -302,7 +302,6 @@ public class PetPanelV2 : UIBasePanel
 			if(pet.isLocked == false){
 				GameObject item = NGUITools.AddChild(petGrid.gameObject, Resources.Load("UI/MainsceneV2/Pet Item") as GameObject);
 				item.name = "PetItem_"+pet.imagename+"_"+pet.id;
-				string spriteName = "fc_"+pet.imagename;
 				item.transform.FindChild("Icon").GetComponent<UISprite>().spriteName = "reward_"+pet.imagename;
 				item.transform.FindChild("Name").GetComponent<UILabel>().text = pet.displayName;
 				item.transform.FindChild("Level").GetComponent<UILabel>().text = "Lv "+pet.level+"/"+pet.maxLevel;
