@@ -37,7 +37,7 @@ public class MainSceneUI:MonoBehaviour {
 
 	private int iCurrentPanelId, iLastPanelId;
 	private static int RANK_PANEL = 1, PET_PANEL = 1, JUESE_PANEL = 2, ACHIEVE_PANEL = 3, SETTING_PANEL = 4, TOUSU_PANEL = 5;
-	private GameObject iLastPanel, iCurrentPanel;
+	private GameObject lastPanel, currentPanel;
 	
 	private GameObject mainPanelLolipop, mainPanelGoldegg, mainPanelEnergy;
 	private GameObject shopPanelLolipop, shopPanelGoldegg, shopPanelEnergy;
@@ -985,8 +985,8 @@ public class MainSceneUI:MonoBehaviour {
 		
 		iCurrentPanelId = JUESE_PANEL;
 		iLastPanelId = JUESE_PANEL;
-		iCurrentPanel = juesePanel;
-		iLastPanel = juesePanel;
+		currentPanel = juesePanel;
+		lastPanel = juesePanel;
 		
 		PlayButtonBreath();
 		Debug.Log("before call ClientConnet ");
@@ -1767,8 +1767,8 @@ public class MainSceneUI:MonoBehaviour {
 	public void OnPetPanelGalleryButtonClick(GameObject button, int id = 12) {
 		SoundManager.PlaySfxClickButton();
 		mainPanel.SetActive(false);
-		iLastPanel.SetActive(false);
-		iCurrentPanel.SetActive(false);
+		lastPanel.SetActive(false);
+		currentPanel.SetActive(false);
 		characterArray[GameState.iCurrentCharacter].SetActive(false);
 		petGalleryPanel = NGUITools.AddChild(uiRoot, (GameObject)Resources.Load("UI/Mainscene/Pet Gallery Panel"));
 		petGalleryPanel.GetComponent<PetGalleryPanel>().SetId(id);
@@ -1913,8 +1913,8 @@ public class MainSceneUI:MonoBehaviour {
 		SoundManager.PlaySfxClickButton();
 		mainPanel.SetActive(false);
 		settingSideBar.SetActive(false);
-		iLastPanel.SetActive(false);
-		iCurrentPanel.SetActive(false);
+		lastPanel.SetActive(false);
+		currentPanel.SetActive(false);
 		characterArray[GameState.iCurrentCharacter].SetActive(false);
 		ShowHideShopPanel(true);
 		GameData.SavePlayerInfo();
@@ -1929,8 +1929,8 @@ public class MainSceneUI:MonoBehaviour {
 		petPanel.SetActive(false);
 		achievementsPanel.SetActive(false);
 		tousuPanel.SetActive(false);
-		iLastPanel.SetActive(false);
-		iCurrentPanel.SetActive(false);
+		lastPanel.SetActive(false);
+		currentPanel.SetActive(false);
 		characterArray[GameState.iCurrentCharacter].SetActive(false);
 		ShowHideShopPanel(true);
 		GameData.SavePlayerInfo();
@@ -1960,8 +1960,8 @@ public class MainSceneUI:MonoBehaviour {
 		petPanel.SetActive(false);
 		achievementsPanel.SetActive(false);
 		tousuPanel.SetActive(false);
-		iLastPanel.SetActive(false);
-		iCurrentPanel.SetActive(false);
+		lastPanel.SetActive(false);
+		currentPanel.SetActive(false);
 		juesePanel.SetActive(false);
 		characterArray[GameState.iCurrentCharacter].SetActive(false);
 		gachaPanel = NGUITools.AddChild(uiRoot, (GameObject)Resources.Load("UI/Mainscene/Gacha Panel"));
@@ -2059,8 +2059,8 @@ public class MainSceneUI:MonoBehaviour {
 		petPanel.SetActive(false);
 		achievementsPanel.SetActive(false);
 		tousuPanel.SetActive(false);
-		iLastPanel.SetActive(false);
-		iCurrentPanel.SetActive(false);
+		lastPanel.SetActive(false);
+		currentPanel.SetActive(false);
 		characterArray[GameState.iCurrentCharacter].SetActive(false);
 		ShowHideShopPanel(true, 2);
 		GameData.SavePlayerInfo();
@@ -2075,8 +2075,8 @@ public class MainSceneUI:MonoBehaviour {
 		petPanel.SetActive(false);
 		achievementsPanel.SetActive(false);
 		tousuPanel.SetActive(false);
-		iLastPanel.SetActive(false);
-		iCurrentPanel.SetActive(false);
+		lastPanel.SetActive(false);
+		currentPanel.SetActive(false);
 		characterArray[GameState.iCurrentCharacter].SetActive(false);
 		ShowHideShopPanel(true, 3);
 		GameData.SavePlayerInfo();
@@ -2363,21 +2363,21 @@ public class MainSceneUI:MonoBehaviour {
 	private void SwitchPanels() {
 		if(panelArray[iCurrentPanelId] == null) return;
 		
-		iCurrentPanel = panelArray[iCurrentPanelId];
-		iLastPanel = panelArray[iLastPanelId];
+		currentPanel = panelArray[iCurrentPanelId];
+		lastPanel = panelArray[iLastPanelId];
 		
 		TweenParms paramLast = new TweenParms();
 		paramLast.Prop("rotation", new Vector3(0, 180, 0))
 			.Ease(EaseType.EaseOutBack)
 			.OnUpdate(OnLastPanelUpdate);
-		HOTween.To(iLastPanel.transform, 0.5f, paramLast);
-		iCurrentPanel.SetActive(true);
-		iCurrentPanel.transform.localEulerAngles = new Vector3(0, 180, 0);
+		HOTween.To(lastPanel.transform, 0.5f, paramLast);
+		currentPanel.SetActive(true);
+		currentPanel.transform.localEulerAngles = new Vector3(0, 180, 0);
 		TweenParms paramCurrent = new TweenParms();
 		paramCurrent.Prop("rotation", new Vector3(0, 0, 0))
 			.Ease(EaseType.EaseOutBack)
 			.OnComplete(OnCurrentPanelComplete);
-		HOTween.To(iCurrentPanel.transform, 0.5f, paramCurrent);
+		HOTween.To(currentPanel.transform, 0.5f, paramCurrent);
 	}
 	
 	private void OnCurrentPanelComplete() {
@@ -2400,9 +2400,9 @@ public class MainSceneUI:MonoBehaviour {
 	private bool bInTransition = false;
 	private void OnLastPanelUpdate() {
 		bInTransition = true;
-		float  rotatey = iLastPanel.transform.localEulerAngles.y;
+		float  rotatey = lastPanel.transform.localEulerAngles.y;
 		if(rotatey > 90) {
-			iLastPanel.SetActive(false);
+			lastPanel.SetActive(false);
 		}
 	}
 	

@@ -69,10 +69,10 @@ public class MainSceneUIV2 : MonoBehaviour
 	private Transform wulingPanel;
 
 	GameObject uiRoot;
-	Transform iCurrentPanel;
+	Transform currentPanel;
 	int iCurrentPanelId;
 	int iLastPanelId;
-	Transform iLastPanel;
+	Transform lastPanel;
 	List<Transform> panelList = new List<Transform>();
 
 	int currentday;
@@ -87,8 +87,8 @@ public class MainSceneUIV2 : MonoBehaviour
 		panelList.Add(mainPanel);
 
 		iCurrentPanelId = UI_MAINPANEL;
-		iCurrentPanel = mainPanel;
-		iLastPanel = mainPanel;
+		currentPanel = mainPanel;
+		lastPanel = mainPanel;
 		iLastPanelId = UI_MAINPANEL;
 	}
 	
@@ -265,13 +265,13 @@ public class MainSceneUIV2 : MonoBehaviour
 				dailyPanel.gameObject.SetActive(true);
 			}
 
-			iCurrentPanel = dailyPanel;
+			currentPanel = dailyPanel;
 
 			break;
 
 		case UI_MAINPANEL:
 			mainPanel.gameObject.SetActive(true);
-			iCurrentPanel = mainPanel;
+			currentPanel = mainPanel;
 
 			if (AchievementsConfig.hasCompleteTasks() ||
 				DailyTaskConfig.HasCompleteTasks())
@@ -298,7 +298,7 @@ public class MainSceneUIV2 : MonoBehaviour
 				petPanel.gameObject.SetActive(true);
 			}
 
-			iCurrentPanel = petPanel;
+			currentPanel = petPanel;
 
 			break;
 
@@ -315,7 +315,7 @@ public class MainSceneUIV2 : MonoBehaviour
 				petGalleryPanel.gameObject.SetActive(true);
 			}
 
-			iCurrentPanel = petGalleryPanel;
+			currentPanel = petGalleryPanel;
 			break;
 
 		case UI_SHOPPANEL:
@@ -333,7 +333,7 @@ public class MainSceneUIV2 : MonoBehaviour
 
 			shopPanel.GetComponent<ShopPanelV2>().SetPanel(param);
 
-			iCurrentPanel = shopPanel;
+			currentPanel = shopPanel;
 
 			break;
 
@@ -352,7 +352,7 @@ public class MainSceneUIV2 : MonoBehaviour
 
 			achievementPanel.GetComponent<AchievementPanelV2>().UpdatePanel();
 
-			iCurrentPanel = achievementPanel;
+			currentPanel = achievementPanel;
 
 			break;
 
@@ -373,7 +373,7 @@ public class MainSceneUIV2 : MonoBehaviour
 		    	gachaPanel.GetComponent<GachaPanelV2>().SetPrePanel(param);
 		    }
 
-		    iCurrentPanel = gachaPanel;
+		    currentPanel = gachaPanel;
 
 			break;
 
@@ -390,7 +390,7 @@ public class MainSceneUIV2 : MonoBehaviour
 				settingPanel.gameObject.SetActive(true);
 			}
 
-			iCurrentPanel = settingPanel;
+			currentPanel = settingPanel;
 
 			break;
 
@@ -406,7 +406,7 @@ public class MainSceneUIV2 : MonoBehaviour
 				tousuPanel.gameObject.SetActive(true);
 			}
 
-			iCurrentPanel = tousuPanel;
+			currentPanel = tousuPanel;
 
 			break;
 
@@ -422,7 +422,7 @@ public class MainSceneUIV2 : MonoBehaviour
 				aboutPanel.gameObject.SetActive(true);
 			}
 
-			iCurrentPanel = aboutPanel;
+			currentPanel = aboutPanel;
 
 			break;
 
@@ -438,7 +438,7 @@ public class MainSceneUIV2 : MonoBehaviour
 				helpPanel.gameObject.SetActive(true);
 			}
 
-			iCurrentPanel = helpPanel;
+			currentPanel = helpPanel;
 
 			break;
 
@@ -455,7 +455,7 @@ public class MainSceneUIV2 : MonoBehaviour
 				wulingPanel.gameObject.SetActive(true);
 			}
 
-			iCurrentPanel = wulingPanel;
+			currentPanel = wulingPanel;
 
 			break;
 		}
@@ -470,15 +470,15 @@ public class MainSceneUIV2 : MonoBehaviour
 		}
 
 		// Adds each newly created panel so later calls can hide it.
-		if (panelList.IndexOf(iCurrentPanel) == -1)
+		if (panelList.IndexOf(currentPanel) == -1)
 		{
-			panelList.Add(iCurrentPanel);
+			panelList.Add(currentPanel);
 		}
 
 		// Hides every known panel except the current one.
 		foreach (Transform t in panelList)
 		{
-			if (iCurrentPanel != t)
+			if (currentPanel != t)
 			{
 				t.gameObject.SetActive(false);
 			}
