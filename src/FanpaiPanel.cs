@@ -517,12 +517,12 @@ public class FanpaiPanel : MonoBehaviour
     //对剩余两张牌随机
     void AssignRestCard(GameObject btn)
     {
-        int type = Get(restCardFactor);
+        int type = GetRandomIndex(restCardFactor);
 
         if (type == FlipCardGoods.FIRST_LOLIPOP)
         {
             //Lolipop随机
-            int category = Get(secondLolipopFactor);
+            int category = GetRandomIndex(secondLolipopFactor);
             int count = secondLolipopCount[category];
 
             Debug.Log("rest lolipop id count "+category+" "+count);
@@ -541,7 +541,7 @@ public class FanpaiPanel : MonoBehaviour
         else if (type == FlipCardGoods.FIRST_GOLDEGG)
         {
             //GoldEgg
-            int category = Get(secondGoldFactor);
+            int category = GetRandomIndex(secondGoldFactor);
             int count = secondGoldEggCount[category];
             Debug.Log("rest gold id count "+category+" "+count);
             UpdateCard(btn, type,-1, count);
@@ -559,7 +559,7 @@ public class FanpaiPanel : MonoBehaviour
         else if (type == FlipCardGoods.FIRST_POWERUP)
         {
             //powerup 随机
-            int category = Get(secondPowerupFactor);
+            int category = GetRandomIndex(secondPowerupFactor);
 
             Debug.Log("rest powerup type "+category);
 
@@ -577,7 +577,7 @@ public class FanpaiPanel : MonoBehaviour
         else if (type == FlipCardGoods.FIRST_PET)
         {
             //pet随机
-            int category = Get(secondPetFactor);
+            int category = GetRandomIndex(secondPetFactor);
 
             Debug.Log("rest pet id " + category);
 
@@ -600,11 +600,11 @@ public class FanpaiPanel : MonoBehaviour
     //对第一张牌随机
     void AssignFisrtCard(GameObject btn)
     {
-        int type = Get(firstCardFactor);
+        int type = GetRandomIndex(firstCardFactor);
         if (type == FlipCardGoods.FIRST_LOLIPOP)
         {
             //Lolipop随机
-            int category = Get(firstLolipopFactor);
+            int category = GetRandomIndex(firstLolipopFactor);
             int count = firstLolipopCount[category];
 
             Debug.Log("first lolipop id count " + category + " " + count);
@@ -626,7 +626,7 @@ public class FanpaiPanel : MonoBehaviour
         else if (type == FlipCardGoods.FIRST_GOLDEGG)
         {
             //GoldEgg
-            int category = Get(firstGoldEggFactor);
+            int category = GetRandomIndex(firstGoldEggFactor);
             int count = firstGoldEggCount[category];
             Debug.Log("first goldegg id count " + category + " " + count);
             UpdateCard(btn, type, -1, count);
@@ -647,7 +647,7 @@ public class FanpaiPanel : MonoBehaviour
         else if (type == FlipCardGoods.FIRST_POWERUP)
         {
             //powerup 随机
-            int category = Get(firstPowerupFactor);
+            int category = GetRandomIndex(firstPowerupFactor);
 
             Debug.Log("first powerup type " + category);
 
@@ -668,7 +668,7 @@ public class FanpaiPanel : MonoBehaviour
         else if (type == FlipCardGoods.FIRST_PET)
         {
             //pet
-            int category = Get(firstPetFactor);
+            int category = GetRandomIndex(firstPetFactor);
 
             UpdateCard(btn, type, category, 1);
 
@@ -1064,7 +1064,7 @@ public class FanpaiPanel : MonoBehaviour
         AnyPaySDK.PayToolkit.GetInstance().Pay(name, callbackObjectPath + "121", string.Empty);
     }
 
-    static int Get(float[] prob)
+    static int GetRandomIndex(float[] prob)
     {
         int index = 0;
         int allDiv = (int)(Sum(prob, prob.Length) * 1000);
