@@ -269,8 +269,8 @@ public class PetPanelV2 : UIBasePanel
 		if (button.name.Equals (backBtn.name)) {
 			mainscene.ShowPanel (MainSceneUIV2.UI_MAINPANEL, 1);
 		}else if (button.name.Equals (libaoBtn.name)) {
-			GameObject libaoPrefab = NGUITools.AddChild (jf, Resources.Load ("UI/MainsceneV2/Libao Panel V2") as GameObject);
-			GiftPanelV2 gift = libaoPrefab.GetComponent<GiftPanelV2>();
+			GameObject libaoGO = NGUITools.AddChild (jf, Resources.Load ("UI/MainsceneV2/Libao Panel V2") as GameObject);
+			GiftPanelV2 gift = libaoGO.GetComponent<GiftPanelV2>();
 			gift.SetLibao(LibaoAttribute.LIBAO_PETS);
 			gift.SetPrePanel(gameObject);
 			gameObject.SetActive (false);

@@ -221,21 +221,21 @@ public class ShopPanel : MonoBehaviour {
 		int pop = System.Convert.ToInt32(popNum.text);
 		string name = item.name;
 		// Substring throws on names shorter than four characters.
-		string youname = name.Substring(4);
-		int who = System.Convert.ToInt32(youname);
+		string indexStr = name.Substring(4);
+		int index = System.Convert.ToInt32(indexStr);
 		if(GameData.LolipopNum >= pop) {
 			// Lolipops are deducted before the index is checked, so an index outside 0 to 2 takes
 			// the cost and grants nothing.
 			GameData.LolipopNum -= pop;
-			if(who == 0) {
+			if(index == 0) {
 				PowerupItemAttribute powerupItem = PlayerConfig.GetPowerupItem(PowerupItemAttribute.POWERUP_KAIJUCHONGCI);
 				int count = powerupItem.count + 1;
 				PlayerConfig.UpdatePowerupItem(PowerupItemAttribute.POWERUP_KAIJUCHONGCI, count);
-			}else if(who == 1) {
+			}else if(index == 1) {
 				PowerupItemAttribute powerupItem = PlayerConfig.GetPowerupItem(PowerupItemAttribute.POWERUP_SIWANGCHONGCI);
 				int count = powerupItem.count + 1;
 				PlayerConfig.UpdatePowerupItem(PowerupItemAttribute.POWERUP_SIWANGCHONGCI, count);
-			}else if(who == 2) {
+			}else if(index == 2) {
 				PowerupItemAttribute powerupItem = PlayerConfig.GetPowerupItem(PowerupItemAttribute.POWERUP_EXTRABLOOD);
 				int count = powerupItem.count + 1;
 				PlayerConfig.UpdatePowerupItem(PowerupItemAttribute.POWERUP_EXTRABLOOD, count);

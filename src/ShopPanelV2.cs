@@ -895,11 +895,11 @@ public class ShopPanelV2 : UIBasePanel
 				|| button.name.Equals(lolipopbuyBtn3.name)
 				|| button.name.Equals(lolipopbuyBtn4.name))
 		{
-			GameObject a = button.transform.parent.gameObject;
-			UILabel un = a.transform.Find("Num").GetComponent<UILabel>();
-			UILabel up = button.transform.Find("Price").GetComponent<UILabel>();
-			int iLolipopNum = System.Convert.ToInt32(un.text);
-			int iGoldEggPrice = System.Convert.ToInt32(up.text);
+			GameObject item = button.transform.parent.gameObject;
+			UILabel numLabel = item.transform.Find("Num").GetComponent<UILabel>();
+			UILabel priceLabel = button.transform.Find("Price").GetComponent<UILabel>();
+			int iLolipopNum = System.Convert.ToInt32(numLabel.text);
+			int iGoldEggPrice = System.Convert.ToInt32(priceLabel.text);
 			
 			if (GameData.GoldEggNum >= iGoldEggPrice)
 			{
@@ -934,11 +934,11 @@ public class ShopPanelV2 : UIBasePanel
 				|| button.name.Equals(energybuyBtn3.name)
 				|| button.name.Equals(energybuyBtn4.name))
 		{
-			GameObject a = button.transform.parent.gameObject;
-			UILabel un = a.transform.Find("Num").GetComponent<UILabel>();
-			UILabel up = button.transform.Find("Price").GetComponent<UILabel>();
-			int iEnergyNum = System.Convert.ToInt32(un.text);
-			int iGoldEggPrice = System.Convert.ToInt32(up.text);
+			GameObject item = button.transform.parent.gameObject;
+			UILabel numLabel = item.transform.Find("Num").GetComponent<UILabel>();
+			UILabel priceLabel = button.transform.Find("Price").GetComponent<UILabel>();
+			int iEnergyNum = System.Convert.ToInt32(numLabel.text);
+			int iGoldEggPrice = System.Convert.ToInt32(priceLabel.text);
 			
 			if (GameData.GoldEggNum >= iGoldEggPrice)
 			{
@@ -963,22 +963,22 @@ public class ShopPanelV2 : UIBasePanel
 				|| button.name.Equals(goldeggbuyBtn3.name)
 				|| button.name.Equals(goldeggbuyBtn4.name))
 		{
-			GameObject a = button.transform.parent.gameObject;
-			UILabel un = a.transform.Find("Num").GetComponent<UILabel>();
+			GameObject item = button.transform.parent.gameObject;
+			UILabel numLabel = item.transform.Find("Num").GetComponent<UILabel>();
 			string info = gameObject.name + "|OnPaySuccess|";
-			if (un.text.Equals("68"))
+			if (numLabel.text.Equals("68"))
 			{
 				AnyPaySDK.PayToolkit.GetInstance().Pay(AnyPaySDK.ProductName.GoldEggs01, info + "101", "");
 			}
-			else if (un.text.Equals("158"))
+			else if (numLabel.text.Equals("158"))
 			{
 				AnyPaySDK.PayToolkit.GetInstance().Pay(AnyPaySDK.ProductName.GoldEggs02, info + "102", "");
 			}
-			else if (un.text.Equals("268"))
+			else if (numLabel.text.Equals("268"))
 			{
 				AnyPaySDK.PayToolkit.GetInstance().Pay(AnyPaySDK.ProductName.GoldEggs03, info + "103", "");
 			}
-			else if (un.text.Equals("468"))
+			else if (numLabel.text.Equals("468"))
 			{
 				AnyPaySDK.PayToolkit.GetInstance().Pay(AnyPaySDK.ProductName.GoldEggs04, info + "104", "");
 			}
@@ -987,12 +987,12 @@ public class ShopPanelV2 : UIBasePanel
 				|| button.name.Equals(powerupbuyBtn2.name)
 				|| button.name.Equals(powerupbuyBtn3.name))
 		{
-			GameObject a = button.transform.parent.gameObject;
-			UILabel un = a.transform.Find("Num").GetComponent<UILabel>();
-			UILabel up = button.transform.Find("Price").GetComponent<UILabel>();
-			string sid = a.name.Substring(4);
-			int iLolipopNum = System.Convert.ToInt32(un.text);
-			int iLolipopPrice = System.Convert.ToInt32(up.text);
+			GameObject item = button.transform.parent.gameObject;
+			UILabel numLabel = item.transform.Find("Num").GetComponent<UILabel>();
+			UILabel priceLabel = button.transform.Find("Price").GetComponent<UILabel>();
+			string sid = item.name.Substring(4);
+			int iLolipopNum = System.Convert.ToInt32(numLabel.text);
+			int iLolipopPrice = System.Convert.ToInt32(priceLabel.text);
 			
 			int id = System.Convert.ToInt32(sid);
 			
