@@ -391,8 +391,6 @@ public class FanpaiPanel : MonoBehaviour
 
             card.FindChild("back").gameObject.SetActive(false);
             card.FindChild("front").gameObject.SetActive(true);
-
-            bool firstChange = (bool)((object[])e.parms)[1];
         }
     }
 
@@ -519,12 +517,12 @@ public class FanpaiPanel : MonoBehaviour
     //对剩余两张牌随机
     void AssignRestCard(GameObject btn)
     {
-        int type = Get(restCardFactor);
+        int type = GetRandomIndex(restCardFactor);
 
-        if (type == (int)FlipCardGoods.FIRST_LOLIPOP)
+        if (type == FlipCardGoods.FIRST_LOLIPOP)
         {
             //Lolipop随机
-            int category = Get(secondLolipopFactor);
+            int category = GetRandomIndex(secondLolipopFactor);
             int count = secondLolipopCount[category];
 
             Debug.Log("rest lolipop id count "+category+" "+count);
@@ -540,10 +538,10 @@ public class FanpaiPanel : MonoBehaviour
                card3Goods.lolipop = count;     
             }
         }
-        else if (type == (int)FlipCardGoods.FIRST_GOLDEGG)
+        else if (type == FlipCardGoods.FIRST_GOLDEGG)
         {
             //GoldEgg
-            int category = Get(secondGoldFactor);
+            int category = GetRandomIndex(secondGoldFactor);
             int count = secondGoldEggCount[category];
             Debug.Log("rest gold id count "+category+" "+count);
             UpdateCard(btn, type,-1, count);
@@ -558,10 +556,10 @@ public class FanpaiPanel : MonoBehaviour
                card3Goods.goldegg = count;     
             }
         }
-        else if (type == (int)FlipCardGoods.FIRST_POWERUP)
+        else if (type == FlipCardGoods.FIRST_POWERUP)
         {
             //powerup 随机
-            int category = Get(secondPowerupFactor);
+            int category = GetRandomIndex(secondPowerupFactor);
 
             Debug.Log("rest powerup type "+category);
 
@@ -576,10 +574,10 @@ public class FanpaiPanel : MonoBehaviour
                 card3Goods.powerlst.Add(category+1);     
             }
         }
-        else if (type == (int)FlipCardGoods.FIRST_PET)
+        else if (type == FlipCardGoods.FIRST_PET)
         {
             //pet随机
-            int category = Get(secondPetFactor);
+            int category = GetRandomIndex(secondPetFactor);
 
             Debug.Log("rest pet id " + category);
 
@@ -602,11 +600,11 @@ public class FanpaiPanel : MonoBehaviour
     //对第一张牌随机
     void AssignFisrtCard(GameObject btn)
     {
-        int type = Get(firstCardFactor);
-        if (type == (int)FlipCardGoods.FIRST_LOLIPOP)
+        int type = GetRandomIndex(firstCardFactor);
+        if (type == FlipCardGoods.FIRST_LOLIPOP)
         {
             //Lolipop随机
-            int category = Get(firstLolipopFactor);
+            int category = GetRandomIndex(firstLolipopFactor);
             int count = firstLolipopCount[category];
 
             Debug.Log("first lolipop id count " + category + " " + count);
@@ -625,10 +623,10 @@ public class FanpaiPanel : MonoBehaviour
                 card3Goods.lolipop = count;
             }
         }
-        else if (type == (int)FlipCardGoods.FIRST_GOLDEGG)
+        else if (type == FlipCardGoods.FIRST_GOLDEGG)
         {
             //GoldEgg
-            int category = Get(firstGoldEggFactor);
+            int category = GetRandomIndex(firstGoldEggFactor);
             int count = firstGoldEggCount[category];
             Debug.Log("first goldegg id count " + category + " " + count);
             UpdateCard(btn, type, -1, count);
@@ -646,10 +644,10 @@ public class FanpaiPanel : MonoBehaviour
                 card3Goods.goldegg = count;
             }
         }
-        else if (type == (int)FlipCardGoods.FIRST_POWERUP)
+        else if (type == FlipCardGoods.FIRST_POWERUP)
         {
             //powerup 随机
-            int category = Get(firstPowerupFactor);
+            int category = GetRandomIndex(firstPowerupFactor);
 
             Debug.Log("first powerup type " + category);
 
@@ -667,10 +665,10 @@ public class FanpaiPanel : MonoBehaviour
                 card3Goods.powerlst.Add(category + 1);
             }
         }
-        else if (type == (int)FlipCardGoods.FIRST_PET)
+        else if (type == FlipCardGoods.FIRST_PET)
         {
             //pet
-            int category = Get(firstPetFactor);
+            int category = GetRandomIndex(firstPetFactor);
 
             UpdateCard(btn, type, category, 1);
 
@@ -698,21 +696,20 @@ public class FanpaiPanel : MonoBehaviour
 
     void UpdateCard(GameObject card, int type, int subtype, int count)
     {
-        if (type == (int)FlipCardGoods.FIRST_LOLIPOP)
+        if (type == FlipCardGoods.FIRST_LOLIPOP)
         {
             card.transform.FindChild("front/Icon").GetComponent<UISprite>().spriteName = "fc_lolipop";
             card.transform.FindChild("front/Name").GetComponent<UILabel>().text = "棒棒糖";
             card.transform.FindChild("front/Count").GetComponent<UILabel>().text = count.ToString();
         }
-        else if (type == (int)FlipCardGoods.FIRST_GOLDEGG)
+        else if (type == FlipCardGoods.FIRST_GOLDEGG)
         {
             card.transform.FindChild("front/Icon").GetComponent<UISprite>().spriteName = "fc_goldegg";
             card.transform.FindChild("front/Name").GetComponent<UILabel>().text = "金蛋";
             card.transform.FindChild("front/Count").GetComponent<UILabel>().text = count.ToString();
         }
-        else if ((type == (int)FlipCardGoods.FIRST_POWERUP))
+        else if (type == FlipCardGoods.FIRST_POWERUP)
         {
-            PowerupItemAttribute pa = PlayerConfig.GetPowerupItem(subtype);
             string str = string.Empty;
             string spriteName = string.Empty;
             
@@ -745,7 +742,7 @@ public class FanpaiPanel : MonoBehaviour
             card.transform.FindChild("front/Name").GetComponent<UILabel>().text = str;
             card.transform.FindChild("front/Count").GetComponent<UILabel>().text = "1";
         }
-        else if ((type == (int)FlipCardGoods.FIRST_PET))
+        else if (type == FlipCardGoods.FIRST_PET)
         {
             PetAttribute pa = PlayerConfig.GetPet(subtype);
            card.transform.FindChild("front/Icon").GetComponent<UISprite>().spriteName = "fc_" + pa.imagename;
@@ -1067,7 +1064,7 @@ public class FanpaiPanel : MonoBehaviour
         AnyPaySDK.PayToolkit.GetInstance().Pay(name, callbackObjectPath + "121", string.Empty);
     }
 
-    static int Get(float[] prob)
+    static int GetRandomIndex(float[] prob)
     {
         int index = 0;
         int allDiv = (int)(Sum(prob, prob.Length) * 1000);

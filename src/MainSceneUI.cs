@@ -37,7 +37,7 @@ public class MainSceneUI:MonoBehaviour {
 
 	private int iCurrentPanelId, iLastPanelId;
 	private static int RANK_PANEL = 1, PET_PANEL = 1, JUESE_PANEL = 2, ACHIEVE_PANEL = 3, SETTING_PANEL = 4, TOUSU_PANEL = 5;
-	private GameObject iLastPanel, iCurrentPanel;
+	private GameObject lastPanel, currentPanel;
 	
 	private GameObject mainPanelLolipop, mainPanelGoldegg, mainPanelEnergy;
 	private GameObject shopPanelLolipop, shopPanelGoldegg, shopPanelEnergy;
@@ -203,11 +203,11 @@ public class MainSceneUI:MonoBehaviour {
 		
 		if(GameData.IsRankInfoUpdated()) {
 			Debug.Log("update rank no default");
-			List<Rank_info> infos = GameData.LoadRankInfo(false);
+			GameData.LoadRankInfo(false);
 		}
 		else {
 			Debug.Log("update rank default");
-			List<Rank_info> infos = GameData.LoadRankInfo(true);
+			GameData.LoadRankInfo(true);
 		}
 		escapetime = Time.realtimeSinceStartup;
 	}
@@ -863,7 +863,6 @@ public class MainSceneUI:MonoBehaviour {
 		}
 		GameObject grid = rankPanel.transform.FindChild("Scroll View/Grid").gameObject;
 		UIGrid gridgrid = grid.GetComponent<UIGrid>();
-		List<Transform> list = gridgrid.GetChildList();
 		for(int i=0; i<grid.transform.childCount; i++) {
 			GameObject obj = grid.transform.GetChild(i).gameObject;
 			GameObject.Destroy(obj);
@@ -986,8 +985,8 @@ public class MainSceneUI:MonoBehaviour {
 		
 		iCurrentPanelId = JUESE_PANEL;
 		iLastPanelId = JUESE_PANEL;
-		iCurrentPanel = juesePanel;
-		iLastPanel = juesePanel;
+		currentPanel = juesePanel;
+		lastPanel = juesePanel;
 		
 		PlayButtonBreath();
 		Debug.Log("before call ClientConnet ");
@@ -1057,7 +1056,6 @@ public class MainSceneUI:MonoBehaviour {
 			if(!pet.isLocked) {
 				GameObject obj = NGUITools.AddChild(grid, (GameObject)Resources.Load("UI/Chongwu Item"));
 				obj.name = "PetItem_" + pet.imagename + "_" + pet.id;
-				string imageName = "fc_" + pet.imagename;
 				obj.transform.FindChild("Icon").GetComponent<UISprite>().spriteName = "fc_" + pet.imagename;
 				obj.transform.FindChild("Name").GetComponent<UILabel>().text = pet.displayName + " LV." + (pet.level) + "/" + pet.maxLevel;
 				obj.transform.FindChild("Desp").GetComponent<UILabel>().text = pet.bufDesp;
@@ -1234,7 +1232,7 @@ public class MainSceneUI:MonoBehaviour {
 		}
 		
 		pet.level++;
-		PetAttribute newPet = PlayerConfig.GetPetAttribute(pet.id, pet.level);
+		PlayerConfig.GetPetAttribute(pet.id, pet.level);
 		UpdatePetPanel();
 		PlayerConfig.SavePlayerConfig();
 	}
@@ -1307,7 +1305,7 @@ public class MainSceneUI:MonoBehaviour {
 		lolipopLowLabel.GetComponent<UILabel>().text = lolipop;
 		lolipopHighLabel.GetComponent<UILabel>().text = (PlayerConfig.players[GameState.iCurrentCharacter].nextLolipopBuf * 100) + "%";
 		lolipopProgressBar.GetComponent<UISlider>().value = PlayerConfig.players[GameState.iCurrentCharacter].curLolipopBuf / PlayerConfig.players[GameState.iCurrentCharacter].maxLolipopoBuf;
-		float lolipoptmpScale = (float)PlayerConfig.players[GameState.iCurrentCharacter].maxLolipopoBuf / 0.65f;
+		float lolipoptmpScale = PlayerConfig.players[GameState.iCurrentCharacter].maxLolipopoBuf / 0.65f;
 		if(lolipoptmpScale > 1) lolipoptmpScale = 1;
 		lolipopProgressBar.localScale = new Vector3(lolipoptmpScale, 1, 1);
 		
@@ -1316,7 +1314,7 @@ public class MainSceneUI:MonoBehaviour {
 		scoreLowLabel.GetComponent<UILabel>().text = score;
 		scoreHighLabel.GetComponent<UILabel>().text = PlayerConfig.players[GameState.iCurrentCharacter].nextScoreBuf * 100 + "%";
 		scoreProgressBar.GetComponent<UISlider>().value = PlayerConfig.players[GameState.iCurrentCharacter].curScoreBuf / PlayerConfig.players[GameState.iCurrentCharacter].maxScoreBuf;
-		float scoretmpScale = (float)PlayerConfig.players[GameState.iCurrentCharacter].maxScoreBuf / 0.8f;
+		float scoretmpScale = PlayerConfig.players[GameState.iCurrentCharacter].maxScoreBuf / 0.8f;
 		if(scoretmpScale > 1) scoretmpScale = 1;
 		scoreProgressBar.localScale = new Vector3(scoretmpScale, 1, 1);
 		
@@ -1769,8 +1767,8 @@ public class MainSceneUI:MonoBehaviour {
 	public void OnPetPanelGalleryButtonClick(GameObject button, int id = 12) {
 		SoundManager.PlaySfxClickButton();
 		mainPanel.SetActive(false);
-		iLastPanel.SetActive(false);
-		iCurrentPanel.SetActive(false);
+		lastPanel.SetActive(false);
+		currentPanel.SetActive(false);
 		characterArray[GameState.iCurrentCharacter].SetActive(false);
 		petGalleryPanel = NGUITools.AddChild(uiRoot, (GameObject)Resources.Load("UI/Mainscene/Pet Gallery Panel"));
 		petGalleryPanel.GetComponent<PetGalleryPanel>().SetId(id);
@@ -1915,8 +1913,8 @@ public class MainSceneUI:MonoBehaviour {
 		SoundManager.PlaySfxClickButton();
 		mainPanel.SetActive(false);
 		settingSideBar.SetActive(false);
-		iLastPanel.SetActive(false);
-		iCurrentPanel.SetActive(false);
+		lastPanel.SetActive(false);
+		currentPanel.SetActive(false);
 		characterArray[GameState.iCurrentCharacter].SetActive(false);
 		ShowHideShopPanel(true);
 		GameData.SavePlayerInfo();
@@ -1931,8 +1929,8 @@ public class MainSceneUI:MonoBehaviour {
 		petPanel.SetActive(false);
 		achievementsPanel.SetActive(false);
 		tousuPanel.SetActive(false);
-		iLastPanel.SetActive(false);
-		iCurrentPanel.SetActive(false);
+		lastPanel.SetActive(false);
+		currentPanel.SetActive(false);
 		characterArray[GameState.iCurrentCharacter].SetActive(false);
 		ShowHideShopPanel(true);
 		GameData.SavePlayerInfo();
@@ -1962,8 +1960,8 @@ public class MainSceneUI:MonoBehaviour {
 		petPanel.SetActive(false);
 		achievementsPanel.SetActive(false);
 		tousuPanel.SetActive(false);
-		iLastPanel.SetActive(false);
-		iCurrentPanel.SetActive(false);
+		lastPanel.SetActive(false);
+		currentPanel.SetActive(false);
 		juesePanel.SetActive(false);
 		characterArray[GameState.iCurrentCharacter].SetActive(false);
 		gachaPanel = NGUITools.AddChild(uiRoot, (GameObject)Resources.Load("UI/Mainscene/Gacha Panel"));
@@ -1995,7 +1993,7 @@ public class MainSceneUI:MonoBehaviour {
 			machine.PlayCacha();
 			
 			iGachaRequestType = REQUEST_GACHA_LOLIPOP;
-			Gacha_Return ret = GachaConfig.Gacha(2, PlayerConfig.GetOwnedPetId());
+			Gacha_Return ret = GachaConfig.Gacha(REQUEST_GACHA_LOLIPOP, PlayerConfig.GetOwnedPetId());
 			StartCoroutine(Corotine_UpdateGachaPanel(ret));
 			iGachaClickCount++;
 		}
@@ -2020,7 +2018,7 @@ public class MainSceneUI:MonoBehaviour {
 			bInGachaProcess = true;
 			machine.PlayCacha();
 			iGachaRequestType = REQUEST_GACHA_GOLDEGG;
-			Gacha_Return ret = GachaConfig.Gacha(1, PlayerConfig.GetOwnedPetId());
+			Gacha_Return ret = GachaConfig.Gacha(REQUEST_GACHA_GOLDEGG, PlayerConfig.GetOwnedPetId());
 			StartCoroutine(Corotine_UpdateGachaPanel(ret));
 			iGachaClickCount++;
 		}
@@ -2061,8 +2059,8 @@ public class MainSceneUI:MonoBehaviour {
 		petPanel.SetActive(false);
 		achievementsPanel.SetActive(false);
 		tousuPanel.SetActive(false);
-		iLastPanel.SetActive(false);
-		iCurrentPanel.SetActive(false);
+		lastPanel.SetActive(false);
+		currentPanel.SetActive(false);
 		characterArray[GameState.iCurrentCharacter].SetActive(false);
 		ShowHideShopPanel(true, 2);
 		GameData.SavePlayerInfo();
@@ -2077,8 +2075,8 @@ public class MainSceneUI:MonoBehaviour {
 		petPanel.SetActive(false);
 		achievementsPanel.SetActive(false);
 		tousuPanel.SetActive(false);
-		iLastPanel.SetActive(false);
-		iCurrentPanel.SetActive(false);
+		lastPanel.SetActive(false);
+		currentPanel.SetActive(false);
 		characterArray[GameState.iCurrentCharacter].SetActive(false);
 		ShowHideShopPanel(true, 3);
 		GameData.SavePlayerInfo();
@@ -2090,7 +2088,6 @@ public class MainSceneUI:MonoBehaviour {
 		characterArray[GameState.iCurrentCharacter].SetActive(false);
 		GameState.iCurrentCharacter = id;
 		characterArray[GameState.iCurrentCharacter].SetActive(true);
-		CharacterAttribute character = PlayerConfig.GetCharacter(GameState.iCurrentCharacter);
 		if(!PlayerConfig.bPlayerOwned[GameState.iCurrentCharacter]) {
 			// show unlock button
 			characterLockIcon.gameObject.SetActive(true);
@@ -2121,7 +2118,6 @@ public class MainSceneUI:MonoBehaviour {
 		}
 		
 		characterArray[GameState.iCurrentCharacter].SetActive(true);
-		CharacterAttribute character = PlayerConfig.GetCharacter(GameState.iCurrentCharacter);
 		if(!PlayerConfig.bPlayerOwned[GameState.iCurrentCharacter]) {
 			// show unlock button
 			characterLockIcon.gameObject.SetActive(true);
@@ -2156,7 +2152,6 @@ public class MainSceneUI:MonoBehaviour {
 		}
 		
 		characterArray[GameState.iCurrentCharacter].SetActive(true);
-		CharacterAttribute character = PlayerConfig.GetCharacter(GameState.iCurrentCharacter);
 		if(!PlayerConfig.bPlayerOwned[GameState.iCurrentCharacter]) {
 			// show unlock button
 			characterLockIcon.gameObject.SetActive(true);
@@ -2368,21 +2363,21 @@ public class MainSceneUI:MonoBehaviour {
 	private void SwitchPanels() {
 		if(panelArray[iCurrentPanelId] == null) return;
 		
-		iCurrentPanel = panelArray[iCurrentPanelId];
-		iLastPanel = panelArray[iLastPanelId];
+		currentPanel = panelArray[iCurrentPanelId];
+		lastPanel = panelArray[iLastPanelId];
 		
 		TweenParms paramLast = new TweenParms();
 		paramLast.Prop("rotation", new Vector3(0, 180, 0))
 			.Ease(EaseType.EaseOutBack)
 			.OnUpdate(OnLastPanelUpdate);
-		HOTween.To(iLastPanel.transform, 0.5f, paramLast);
-		iCurrentPanel.SetActive(true);
-		iCurrentPanel.transform.localEulerAngles = new Vector3(0, 180, 0);
+		HOTween.To(lastPanel.transform, 0.5f, paramLast);
+		currentPanel.SetActive(true);
+		currentPanel.transform.localEulerAngles = new Vector3(0, 180, 0);
 		TweenParms paramCurrent = new TweenParms();
 		paramCurrent.Prop("rotation", new Vector3(0, 0, 0))
 			.Ease(EaseType.EaseOutBack)
 			.OnComplete(OnCurrentPanelComplete);
-		HOTween.To(iCurrentPanel.transform, 0.5f, paramCurrent);
+		HOTween.To(currentPanel.transform, 0.5f, paramCurrent);
 	}
 	
 	private void OnCurrentPanelComplete() {
@@ -2405,9 +2400,9 @@ public class MainSceneUI:MonoBehaviour {
 	private bool bInTransition = false;
 	private void OnLastPanelUpdate() {
 		bInTransition = true;
-		float  rotatey = iLastPanel.transform.localEulerAngles.y;
+		float  rotatey = lastPanel.transform.localEulerAngles.y;
 		if(rotatey > 90) {
-			iLastPanel.SetActive(false);
+			lastPanel.SetActive(false);
 		}
 	}
 	
@@ -2563,7 +2558,7 @@ public class MainSceneUI:MonoBehaviour {
 	}
 	
 	private void InitDailyItems() {
-		dailyAwardPanel = (GameObject)NGUITools.AddChild(uiRoot, (GameObject)Resources.Load("UI/Mainscene/DailyAward Panel"));
+		dailyAwardPanel = NGUITools.AddChild(uiRoot, (GameObject)Resources.Load("UI/Mainscene/DailyAward Panel"));
 		dailyAwardPanel.name = "DailyAward Panel";
 		dailyAwardPanel.transform.localPosition = new Vector3(0, 1100, 0);
 		for(int i=0; i<dailyAwardItems.Length; i++) {
@@ -2679,7 +2674,6 @@ public class MainSceneUI:MonoBehaviour {
 			ShowTipPopup("闯关模式第3关后解锁！");
 			return;
 		}
-		CharacterAttribute character = PlayerConfig.GetCharacter(GameState.iCurrentCharacter);
 		if(!PlayerConfig.bPlayerOwned[GameState.iCurrentCharacter]) {
 			ShowTipPopup("当前角色未解锁，请先购买！");
 			return;
@@ -2699,7 +2693,6 @@ public class MainSceneUI:MonoBehaviour {
 	}
 
 	public void OnPkModeBtnclick(string s) {
-		CharacterAttribute character = PlayerConfig.GetCharacter(GameState.iCurrentCharacter);
 		if(!PlayerConfig.bPlayerOwned[GameState.iCurrentCharacter]) {
 			ShowTipPopup("当前角色未解锁，请先购买！");
 			return;
@@ -3023,8 +3016,6 @@ public class MainSceneUI:MonoBehaviour {
 						yield break;
 					}
 					else if(id[0] == LibaoAttribute.LIBAO_DAIMENG) {
-						CharacterAttribute cafeifei = PlayerConfig.GetCharacter(CHARACTER_FEIFEI);
-						CharacterAttribute caxdd = PlayerConfig.GetCharacter(CHARACTER_XIAODAIDAI);
 						if(!PlayerConfig.bPlayerOwned[CHARACTER_FEIFEI] || 
 						   !PlayerConfig.bPlayerOwned[CHARACTER_XIAODAIDAI]) {
 							giftPanel = NGUITools.AddChild(uiRoot, (GameObject)Resources.Load("UI/Libao Panel"));
@@ -3036,8 +3027,6 @@ public class MainSceneUI:MonoBehaviour {
 						}
 					}
 					else if(id[0] == LibaoAttribute.LIBAO_ZHUANGB) {
-						CharacterAttribute cabobi = PlayerConfig.GetCharacter(CHARACTER_BOBI);
-						CharacterAttribute caCrq = PlayerConfig.GetCharacter(CHARACTER_CRQ);
 						if(!PlayerConfig.bPlayerOwned[CHARACTER_BOBI] || 
 						   !PlayerConfig.bPlayerOwned[CHARACTER_CRQ]) {
 							giftPanel = NGUITools.AddChild(uiRoot, (GameObject)Resources.Load("UI/Libao Panel"));
@@ -3071,8 +3060,6 @@ public class MainSceneUI:MonoBehaviour {
 					yield break;
 				}
 				else if(id[0] == LibaoAttribute.LIBAO_DAIMENG) {
-					CharacterAttribute cafeifei = PlayerConfig.GetCharacter(CHARACTER_FEIFEI);
-					CharacterAttribute caxdd = PlayerConfig.GetCharacter(CHARACTER_XIAODAIDAI);
 					if(!PlayerConfig.bPlayerOwned[CHARACTER_FEIFEI] || 
 					   !PlayerConfig.bPlayerOwned[CHARACTER_XIAODAIDAI]) {
 						giftPanel = NGUITools.AddChild(uiRoot, (GameObject)Resources.Load("UI/Libao Panel"));
@@ -3084,8 +3071,6 @@ public class MainSceneUI:MonoBehaviour {
 					}
 				}
 				else if(id[0] == LibaoAttribute.LIBAO_ZHUANGB) {
-					CharacterAttribute cabobi = PlayerConfig.GetCharacter(CHARACTER_BOBI);
-					CharacterAttribute caCrq = PlayerConfig.GetCharacter(CHARACTER_CRQ);
 					if(!PlayerConfig.bPlayerOwned[CHARACTER_BOBI] || 
 					   !PlayerConfig.bPlayerOwned[CHARACTER_CRQ]) {
 						giftPanel = NGUITools.AddChild(uiRoot, (GameObject)Resources.Load("UI/Libao Panel"));
@@ -3308,7 +3293,6 @@ public class MainSceneUI:MonoBehaviour {
 	}
 	
 	public void OnAchievementTaskBtnClick(GameObject button) {
-		GameObject parent = button.transform.parent.gameObject;
 		string parentName = button.transform.parent.name;
 		if(parentName.Contains("achievement")) {
 			int id = Convert.ToInt32(parentName.Substring(parentName.Length-1));
@@ -3318,10 +3302,10 @@ public class MainSceneUI:MonoBehaviour {
 				return;
 			}
 			Gacha_Return ret = new Gacha_Return();
-			ret.gacha_type = 1;
+			ret.gacha_type = RewardItemAttribute.DT_REWARD_GOLD;
 			ret.gacha_value = acha.price[acha.level];
 			TDGAUtils.GetInstance().OnReward(ret.gacha_value, "achievement id:" + id);
-			GameObject medalPanel = (GameObject)NGUITools.AddChild(uiRoot, (GameObject)Resources.Load("UI/Mainscene/Achievements Medal Panel"));
+			GameObject medalPanel = NGUITools.AddChild(uiRoot, (GameObject)Resources.Load("UI/Mainscene/Achievements Medal Panel"));
 			MedalPanel panel = medalPanel.GetComponent<MedalPanel>();
 			panel.SetMedal(acha.level, 0);
 			
@@ -3336,7 +3320,7 @@ public class MainSceneUI:MonoBehaviour {
 			if(!dailyTask.IsSatisfied() || dailyTask.IsCollected()) {
 				return;
 			}
-			GameObject medalPanel = (GameObject)NGUITools.AddChild(uiRoot, (GameObject)Resources.Load("UI/Mainscene/Achievements Medal Panel"));
+			GameObject medalPanel = NGUITools.AddChild(uiRoot, (GameObject)Resources.Load("UI/Mainscene/Achievements Medal Panel"));
 			MedalPanel panel = medalPanel.GetComponent<MedalPanel>();
 			panel.SetMedal(MedalPanel.MEDAL_GOLD, 1);
 			

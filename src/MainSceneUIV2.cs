@@ -69,10 +69,10 @@ public class MainSceneUIV2 : MonoBehaviour
 	private Transform wulingPanel;
 
 	GameObject uiRoot;
-	Transform iCurrentPanel;
+	Transform currentPanel;
 	int iCurrentPanelId;
 	int iLastPanelId;
-	Transform iLastPanel;
+	Transform lastPanel;
 	List<Transform> panelList = new List<Transform>();
 
 	int currentday;
@@ -87,8 +87,8 @@ public class MainSceneUIV2 : MonoBehaviour
 		panelList.Add(mainPanel);
 
 		iCurrentPanelId = UI_MAINPANEL;
-		iCurrentPanel = mainPanel;
-		iLastPanel = mainPanel;
+		currentPanel = mainPanel;
+		lastPanel = mainPanel;
 		iLastPanelId = UI_MAINPANEL;
 	}
 	
@@ -249,7 +249,7 @@ public class MainSceneUIV2 : MonoBehaviour
 
 			if (dailyPanel == null)
 			{
-				GameObject dailyPanelObj = (GameObject)NGUITools.AddChild(
+				GameObject dailyPanelObj = NGUITools.AddChild(
 		        	uiRoot, (GameObject)Resources.Load("UI/MainsceneV2/DailyAward Panel V2"));
 		        dailyPanel = dailyPanelObj.transform;
 				DailyawardPanel dailypanel = dailyPanel.GetComponent<DailyawardPanel>();
@@ -265,13 +265,13 @@ public class MainSceneUIV2 : MonoBehaviour
 				dailyPanel.gameObject.SetActive(true);
 			}
 
-			iCurrentPanel = dailyPanel;
+			currentPanel = dailyPanel;
 
 			break;
 
 		case UI_MAINPANEL:
 			mainPanel.gameObject.SetActive(true);
-			iCurrentPanel = mainPanel;
+			currentPanel = mainPanel;
 
 			if (AchievementsConfig.hasCompleteTasks() ||
 				DailyTaskConfig.HasCompleteTasks())
@@ -289,7 +289,7 @@ public class MainSceneUIV2 : MonoBehaviour
 
 			if (petPanel == null)
 			{
-				GameObject petPanelObj = (GameObject)NGUITools.AddChild(
+				GameObject petPanelObj = NGUITools.AddChild(
 		        	uiRoot, (GameObject)Resources.Load("UI/MainsceneV2/Pet Panel V2"));
 		        petPanel = petPanelObj.transform;
 			}
@@ -298,7 +298,7 @@ public class MainSceneUIV2 : MonoBehaviour
 				petPanel.gameObject.SetActive(true);
 			}
 
-			iCurrentPanel = petPanel;
+			currentPanel = petPanel;
 
 			break;
 
@@ -306,7 +306,7 @@ public class MainSceneUIV2 : MonoBehaviour
 
 			if (petGalleryPanel == null)
 			{
-					GameObject petGalleryPanelObj = (GameObject)NGUITools.AddChild(
+					GameObject petGalleryPanelObj = NGUITools.AddChild(
 			        	uiRoot, (GameObject)Resources.Load("UI/MainsceneV2/Pet Gallery Panel V2"));
 			        petGalleryPanel = petGalleryPanelObj.transform;			
 			}
@@ -315,14 +315,14 @@ public class MainSceneUIV2 : MonoBehaviour
 				petGalleryPanel.gameObject.SetActive(true);
 			}
 
-			iCurrentPanel = petGalleryPanel;
+			currentPanel = petGalleryPanel;
 			break;
 
 		case UI_SHOPPANEL:
 
 			if (shopPanel == null)
 			{
-				GameObject shopPanelObj = (GameObject)NGUITools.AddChild(
+				GameObject shopPanelObj = NGUITools.AddChild(
 		        	uiRoot, (GameObject)Resources.Load("UI/MainsceneV2/Shop Panel V2"));
 		        shopPanel = shopPanelObj.transform;
 			}
@@ -333,7 +333,7 @@ public class MainSceneUIV2 : MonoBehaviour
 
 			shopPanel.GetComponent<ShopPanelV2>().SetPanel(param);
 
-			iCurrentPanel = shopPanel;
+			currentPanel = shopPanel;
 
 			break;
 
@@ -341,7 +341,7 @@ public class MainSceneUIV2 : MonoBehaviour
 
 			if (achievementPanel == null)
 			{
-				GameObject achievementPanelObj = (GameObject)NGUITools.AddChild(
+				GameObject achievementPanelObj = NGUITools.AddChild(
 		        	uiRoot, (GameObject)Resources.Load("UI/MainsceneV2/Achievement Panel V2"));
 				achievementPanel = achievementPanelObj.transform;
 			}
@@ -352,14 +352,14 @@ public class MainSceneUIV2 : MonoBehaviour
 
 			achievementPanel.GetComponent<AchievementPanelV2>().UpdatePanel();
 
-			iCurrentPanel = achievementPanel;
+			currentPanel = achievementPanel;
 
 			break;
 
 		case UI_GACHAPANEL:
 			if (gachaPanel == null)
 			{
-				GameObject gachaPanelObj = (GameObject)NGUITools.AddChild(
+				GameObject gachaPanelObj = NGUITools.AddChild(
 		        	uiRoot, (GameObject)Resources.Load("UI/MainsceneV2/Gacha Panel V2"));
 		        gachaPanel = gachaPanelObj.transform;
 		    }
@@ -373,7 +373,7 @@ public class MainSceneUIV2 : MonoBehaviour
 		    	gachaPanel.GetComponent<GachaPanelV2>().SetPrePanel(param);
 		    }
 
-		    iCurrentPanel = gachaPanel;
+		    currentPanel = gachaPanel;
 
 			break;
 
@@ -381,7 +381,7 @@ public class MainSceneUIV2 : MonoBehaviour
 
 			if (settingPanel == null)
 			{
-				GameObject settingPanelObj = (GameObject)NGUITools.AddChild(
+				GameObject settingPanelObj = NGUITools.AddChild(
 		        	uiRoot, (GameObject)Resources.Load("UI/MainsceneV2/Setting Panel V2"));
 		        settingPanel = settingPanelObj.transform;
 			}
@@ -390,14 +390,14 @@ public class MainSceneUIV2 : MonoBehaviour
 				settingPanel.gameObject.SetActive(true);
 			}
 
-			iCurrentPanel = settingPanel;
+			currentPanel = settingPanel;
 
 			break;
 
 		case UI_TOUSUPANEL:
 			if (tousuPanel == null)
 			{
-				GameObject tousuPanelObj = (GameObject)NGUITools.AddChild(
+				GameObject tousuPanelObj = NGUITools.AddChild(
 		        	uiRoot, (GameObject)Resources.Load("UI/MainsceneV2/Tousu Panel"));
 		        tousuPanel = tousuPanelObj.transform;
 			}
@@ -406,14 +406,14 @@ public class MainSceneUIV2 : MonoBehaviour
 				tousuPanel.gameObject.SetActive(true);
 			}
 
-			iCurrentPanel = tousuPanel;
+			currentPanel = tousuPanel;
 
 			break;
 
 		case UI_ABOUTPANEL:
 			if (aboutPanel == null)
 			{
-				GameObject aboutPanelObj = (GameObject)NGUITools.AddChild(
+				GameObject aboutPanelObj = NGUITools.AddChild(
 		        	uiRoot, (GameObject)Resources.Load("UI/MainsceneV2/About Panel V2"));
 		        aboutPanel = aboutPanelObj.transform;
 			}
@@ -422,14 +422,14 @@ public class MainSceneUIV2 : MonoBehaviour
 				aboutPanel.gameObject.SetActive(true);
 			}
 
-			iCurrentPanel = aboutPanel;
+			currentPanel = aboutPanel;
 
 			break;
 
 		case UI_HELPPANEL:
 			if (helpPanel == null)
 			{
-				GameObject helpPanelObj = (GameObject)NGUITools.AddChild(
+				GameObject helpPanelObj = NGUITools.AddChild(
 		        	uiRoot, (GameObject)Resources.Load("UI/MainsceneV2/Help Panel V2"));
 		        helpPanel = helpPanelObj.transform;
 			}
@@ -438,7 +438,7 @@ public class MainSceneUIV2 : MonoBehaviour
 				helpPanel.gameObject.SetActive(true);
 			}
 
-			iCurrentPanel = helpPanel;
+			currentPanel = helpPanel;
 
 			break;
 
@@ -446,7 +446,7 @@ public class MainSceneUIV2 : MonoBehaviour
 
 			if (wulingPanel == null)
 			{
-				GameObject wulingPanelObj = (GameObject)NGUITools.AddChild(
+				GameObject wulingPanelObj = NGUITools.AddChild(
 		        	uiRoot, (GameObject)Resources.Load("UI/MainsceneV2/Wuling Panel"));
 		        wulingPanel = wulingPanelObj.transform;
 			}
@@ -455,7 +455,7 @@ public class MainSceneUIV2 : MonoBehaviour
 				wulingPanel.gameObject.SetActive(true);
 			}
 
-			iCurrentPanel = wulingPanel;
+			currentPanel = wulingPanel;
 
 			break;
 		}
@@ -470,15 +470,15 @@ public class MainSceneUIV2 : MonoBehaviour
 		}
 
 		// Adds each newly created panel so later calls can hide it.
-		if (panelList.IndexOf(iCurrentPanel) == -1)
+		if (panelList.IndexOf(currentPanel) == -1)
 		{
-			panelList.Add(iCurrentPanel);
+			panelList.Add(currentPanel);
 		}
 
 		// Hides every known panel except the current one.
 		foreach (Transform t in panelList)
 		{
-			if (iCurrentPanel != t)
+			if (currentPanel != t)
 			{
 				t.gameObject.SetActive(false);
 			}

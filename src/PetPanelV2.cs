@@ -267,24 +267,24 @@ public class PetPanelV2 : UIBasePanel
 		SoundManager.PlaySfxClickButton ();
 		base.OnButtonClick (button);
 		if (button.name.Equals (backBtn.name)) {
-			mainscene.ShowPanel (1, 1);
+			mainscene.ShowPanel (MainSceneUIV2.UI_MAINPANEL, 1);
 		}else if (button.name.Equals (libaoBtn.name)) {
-			GameObject libaoPrefab = NGUITools.AddChild (jf, Resources.Load ("UI/MainsceneV2/Libao Panel V2") as GameObject);
-			GiftPanelV2 gift = libaoPrefab.GetComponent<GiftPanelV2>();
+			GameObject libaoGO = NGUITools.AddChild (jf, Resources.Load ("UI/MainsceneV2/Libao Panel V2") as GameObject);
+			GiftPanelV2 gift = libaoGO.GetComponent<GiftPanelV2>();
 			gift.SetLibao(LibaoAttribute.LIBAO_PETS);
 			gift.SetPrePanel(gameObject);
 			gameObject.SetActive (false);
 			
 		}else if (button.name.Equals (huoquBtn.name)) {
-		   mainscene.ShowPanel(6, 1);
+		   mainscene.ShowPanel(MainSceneUIV2.UI_GACHAPANEL, 1);
 		}else if (button.name.Equals (gachaBtn.name)) {
-		   mainscene.ShowPanel(6, 1);
+		   mainscene.ShowPanel(MainSceneUIV2.UI_GACHAPANEL, 1);
 		}else if (button.name.Equals (galleryBtn.name)) {
-		   mainscene.ShowPanel(3, 1);
+		   mainscene.ShowPanel(MainSceneUIV2.UI_PETGALLERYPANLE, 1);
 		}else if (button.name.Equals (buyInstantBtn.name)) {
-		   mainscene.ShowPanel(6, 1);
+		   mainscene.ShowPanel(MainSceneUIV2.UI_GACHAPANEL, 1);
 		}else if (button.name.Equals ("Upgrade Button")){
-			mainscene.ShowPanel (3, 1);
+			mainscene.ShowPanel (MainSceneUIV2.UI_PETGALLERYPANLE, 1);
 		}
 	}
 	
@@ -302,7 +302,6 @@ public class PetPanelV2 : UIBasePanel
 			if(pet.isLocked == false){
 				GameObject item = NGUITools.AddChild(petGrid.gameObject, Resources.Load("UI/MainsceneV2/Pet Item") as GameObject);
 				item.name = "PetItem_"+pet.imagename+"_"+pet.id;
-				string spriteName = "fc_"+pet.imagename;
 				item.transform.FindChild("Icon").GetComponent<UISprite>().spriteName = "reward_"+pet.imagename;
 				item.transform.FindChild("Name").GetComponent<UILabel>().text = pet.displayName;
 				item.transform.FindChild("Level").GetComponent<UILabel>().text = "Lv "+pet.level+"/"+pet.maxLevel;
