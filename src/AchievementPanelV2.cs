@@ -396,7 +396,7 @@ public class AchievementPanelV2  : UIBasePanel {
 				int iNum = System.Convert.ToInt32(sNum);
 				AchievementsAttribute attr= AchievementsConfig .GetAchievement(iNum);
 				Gacha_Return result = new Gacha_Return();
-				result.gacha_type = 1;
+				result.gacha_type = RewardItemAttribute.DT_REWARD_GOLD;
 				// The reward is the price of the current tier, read before level is advanced, and
 				// progress restarts at 0.
 				result.gacha_value = attr.price[attr.level];
@@ -441,7 +441,7 @@ public class AchievementPanelV2  : UIBasePanel {
 				if(listAchieve.Count>0){
 					foreach (AchievementsAttribute attr in listAchieve) {
 						Gacha_Return result = new Gacha_Return();
-						result.gacha_type = 1;
+						result.gacha_type = RewardItemAttribute.DT_REWARD_GOLD;
 						result.gacha_value = attr.price[attr.level];
 						attr.level++;
 						attr.currentCount =0;
