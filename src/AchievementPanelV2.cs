@@ -335,7 +335,7 @@ public class AchievementPanelV2  : UIBasePanel {
 			result.gacha_value = item.rewardCount;
 			rewardPanel.AddData (result);
 		}
-		rewardPanel.UpdatePanel(5);
+		rewardPanel.UpdatePanel(MainSceneUIV2.UI_AHIEVEPANEL);
 		this.gameObject.SetActive (false);
 		
 	}
@@ -366,7 +366,7 @@ public class AchievementPanelV2  : UIBasePanel {
 			RewardPanelV2 rewardPanel = go.GetComponent<RewardPanelV2> ();
 			rewardPanel.AddData(expR);
 			rewardPanel.AddData(activeR);
-			rewardPanel.UpdatePanel(5);
+			rewardPanel.UpdatePanel(MainSceneUIV2.UI_AHIEVEPANEL);
 			Dictionary<string ,object> ga = new Dictionary<string, object>();
 			ga.Add("taskname", dailyattr.desp);
 			TalkingDataGA.OnEvent("DailyTaskReward", ga);
@@ -376,7 +376,7 @@ public class AchievementPanelV2  : UIBasePanel {
 		SoundManager.PlaySfxClickButton();
 		base.OnButtonClick (button);
 		if (button.name.Equals (backBtn.name)) { 
-			mainscene.ShowPanel (1, 1);
+			mainscene.ShowPanel (MainSceneUIV2.UI_MAINPANEL, 1);
 			
 		}else if (button.name.Equals (dailyPanelTopBar.name)) { 
 			bDailyFocus = true;
@@ -414,7 +414,7 @@ public class AchievementPanelV2  : UIBasePanel {
 				GameObject go = NGUITools.AddChild (jf,  Resources.Load("UI/MainsceneV2/Reward Panel V2") as GameObject);
 				RewardPanelV2 rewardPanel = go.GetComponent<RewardPanelV2> ();
 				rewardPanel.AddData(result);
-				rewardPanel.UpdatePanel(5);
+				rewardPanel.UpdatePanel(MainSceneUIV2.UI_AHIEVEPANEL);
 				Dictionary<string ,object> ga = new Dictionary<string, object>();
 				ga.Add("achievename", attr.desp);
 				TalkingDataGA.OnEvent("AchievementskReward", ga);
@@ -476,7 +476,7 @@ public class AchievementPanelV2  : UIBasePanel {
 				UpdatePanel();
 				this.gameObject.SetActive(false);
 	
-				rewardPanel.UpdatePanel(5);
+				rewardPanel.UpdatePanel(MainSceneUIV2.UI_AHIEVEPANEL);
 			}else{
 				ShowTipPopup("您还没有完成一项任务，加油哦！",0);
 			}

@@ -170,7 +170,7 @@ public class DailyawardPanel : UIBasePanel {
         if (mainscene != null) {
             // Returns to panel 1 before destroying itself. With no mainscene set, the panel just
             // disappears.
-            mainscene.ShowPanel(1, 1);
+            mainscene.ShowPanel(MainSceneUIV2.UI_MAINPANEL, 1);
         }
         Destroy(gameObject);
     }
