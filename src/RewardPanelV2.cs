@@ -59,7 +59,6 @@ public class RewardPanelV2 : UIBasePanel {
 	public void UpdatePanel(int iPanel){
 		iPrePanelId = iPanel;
 		UIGrid  grid = rewardGrid.GetComponent<UIGrid>();
-		List<Transform>  l = grid.GetChildList();
 		// Destroy only takes effect at end of frame, so childCount stays the same during this loop
 		// and every old row is visited.
 		for(int i = 0; i < rewardGrid.childCount; i++) {
