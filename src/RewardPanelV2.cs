@@ -67,62 +67,62 @@ public class RewardPanelV2 : UIBasePanel {
 			grid.Reposition();
 		}
 
-		foreach (RewardItemAttribute daily in itemList) {
-			if(daily.rewardType==RewardItemAttribute.DT_REWARD_GOLD) {
+		foreach (RewardItemAttribute reward in itemList) {
+			if(reward.rewardType==RewardItemAttribute.DT_REWARD_GOLD) {
 				GameObject o =NGUITools.AddChild(rewardGrid.gameObject, (GameObject)Resources.Load("UI/MainsceneV2/Reward Item"));
 				// Above 10 eggs the larger pile icon is shown; 10 itself uses the single icon.
-				if(daily.rewardCount>10){
+				if(reward.rewardCount>10){
 					o.transform.FindChild("Icon").GetComponent<UISprite>().spriteName="reward_goldegg_more";
 				}else{
 					o.transform.FindChild("Icon").GetComponent<UISprite>().spriteName="reward_goldegg";
 				}
 				o.transform.FindChild ("Name").GetComponent<UILabel>().text="金蛋";
-				o.transform.FindChild ("Count").GetComponent<UILabel>().text="[b]X"+daily.rewardCount+"[/b]";
-			}else if(daily.rewardType==RewardItemAttribute.DT_REWARD_LOLIPOP)
+				o.transform.FindChild ("Count").GetComponent<UILabel>().text="[b]X"+reward.rewardCount+"[/b]";
+			}else if(reward.rewardType==RewardItemAttribute.DT_REWARD_LOLIPOP)
 			{
 				GameObject o =NGUITools.AddChild(rewardGrid.gameObject, (GameObject)Resources.Load("UI/MainsceneV2/Reward Item"));
 				// Above 4000 candy the larger icon is shown; the name and count lines below run
 				// for both branches despite their indentation.
-				if(daily.rewardCount>4000)
+				if(reward.rewardCount>4000)
 					o.transform.FindChild("Icon").GetComponent<UISprite>().spriteName="reward_lolipop_more";
 					else 
 						o.transform.FindChild("Icon").GetComponent<UISprite>().spriteName="reward_lolipop";
 						o.transform.FindChild ("Name").GetComponent<UILabel>().text="棒棒糖";
-						o.transform.FindChild ("Count").GetComponent<UILabel>().text="[b]X"+daily.rewardCount+"[/b]";
-			}else if(daily.rewardType==RewardItemAttribute.DT_REWARD_POWERUP)
+						o.transform.FindChild ("Count").GetComponent<UILabel>().text="[b]X"+reward.rewardCount+"[/b]";
+			}else if(reward.rewardType==RewardItemAttribute.DT_REWARD_POWERUP)
 			{
 						GameObject o =NGUITools.AddChild(rewardGrid.gameObject, (GameObject)Resources.Load("UI/MainsceneV2/Reward Item"));
 						// For power-ups and pets rewardCount holds an id, not an amount, so the
 						// row always shows X1.
-						PowerupItemAttribute p= PlayerConfig.GetPowerupItem(daily.rewardCount);
+						PowerupItemAttribute p= PlayerConfig.GetPowerupItem(reward.rewardCount);
 						o.transform.FindChild ("Name").GetComponent<UILabel>().text=p.name;
 						o.transform.FindChild("Icon").GetComponent<UISprite>().spriteName="reward_"+p.imageName;
 						o.transform.FindChild ("Count").GetComponent<UILabel>().text="[b]X1[/b]";
-			}else if(daily.rewardType==RewardItemAttribute.DT_REWARD_PET)
+			}else if(reward.rewardType==RewardItemAttribute.DT_REWARD_PET)
 			{
 							GameObject o =NGUITools.AddChild(rewardGrid.gameObject, (GameObject)Resources.Load("UI/MainsceneV2/Reward Item"));
-							PetAttribute p = PlayerConfig.GetPet(daily.rewardCount);
+							PetAttribute p = PlayerConfig.GetPet(reward.rewardCount);
 							PetAttribute np = PlayerConfig.GetPetAttribute(p.id, p.level);
 							o.transform.FindChild ("Name").GetComponent<UILabel>().text=np.displayName;
 							o.transform.FindChild("Icon").GetComponent<UISprite>().spriteName="reward_"+np.imagename;
 							o.transform.FindChild ("Count").GetComponent<UILabel>().text="[b]X1[/b]";
-			}else if(daily.rewardType==RewardItemAttribute.DT_REWARD_HUDIEJIE)
+			}else if(reward.rewardType==RewardItemAttribute.DT_REWARD_HUDIEJIE)
 			{
 				GameObject o =NGUITools.AddChild(rewardGrid.gameObject, (GameObject)Resources.Load("UI/MainsceneV2/Reward Item"));
 				o.transform.FindChild("Icon").GetComponent<UISprite>().spriteName="reward_hudijie";
 				o.transform.FindChild ("Name").GetComponent<UILabel>().text="蝴蝶结";
-				o.transform.FindChild ("Count").GetComponent<UILabel>().text="[b]X"+daily.rewardCount+"[/b]";
-			}else if(daily.rewardType==RewardItemAttribute.DT_REWARD_EXP) {
+				o.transform.FindChild ("Count").GetComponent<UILabel>().text="[b]X"+reward.rewardCount+"[/b]";
+			}else if(reward.rewardType==RewardItemAttribute.DT_REWARD_EXP) {
 				GameObject o =NGUITools.AddChild(rewardGrid.gameObject, (GameObject)Resources.Load("UI/MainsceneV2/Reward Item"));
 				o.transform.FindChild("Icon").GetComponent<UISprite>().spriteName="reward_exp";
 				o.transform.FindChild ("Name").GetComponent<UILabel>().text="经验";
-				o.transform.FindChild ("Count").GetComponent<UILabel>().text="[b]X"+daily.rewardCount+"[/b]";
-			}else if(daily.rewardType==RewardItemAttribute.DT_REWARD_ACTIVENESS) {
+				o.transform.FindChild ("Count").GetComponent<UILabel>().text="[b]X"+reward.rewardCount+"[/b]";
+			}else if(reward.rewardType==RewardItemAttribute.DT_REWARD_ACTIVENESS) {
 				GameObject o =NGUITools.AddChild(rewardGrid.gameObject, (GameObject)Resources.Load("UI/MainsceneV2/Reward Item"));
 				// Activity points reuse the experience icon.
 				o.transform.FindChild("Icon").GetComponent<UISprite>().spriteName="reward_exp";
 				o.transform.FindChild ("Name").GetComponent<UILabel>().text="活跃值";
-				o.transform.FindChild ("Count").GetComponent<UILabel>().text="[b]X"+daily.rewardCount+"[/b]";
+				o.transform.FindChild ("Count").GetComponent<UILabel>().text="[b]X"+reward.rewardCount+"[/b]";
 			}
 		}
 		
@@ -141,25 +141,25 @@ public class RewardPanelV2 : UIBasePanel {
 	/// removes this panel so the rewards cannot be claimed a second time from it.
 	/// </summary>
 	void OnButtonClick (GameObject button){
-		foreach (RewardItemAttribute daily in itemList) {
-			if(daily.rewardType==RewardItemAttribute.DT_REWARD_GOLD) {
-					GameData.GoldEggNum+=daily.rewardCount;
-			}else if(daily.rewardType==RewardItemAttribute.DT_REWARD_LOLIPOP)
+		foreach (RewardItemAttribute reward in itemList) {
+			if(reward.rewardType==RewardItemAttribute.DT_REWARD_GOLD) {
+					GameData.GoldEggNum+=reward.rewardCount;
+			}else if(reward.rewardType==RewardItemAttribute.DT_REWARD_LOLIPOP)
 			{
-				GameData.LolipopNum+=daily.rewardCount;
+				GameData.LolipopNum+=reward.rewardCount;
 				AchievementsAttribute ta =AchievementsConfig.GetAchievement(AchievementsAttribute.ACH_COLLECT_LOLIPOP);
-				ta.currentCount+=daily.rewardCount;
+				ta.currentCount+=reward.rewardCount;
 				ta.SaveAttribute ();
-							}else if(daily.rewardType==RewardItemAttribute.DT_REWARD_POWERUP)
+							}else if(reward.rewardType==RewardItemAttribute.DT_REWARD_POWERUP)
 			{
-								PowerupItemAttribute pat= PlayerConfig.GetPowerupItem(daily.rewardCount);
+								PowerupItemAttribute pat= PlayerConfig.GetPowerupItem(reward.rewardCount);
 								// Adds one to the stored count; rewardCount is the power-up id
 								// here.
 								int iCount = 1 + pat.count;
-								PlayerConfig.UpdatePowerupItem(daily.rewardCount, iCount);
-			}else if(daily.rewardType==RewardItemAttribute.DT_REWARD_PET)
+								PlayerConfig.UpdatePowerupItem(reward.rewardCount, iCount);
+			}else if(reward.rewardType==RewardItemAttribute.DT_REWARD_PET)
 			{
-				PetAttribute pat = PlayerConfig.GetPet(daily.rewardCount);
+				PetAttribute pat = PlayerConfig.GetPet(reward.rewardCount);
 								pat.isLocked=false;
 								// Unlocks the pet and raises its level by one, so granting an
 								// owned pet upgrades it.
@@ -168,11 +168,11 @@ public class RewardPanelV2 : UIBasePanel {
 				AchievementsAttribute ta =AchievementsConfig.GetAchievement(AchievementsAttribute.ACH_COLLECT_PETS);
 				ta.currentCount++;
 				ta.SaveAttribute ();
-			}else if(daily.rewardType==RewardItemAttribute.DT_REWARD_HUDIEJIE)
+			}else if(reward.rewardType==RewardItemAttribute.DT_REWARD_HUDIEJIE)
 			{
-				GameData.HudiejieNum+=daily.rewardCount;
-			}else if(daily.rewardType==RewardItemAttribute.DT_REWARD_EXP) {
-				GameData.ExpNum += daily.rewardCount;
+				GameData.HudiejieNum+=reward.rewardCount;
+			}else if(reward.rewardType==RewardItemAttribute.DT_REWARD_EXP) {
+				GameData.ExpNum += reward.rewardCount;
 				// Passing the current level's threshold raises the level by one (60 at most) and
 				// resets experience to zero.
 				if (PlayerConfig.iUserLevel < 60) {
@@ -183,9 +183,9 @@ public class RewardPanelV2 : UIBasePanel {
 								GameData.ExpNum=0;
 						}
 				}
-			}else if(daily.rewardType==RewardItemAttribute.DT_REWARD_ACTIVENESS){
-				GameData.ActivenessNum+=daily.rewardCount;
-				Debug.Log("Reward active "+daily.rewardCount);
+			}else if(reward.rewardType==RewardItemAttribute.DT_REWARD_ACTIVENESS){
+				GameData.ActivenessNum+=reward.rewardCount;
+				Debug.Log("Reward active "+reward.rewardCount);
 			}
 		}
 		if (mainscene != null) {
