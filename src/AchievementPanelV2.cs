@@ -335,7 +335,7 @@ public class AchievementPanelV2  : UIBasePanel {
 			result.gacha_value = item.rewardCount;
 			rewardPanel.AddData (result);
 		}
-		rewardPanel.UpdatePanel(5);
+		rewardPanel.UpdatePanel(MainSceneUIV2.UI_AHIEVEPANEL);
 		this.gameObject.SetActive (false);
 		
 	}
@@ -366,7 +366,7 @@ public class AchievementPanelV2  : UIBasePanel {
 			RewardPanelV2 rewardPanel = go.GetComponent<RewardPanelV2> ();
 			rewardPanel.AddData(expR);
 			rewardPanel.AddData(activeR);
-			rewardPanel.UpdatePanel(5);
+			rewardPanel.UpdatePanel(MainSceneUIV2.UI_AHIEVEPANEL);
 			Dictionary<string ,object> ga = new Dictionary<string, object>();
 			ga.Add("taskname", dailyattr.desp);
 			TalkingDataGA.OnEvent("DailyTaskReward", ga);
@@ -376,7 +376,7 @@ public class AchievementPanelV2  : UIBasePanel {
 		SoundManager.PlaySfxClickButton();
 		base.OnButtonClick (button);
 		if (button.name.Equals (backBtn.name)) { 
-			mainscene.ShowPanel (1, 1);
+			mainscene.ShowPanel (MainSceneUIV2.UI_MAINPANEL, 1);
 			
 		}else if (button.name.Equals (dailyPanelTopBar.name)) { 
 			bDailyFocus = true;
@@ -396,7 +396,7 @@ public class AchievementPanelV2  : UIBasePanel {
 				int iNum = System.Convert.ToInt32(sNum);
 				AchievementsAttribute attr= AchievementsConfig .GetAchievement(iNum);
 				Gacha_Return result = new Gacha_Return();
-				result.gacha_type = 1;
+				result.gacha_type = RewardItemAttribute.DT_REWARD_GOLD;
 				// The reward is the price of the current tier, read before level is advanced, and
 				// progress restarts at 0.
 				result.gacha_value = attr.price[attr.level];
@@ -414,7 +414,7 @@ public class AchievementPanelV2  : UIBasePanel {
 				GameObject go = NGUITools.AddChild (jf,  Resources.Load("UI/MainsceneV2/Reward Panel V2") as GameObject);
 				RewardPanelV2 rewardPanel = go.GetComponent<RewardPanelV2> ();
 				rewardPanel.AddData(result);
-				rewardPanel.UpdatePanel(5);
+				rewardPanel.UpdatePanel(MainSceneUIV2.UI_AHIEVEPANEL);
 				Dictionary<string ,object> ga = new Dictionary<string, object>();
 				ga.Add("achievename", attr.desp);
 				TalkingDataGA.OnEvent("AchievementskReward", ga);
@@ -441,7 +441,7 @@ public class AchievementPanelV2  : UIBasePanel {
 				if(listAchieve.Count>0){
 					foreach (AchievementsAttribute attr in listAchieve) {
 						Gacha_Return result = new Gacha_Return();
-						result.gacha_type = 1;
+						result.gacha_type = RewardItemAttribute.DT_REWARD_GOLD;
 						result.gacha_value = attr.price[attr.level];
 						attr.level++;
 						attr.currentCount =0;
@@ -476,7 +476,7 @@ public class AchievementPanelV2  : UIBasePanel {
 				UpdatePanel();
 				this.gameObject.SetActive(false);
 	
-				rewardPanel.UpdatePanel(5);
+				rewardPanel.UpdatePanel(MainSceneUIV2.UI_AHIEVEPANEL);
 			}else{
 				ShowTipPopup("您还没有完成一项任务，加油哦！",0);
 			}
