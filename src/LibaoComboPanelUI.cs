@@ -56,19 +56,19 @@ public class LibaoComboPanelUI:MonoBehaviour
 		
 		if(button.name.Contains("Discount"))
 		{
-			mainscene.BuyLibao(3);
+			mainscene.BuyLibao(LibaoAttribute.LIBAO_SHOUCHONG);
 		}
 		else if(button.name.Contains("Mystical"))
 		{
-			mainscene.BuyLibao(4);			
+			mainscene.BuyLibao(LibaoAttribute.LIBAO_XINSHOU);			
 		}
 		else if(button.name.Contains("Biggoody"))
 		{
-			mainscene.BuyLibao(1);			
+			mainscene.BuyLibao(LibaoAttribute.LIBAO_RES);			
 		}
 		else if(button.name.Contains("Super"))
 		{
-			mainscene.BuyLibao(0);			
+			mainscene.BuyLibao(LibaoAttribute.LIBAO_SUPER);			
 		}	
 		else if(button.name.Contains("Shouchong"))
 		{
