@@ -185,16 +185,15 @@ public class LibaoAttribute {
 	}
 	
 	/// <summary>
-	/// Draws count distinct values from minValue to minValue+maxValue-1: maxValue is the size of
-	/// the pool, not an upper bound. Each pick is replaced by the last unpicked value, so nothing
-	/// repeats; count above maxValue throws.
+	/// Draws count distinct values from minValue to minValue+poolSize-1. Each pick is replaced by
+	/// the last unpicked value, so nothing repeats; count above poolSize throws.
 	/// </summary>
-	public static int[] GetRandom2(int minValue, int maxValue, int count) {
-		int[] buff = new int[maxValue];
-		for (int i = 0; i < maxValue; i++) buff[i] = i + minValue;
+	public static int[] GetRandom2(int minValue, int poolSize, int count) {
+		int[] buff = new int[poolSize];
+		for (int i = 0; i < poolSize; i++) buff[i] = i + minValue;
 		int[] r = new int[count];
 		
-		int pRange = maxValue;
+		int pRange = poolSize;
 		for (int i = 0; i < count; i++) {
 			int n = Random.Range(0, pRange);
 			r[i] = buff[n];
