@@ -172,8 +172,7 @@ public class LibaoConfig
             return libaos[idx];
         }
         int[] libaos2 = new int[2] { LibaoAttribute.LIBAO_PETS, LibaoAttribute.LIBAO_CHAR_MAX_UPGRADE };
-        int idx2 = 0;
-        return libaos2[idx2];
+        return libaos2[0];
     }
 
 	/*必买装备（神杯＞主角装备＞翅膀）*/
